@@ -1,0 +1,12 @@
+namespace Mivarel.Presentation;
+
+/// <summary>
+/// Pages shown under the account assets view.
+/// </summary>
+public enum AccountAssetsPageKind
+{
+    Holdings,
+    TradeFlow,
+    CashFlow,
+    HistoryHoldings
+}

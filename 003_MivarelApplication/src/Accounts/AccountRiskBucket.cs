@@ -1,0 +1,18 @@
+namespace Mivarel.Application.Accounts;
+
+/// <summary>
+/// The values are fixed explicitly, and Unknown is separate from Other.
+/// </summary>
+public enum AccountRiskBucket
+{
+    Money = 0,
+    PureBond = 1,
+    BondPlus = 2,
+    Hybrid = 3,
+    Equity = 4,
+    Commodity = 5,
+    Qdii = 6,
+    Reits = 7,
+    Other = 8,
+    Unknown = 9,
+}

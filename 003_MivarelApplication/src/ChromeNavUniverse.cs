@@ -1,0 +1,11 @@
+namespace Mivarel.Application;
+
+/// <summary>
+/// The values are set explicitly, so reordering the members does not renumber them.
+/// </summary>
+public enum ChromeNavUniverse
+{
+    Public = 0,
+    Collective = 1,
+    Private = 2,
+}

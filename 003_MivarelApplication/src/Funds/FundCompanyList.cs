@@ -1,0 +1,37 @@
+namespace Mivarel.Application.Funds;
+
+/// <summary>
+/// Segment and nav status together key each cached company snapshot.
+/// </summary>
+public enum FundCompanyListSegment
+{
+    PublicGm = 0,
+    QsAsset = 1,
+    PrivatePe = 2,
+    PrivateSma = 3,
+}
+
+public enum FundCompanyNavStatus
+{
+    Active = 0,
+    Inactive = 1,
+}
+
+public interface IFundCompanyListClient
+{
+    Task<FundCompanyListPage> FetchPageAsync(FundCompanyListQuery query, CancellationToken cancellationToken);
+}
+
+public interface IFundCompanyListStore
+{
+    FundCompanyListSnapshot GetSnapshot(FundCompanyListSegment segment, FundCompanyNavStatus navStatus);
+    /// <summary>
+    /// By default the snapshot merges; replaceAll discards what is already cached.
+    /// </summary>
+    void Publish(FundCompanyListSnapshot snapshot, bool replaceAll = false);
+    bool IsReady(FundCompanyListSegment segment, FundCompanyNavStatus navStatus = FundCompanyNavStatus.Active);
+    /// <summary>
+    /// now and ttl default inside the implementation; pass them to make staleness checks testable.
+    /// </summary>
+    bool IsStale(FundCompanyListSegment segment, FundCompanyNavStatus navStatus = FundCompanyNavStatus.Active, DateTimeOffset? now = null, TimeSpan? ttl = null);
+}

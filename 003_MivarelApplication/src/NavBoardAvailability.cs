@@ -1,0 +1,11 @@
+namespace Mivarel.Application;
+
+/// <summary>
+/// Empty and Unavailable are separate states, and the values are fixed explicitly.
+/// </summary>
+public enum NavBoardAvailability
+{
+    Ready = 0,
+    Empty = 1,
+    Unavailable = 2,
+}

@@ -1,0 +1,10 @@
+namespace Mivarel.Application.Ui;
+
+/// <summary>
+/// Dark is listed first, so it is the default (zero) value.
+/// </summary>
+public enum UiThemeMode
+{
+    Dark,
+    Light
+}
