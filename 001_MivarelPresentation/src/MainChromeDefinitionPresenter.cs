@@ -1,4 +1,3 @@
-using Mivarel.Application.Settings;
 using Mivarel.Application;
 using Mivarel.Application.NavStore;
 

@@ -1,0 +1,15 @@
+namespace Mivarel.Presentation;
+
+/// <summary>
+/// 账户报告页。
+/// </summary>
+public enum AccountReportPageKind
+{
+    Valuation,
+    Period,
+    Curve,
+    Diagnosis,
+    Recommendation,
+    Assets,
+    Nav
+}

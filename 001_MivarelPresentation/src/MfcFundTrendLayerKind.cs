@@ -1,0 +1,17 @@
+namespace Mivarel.Presentation;
+
+/// <summary>
+/// 旧版基金走势图的绘制图层（按绘制顺序）。
+/// </summary>
+public enum MfcFundTrendLayerKind
+{
+    Background,
+    Frame,
+    TopGrid,
+    TopYAxisLabels,
+    AreaFill,
+    NetValueLine,
+    Crosshair,
+    XAxisLabels,
+    TipInfo
+}

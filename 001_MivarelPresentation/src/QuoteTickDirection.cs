@@ -1,0 +1,11 @@
+namespace Mivarel.Presentation;
+
+/// <summary>
+/// 最新报价相对参考价的方向；Flat 为初始值。
+/// </summary>
+public enum QuoteTickDirection
+{
+    Flat,
+    Up,
+    Down
+}
