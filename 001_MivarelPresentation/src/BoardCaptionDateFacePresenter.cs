@@ -1,4 +1,5 @@
 using Mivarel.Application;
+using NavStore = Mivarel.Application.NavStore;
 
 namespace Mivarel.Presentation;
 

@@ -35,8 +35,8 @@ public static class BoardSectionOpenOrchestrationPresenter
         // The refresh needs both conditions true. The non-short-circuit & has the same result here
         // because the operands are plain bools.
         return new BoardSectionSameStayPlan(
-            Overlay: overlayActive,
-            LightweightMarketRefresh: isRealtimeValue & refreshIfChanged);
+            RevealOverlayWorkspace: overlayActive,
+            EnqueueGuZhiSoftRefresh: isRealtimeValue & refreshIfChanged);
     }
 
     /// <summary>

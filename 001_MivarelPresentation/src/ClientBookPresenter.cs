@@ -37,8 +37,6 @@ public static class ClientBookPresenter
                 stats,
                 account.RiskTolerance,
                 account.OtherProducts,
-                familyOverview: null,
-                degradedSources: null,
                 allocation: allocation);
 
             var severity = AccountDiagnosisPresenter.OverallSeverity(conclusions);
@@ -57,7 +55,7 @@ public static class ClientBookPresenter
                     ? account.AccountId.ToString()
                     : account.ClientCode,
                 account.RiskTolerance,
-                account.RiskTolerance.ToDisplayName(),
+                RiskPortfolioRecommendationPresenter.ToDisplayName(account.RiskTolerance),
                 totalAsset,
                 totalAsset.ToString("0.00", CultureInfo.InvariantCulture),
                 severity,
@@ -108,7 +106,7 @@ public static class ClientBookPresenter
         var actor = string.IsNullOrWhiteSpace(auditActor)
             ? ClientBookCopyPresenter.DefaultAuditActor
             : auditActor.Trim();
-        audit.Insert(0, ClientBookCopyPresenter.FormatSetRiskAudit(at, actor, risk.ToDisplayName()));
+        audit.Insert(0, ClientBookCopyPresenter.FormatSetRiskAudit(at, actor, RiskPortfolioRecommendationPresenter.ToDisplayName(risk)));
         // The newest entry sits at index 0, so trimming from index 50 drops the oldest; a 51-entry
         // log loses one line.
         const int auditRetention = 50;

@@ -78,13 +78,13 @@ public static class GuzhiSetupCompanyColumnRefreshPresenter
         for (int i = 0; i < rows.Count; i++)
         {
             RowInput row = rows[i];
-            profiles.TryGetValue(row.Code, out FundCatalogProfile? profile);
+            profiles.TryGetValue(row.Code, out FundCatalogProfile profile);
             profileLookupCount++;
 
             string? newSetupText = null;
-            // A missing profile reaches FormatSetupDate as null, and its property read would then
-            // throw; only codes present in profiles are safe here.
-            string candidateSetup = FormatSetupDate(profile!, row.Code, setupDateByCode);
+            // A missing profile reaches FormatSetupDate as the empty default profile, so only the
+            // setupDateByCode fallback can give it a date.
+            string candidateSetup = FormatSetupDate(profile, row.Code, setupDateByCode);
             // "---" means no date was found, so the live cell keeps its text instead of being
             // blanked. A row with no date never produces a setup change.
             if (!string.Equals(candidateSetup, "---", StringComparison.Ordinal)
@@ -95,7 +95,7 @@ public static class GuzhiSetupCompanyColumnRefreshPresenter
 
             // The "p:" and "n:" prefixes keep a company name and a row name with the same text in
             // separate cache entries. Rows sharing one company resolve only once.
-            string cacheKey = !FundCompanyNameMatcher.IsUnusableCompanyDisplayText(profile!.CompanyName)
+            string cacheKey = !FundCompanyNameMatcher.IsUnusableCompanyDisplayText(profile.CompanyName)
                 ? "p:" + profile.CompanyName!.Trim()
                 : "n:" + (row.Name ?? string.Empty);
             if (!companyCache.TryGetValue(cacheKey, out string? candidateCompany))

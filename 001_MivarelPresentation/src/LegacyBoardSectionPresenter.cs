@@ -115,8 +115,8 @@ public sealed class LegacyBoardSectionPresenter
         LegacyBoardSection section,
         IReadOnlyList<FavoriteFundRecord> favoriteFunds)
     {
-        // includeMoney false lists non-money favourites; the money variant below passes true.
-        var page = _favoriteFundsPagePresenter.BuildForBoard(universe, favoriteFunds, includeMoney: false);
+        // money false lists non-money favourites; the money variant below passes true.
+        var page = _favoriteFundsPagePresenter.BuildForBoard(universe, favoriteFunds, money: false);
         var displayName = ChromeNavUniversePresenter.ResolveSectionDisplayLabel(universe, section);
         return new LegacyBoardSectionState(
             section,
@@ -131,7 +131,7 @@ public sealed class LegacyBoardSectionPresenter
         LegacyBoardSection section,
         IReadOnlyList<FavoriteFundRecord> favoriteFunds)
     {
-        var page = _favoriteFundsPagePresenter.BuildForBoard(universe, favoriteFunds, includeMoney: true);
+        var page = _favoriteFundsPagePresenter.BuildForBoard(universe, favoriteFunds, money: true);
         var displayName = ChromeNavUniversePresenter.ResolveSectionDisplayLabel(universe, section);
         return new LegacyBoardSectionState(
             section,

@@ -126,7 +126,7 @@ public static class LinkMonitorPresenter
             "session",
             LinkMonitorCopyPresenter.SessionTitle,
             LinkMonitorRowStatus.Ok,
-            elapsedMs: 0,
+            ElapsedMs: 0,
             sb.ToString());
     }
 
@@ -139,7 +139,7 @@ public static class LinkMonitorPresenter
             "os",
             LinkMonitorCopyPresenter.OsTitle,
             osOnline ? LinkMonitorRowStatus.Ok : LinkMonitorRowStatus.Fail,
-            elapsedMs: 0,
+            ElapsedMs: 0,
             osOnline ? "InternetAccess" : LinkMonitorCopyPresenter.NoInternetAccess);
     }
 
@@ -149,7 +149,7 @@ public static class LinkMonitorPresenter
             "crm",
             LinkMonitorCopyPresenter.BizApiTitle,
             crmReady ? LinkMonitorRowStatus.Ok : LinkMonitorRowStatus.Fail,
-            elapsedMs: 0,
+            ElapsedMs: 0,
             crmReady ? LinkMonitorCopyPresenter.CompanyListReady : LinkMonitorCopyPresenter.CompanyListNotReady);
     }
 
@@ -163,5 +163,5 @@ public static class LinkMonitorPresenter
     /// Skip rows always carry zero elapsed time.
     /// </summary>
     public static LinkMonitorRow Skip(string id, string name, string detail) =>
-        new(id, name, LinkMonitorRowStatus.Skip, elapsedMs: 0, detail);
+        new(id, name, LinkMonitorRowStatus.Skip, ElapsedMs: 0, detail);
 }

@@ -8,5 +8,5 @@ public static class ReitsBoardRowPresenter
     /// </summary>
     public static bool Matches(string? investType, string? investStyle, string? displayInvestType)
         => Application.StartupBoardLifecycleFilter.IsReits(investType, investStyle)
-           || Application.StartupBoardLifecycleFilter.IsReits(displayInvestType);
+           || Application.StartupBoardLifecycleFilter.IsReits(displayInvestType, null);
 }
