@@ -1,8 +1,6 @@
 namespace Mivarel.Presentation;
 
-/// <summary>
-/// 诊断结论的严重度；数值越大越严重（用于排序）。
-/// </summary>
+/// <summary>账户诊断结论的严重程度；数值按 Ok &lt; Warn &lt; Alert 排序。</summary>
 public enum AccountDiagnosisSeverity
 {
     Ok,

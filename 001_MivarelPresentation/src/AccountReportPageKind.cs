@@ -1,8 +1,6 @@
 namespace Mivarel.Presentation;
 
-/// <summary>
-/// 账户报告页。
-/// </summary>
+/// <summary>账户报告的页面。</summary>
 public enum AccountReportPageKind
 {
     Valuation,

@@ -1,8 +1,6 @@
 namespace Mivarel.Presentation;
 
-/// <summary>
-/// 图表读数状态灯的色调。
-/// </summary>
+/// <summary>图表读数指示灯色调。</summary>
 public enum ChartReadoutLightTone
 {
     Neutral,

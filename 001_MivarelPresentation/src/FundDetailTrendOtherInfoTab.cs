@@ -1,7 +1,7 @@
 namespace Mivarel.Presentation;
 
 /// <summary>
-/// 基金详情底部“其他信息”页签；Overview 为初始页签。
+/// 基金详情底部“其他信息”页签；成员 0 为初始页签（概况）。
 /// </summary>
 public enum FundDetailTrendOtherInfoTab
 {

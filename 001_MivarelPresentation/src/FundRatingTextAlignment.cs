@@ -1,7 +1,7 @@
 namespace Mivarel.Presentation;
 
 /// <summary>
-/// 评级列表列的文字对齐。
+/// Cell text alignment for rating-list columns.
 /// </summary>
 public enum FundRatingTextAlignment
 {

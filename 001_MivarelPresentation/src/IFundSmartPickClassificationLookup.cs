@@ -1,7 +1,8 @@
 namespace Mivarel.Presentation;
 
 /// <summary>
-/// 基金分类库查询（风格 / 跟踪指数 / 主题）；由调用方构建并可选传入，缺省时按名称关键词兜底。
+/// 智能选基分类库：投资风格、跟踪指数与行业主题的归属查询。
+/// 调用方传 null 时按名称关键词兜底。
 /// </summary>
 public interface IFundSmartPickClassificationLookup
 {
@@ -14,4 +15,8 @@ public interface IFundSmartPickClassificationLookup
     IReadOnlyList<string> GetTrackedIndexMemberCodes(string trackedIndexId);
 
     bool TryGetInvestStyleId(string fundCode, out string investStyleId);
+
+    bool TryGetTrackedIndexId(string fundCode, out string trackedIndexId);
+
+    bool TryGetSectorThemeId(string fundCode, out string sectorThemeId);
 }

@@ -1,7 +1,7 @@
 namespace Mivarel.Presentation;
 
 /// <summary>
-/// 旧版基金走势图的绘制图层（按绘制顺序）。
+/// Draw layers of the legacy fund trend chart, back to front.
 /// </summary>
 public enum MfcFundTrendLayerKind
 {

@@ -1,7 +1,7 @@
 namespace Mivarel.Presentation;
 
 /// <summary>
-/// 浮层关闭后返回的列表；None 为无返回目标。
+/// Which list an overlay returns to after closing; None (0) means no target.
 /// </summary>
 public enum OverlayReturnTarget
 {

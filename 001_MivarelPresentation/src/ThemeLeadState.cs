@@ -1,14 +1,12 @@
 namespace Mivarel.Presentation;
 
-/// <summary>
-/// 市场主线判断的状态。
-/// </summary>
+/// <summary>主线（成长风向）评估状态；Unknown 为观察中。</summary>
 public enum ThemeLeadState
 {
     Unknown,
-    LeadPressured,
+    LeadFirstHold,
     BothHold,
     LeadLags,
-    Diverged,
-    LeadFirstHold
+    LeadPressured,
+    Diverged
 }

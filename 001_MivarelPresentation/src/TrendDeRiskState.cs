@@ -1,8 +1,6 @@
 namespace Mivarel.Presentation;
 
-/// <summary>
-/// 中期趋势降风险策略的结果。
-/// </summary>
+/// <summary>大盘中期风控策略的判定结果。</summary>
 public enum TrendDeRiskState
 {
     Unknown,
