@@ -234,19 +234,13 @@ public static class BoardCompareCacheCodec
     private static BoardCompareApplyPayload ReadPayloadV1(ref Reader reader)
     {
         var p = ReadComparePayloadCore(ref reader);
-        p.PrevDateText = string.Empty;
-        p.PrevNavText = string.Empty;
-        p.PrevAccNavText = string.Empty;
-        return p;
+        return p with { PrevDateText = string.Empty, PrevNavText = string.Empty, PrevAccNavText = string.Empty };
     }
 
     private static BoardCompareApplyPayload ReadPayloadV2(ref Reader reader)
     {
         var p = ReadComparePayloadCore(ref reader);
-        p.PrevDateText = reader.ReadString();
-        p.PrevNavText = reader.ReadString();
-        p.PrevAccNavText = reader.ReadString();
-        return p;
+        return p with { PrevDateText = reader.ReadString(), PrevNavText = reader.ReadString(), PrevAccNavText = reader.ReadString() };
     }
 
     /// <summary>

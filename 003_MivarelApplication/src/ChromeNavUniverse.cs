@@ -8,4 +8,10 @@ public enum ChromeNavUniverse
     Public = 0,
     Collective = 1,
     Private = 2,
+    Shared = 3,
+    MarketPreferred = 4,
+    NavigationDefault = 5,
+    Mivarel = 6,
+    Etch = 7,
+    Money = 8,
 }

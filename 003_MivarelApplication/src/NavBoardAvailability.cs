@@ -8,4 +8,6 @@ public enum NavBoardAvailability
     Ready = 0,
     Empty = 1,
     Unavailable = 2,
+    Loaded = Ready,
+    RepositoryFailure = Unavailable,
 }

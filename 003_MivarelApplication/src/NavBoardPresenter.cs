@@ -39,9 +39,9 @@ public sealed class NavBoardPresenter
             return BuildEmpty(NavBoardCopyPresenter.LatestNavEmpty);
         }
 
-        // Only the Collective and Individual universes apply the minimum trade date. The Public
+        // Only the Collective and Private universes apply the minimum trade date. The Public
         // universe keeps every row.
-        var performance = universe is ChromeNavUniverse.Collective or ChromeNavUniverse.Individual;
+        var performance = universe is ChromeNavUniverse.Collective or ChromeNavUniverse.Private;
         if (performance)
         {
             var minTradeDate = StartupBoardLifecycleFilter.MinTradeDateYyyymmddForQsSm();
@@ -217,7 +217,7 @@ public sealed class NavBoardPresenter
     public NavBoardSnapshot BuildLocalReadFailure()
         => BuildUnavailable(NavBoardCopyPresenter.NavReadFailed);
 
-    public NavBoardSnapshot BuildNoSelectedFund(bool isMoneyHistory)
+    public NavBoardSnapshot BuildNoSelectedFund(bool isMoneyHistory = false)
     {
         return new NavBoardSnapshot(
             NavBoardAvailability.Unavailable,
@@ -278,9 +278,9 @@ public sealed class NavBoardPresenter
             return BuildEmpty(isMoney ? NavBoardCopyPresenter.MoneyNavEmpty : NavBoardCopyPresenter.LatestNavEmpty);
         }
 
-        // Collective and Individual universes drop funds older than the minimum trade date before
+        // Collective and Private universes drop funds older than the minimum trade date before
         // anything is ranked, so stale funds never count toward the rank totals.
-        var performance = universe is ChromeNavUniverse.Collective or ChromeNavUniverse.Individual;
+        var performance = universe is ChromeNavUniverse.Collective or ChromeNavUniverse.Private;
         if (performance)
         {
             var minTradeDate = StartupBoardLifecycleFilter.MinTradeDateYyyymmddForQsSm();

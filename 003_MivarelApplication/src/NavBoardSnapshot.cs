@@ -1,5 +1,3 @@
-using Mivarel.Application.Analysis;
-using Mivarel.Domain.Analysis;
 using System.Collections.Generic;
 
 namespace Mivarel.Application;

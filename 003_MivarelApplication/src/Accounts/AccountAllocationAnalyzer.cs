@@ -50,7 +50,7 @@ public static class AccountAllocationAnalyzer
             // A fund with no profile, or a null profile map, is treated as unclassified with
             // equity between 0 and 1. It adds nothing to the equity totals but still lands in the
             // Unknown bucket.
-            AccountRiskProfile profile = profiles is not null && profiles.TryGetValue(holding.FundCode, out AccountRiskProfile? found)
+            AccountRiskProfile profile = profiles is not null && profiles.TryGetValue(holding.FundCode, out AccountRiskProfile found)
                 ? found
                 : new AccountRiskProfile(AccountRiskBucket.Unknown, 0m, 1m, "missing-profile");
 
@@ -77,9 +77,9 @@ public static class AccountAllocationAnalyzer
             switch (profile.Bucket)
             {
                 case AccountRiskBucket.Money:
-                case AccountRiskBucket.Bond:
-                case AccountRiskBucket.Capital:
-                case AccountRiskBucket.MixtureLow:
+                case AccountRiskBucket.PureBond:
+                case AccountRiskBucket.BondPlus:
+                case AccountRiskBucket.Hybrid:
                     // The safe share assumes the fund holds as much equity as it may, and the
                     // exitable share assumes as little as it may. For example, 100 at 0.2–0.4
                     // gives 60 safe and 80 exitable.
@@ -101,9 +101,10 @@ public static class AccountAllocationAnalyzer
                     safeCash += mv;   // 存款 = 现金等价物 → 安全可备
                     exitableCash += mv;   // 存款=现金等价物，可以随时退出为现金
                     break;
-                case OtherProductKind.BankInvestment:
+                case OtherProductKind.PaperGold:
+                case OtherProductKind.CrudeOil:
                 case OtherProductKind.Insurance:
-                    bucket = product.Kind == OtherProductKind.BankInvestment
+                    bucket = product.Kind != OtherProductKind.Insurance
                         ? AccountRiskBucket.Commodity
                         : AccountRiskBucket.Other;
                     break;

@@ -1,10 +1,5 @@
 using System.Collections.Concurrent;
 using System.Text.Json;
-using Mivarel.Domain.Accounts;
-using BT = Mivarel.Domain.Backtests;
-using Mivarel.Domain.Fixed;
-using Mivarel.Domain.Portfolios;
-using Mivarel.Domain.Products;
 
 namespace Mivarel.Application.Accounts;
 
@@ -34,5 +29,5 @@ public sealed record AccountHealthPref(
     ClientRiskTolerance Risk, string RiskLevel, bool NeedInstantLiquidity, string Source, string Remark, string UpdatedAt)
 {
     /// <summary>True when a risk tolerance is set (<c>Risk != 0</c>).</summary>
-    public bool HasRisk => Risk != ClientRiskTolerance.NotSet;
+    public bool HasRisk => Risk != ClientRiskTolerance.Unspecified;
 }

@@ -15,4 +15,11 @@ public enum AccountRiskBucket
     Reits = 7,
     Other = 8,
     Unknown = 9,
+    FundOfFunds = 10,
+    // 同值别名（表现层用词）。
+    Mixed = Hybrid,
+    BondLike = PureBond,
+    MoneyLike = Money,
+    QDII = Qdii,
+    REITs = Reits,
 }

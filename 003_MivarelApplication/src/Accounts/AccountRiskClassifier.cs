@@ -2,20 +2,6 @@ using Mivarel.Application.Funds;
 
 namespace Mivarel.Application.Accounts;
 
-public enum AccountRiskBucket
-{
-    Equity,
-    Hybrid,
-    BondPlus,
-    PureBond,
-    Money,
-    Qdii,
-    Commodity,
-    Reits,
-    Other,
-    Unknown,
-}
-
 /// <summary>
 /// Equity share bounds are fractions of 0..1. Source records which rule produced the profile.
 /// </summary>

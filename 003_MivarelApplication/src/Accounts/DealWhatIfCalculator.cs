@@ -1,5 +1,3 @@
-using Mivarel.Domain.Constants;
-
 namespace Mivarel.Application.Accounts;
 
 /// <summary>
@@ -34,15 +32,9 @@ public static class DealWhatIfCalculator
             1,
             33,
             deals,
-            depositSeparate: false,
-            dealDetailExpanded: false,
-            collapsed: false,
-            memo: "",
-            dealSeed: 1,
-            cashSeed: 0,
-            mobile: "",
-            firstInvestDate: "",
-            riskTolerance: ClientRiskTolerance.Unspecified);
+            Remark: "",
+            Phone: "",
+            RiskTolerance: ClientRiskTolerance.Unspecified);
 
         var latestMap = new Dictionary<string, decimal>(StringComparer.OrdinalIgnoreCase);
         // The caller's latest NAV goes in first. The loop below only fills codes that are still

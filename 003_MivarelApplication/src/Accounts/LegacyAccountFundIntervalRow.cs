@@ -1,5 +1,3 @@
-using Mivarel.Domain.ValueObjects;
-
 namespace Mivarel.Application.Accounts;
 
 /// <summary>

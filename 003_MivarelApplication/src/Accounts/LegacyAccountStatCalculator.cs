@@ -1,5 +1,3 @@
-using Mivarel.Domain.Services;
-
 namespace Mivarel.Application.Accounts;
 
 /// <summary>
@@ -434,7 +432,7 @@ public static class LegacyAccountStatCalculator
         foreach (var sampleDate in equityDates)
         {
             // SumFlows returns deposit/withdraw net first and fund flow second. They are passed on
-            // as DayExternalFlow and DayExternalFlowTransferInvestor, in that order.
+            // as NetExternalFlow and NetFundFlow, in that order.
             var (dayExt, dayExtTf) = SumFlows(account, equityPrevBound, sampleDate);
             // Samples on or after the stat date reuse strictLatest. Post-stat cash is left out so
             // the curve's last point matches the earlier points' rules.
@@ -442,13 +440,13 @@ public static class LegacyAccountStatCalculator
                 ? strictLatest.Point
                 : BuildSnapshot(account, sampleDate, resolveUnitNavAsOf(sampleDate), fundNames).Point;
             equityPoints.Add(new LegacyAccountEquityPoint(
-                Date: point.StatDate > 19000101 ? point.StatDate : sampleDate,
+                StatDate: point.StatDate > 19000101 ? point.StatDate : sampleDate,
                 TotalAsset: point.TotalAsset,
                 TotalProfit: point.TotalProfit,
                 FundMarketValue: point.FundMarketValue,
                 CashBalance: point.CashBalance,
-                DayExternalFlow: dayExt,
-                DayExternalFlowTransferInvestor: dayExtTf));
+                NetExternalFlow: dayExt,
+                NetFundFlow: dayExtTf));
             equitySeries.Add(point.TotalAsset);
             equityPrevBound = sampleDate;
         }
@@ -468,22 +466,22 @@ public static class LegacyAccountStatCalculator
             TotalAsset: latest.Point.TotalAsset,
             FundMarketValue: latest.Point.FundMarketValue,
             CashBalance: latest.Point.CashBalance,
-            AccDeposit: latest.Point.AccDeposit,
+            TotalCost: latest.Point.AccDeposit,
             TotalDividend: latest.Point.TotalDividend,
             TotalRedeem: latest.Point.TotalRedeem,
             TotalProfit: latest.Point.TotalProfit,
             TotalProfitRatePercent: latest.Point.TotalProfitRatePercent,
             Holdings: holdings,
-            YesterdayPoint: yesterday,
-            YesterdayCmp: yesterdayCmp,
-            Periods: periods,
+            PreviousPoint: yesterday,
+            DailyCmp: yesterdayCmp,
+            PeriodRows: periods,
             RecentTransactions: recent,
             // 账户统计口径回撤：优先取绩效分析结果，否则按日权益序列计算
             MaxDrawdownPercent: maxDrawdownPct,
             EquityCurve: equityPoints,
-            CustomPeriodFunds: customIntervalFunds,
-            HoldingFundSlices: fundSlices,
-            AccountPerformance: accountPerformance);
+            FundIntervalRows: customIntervalFunds,
+            FundSlices: fundSlices,
+            Performance: accountPerformance);
     }
 
     /// <summary>仪表盘按区间重算的基金维度结算行（与历史统计 Bill 同口径，L039 F13）。</summary>
@@ -1334,19 +1332,19 @@ public static class LegacyAccountStatCalculator
                 var nav = deal.NetNav is > 0m ? deal.NetNav : null;
                 var fee = deal.DealFee > 0m ? deal.DealFee : (decimal?)null;
                 return new AccountTransactionItem(
-                    RecordId: recordId,
+                    TransactionId: recordId,
                     BizType: bizType,
                     FundCode: fundCode,
                     FundName: fundName,
                     Amount: amount,
-                    Share: share,
-                    Date: date,
+                    Quantity: share,
+                    OccurredAt: date,
                     Status: status,
-                    Nav: nav,
-                    Fee: fee,
+                    UnitNav: nav,
+                    DealFee: fee,
                     CashBalanceAfter: pair.CashAfter,
                     Remark: string.IsNullOrWhiteSpace(deal.Remark) ? null : deal.Remark.Trim(),
-                    ShareAfter: pair.ShareAfter,
+                    TotalShareAfter: pair.ShareAfter,
                     InputType: deal.InputType);
             })
             .ToList();

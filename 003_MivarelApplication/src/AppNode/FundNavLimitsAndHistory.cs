@@ -1,6 +1,3 @@
-using Mivarel.Domain.Observability;
-using Mivarel.Domain.RawData;
-
 namespace Mivarel.Application.AppNode;
 
 /// <summary>

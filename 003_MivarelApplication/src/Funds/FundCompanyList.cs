@@ -9,12 +9,23 @@ public enum FundCompanyListSegment
     QsAsset = 1,
     PrivatePe = 2,
     PrivateSma = 3,
+    // 同值别名（表现层用词）：公募 / 券商集合 / 私募 / 专户。
+    Public = PublicGm,
+    Collective = QsAsset,
+    Securities = QsAsset,
+    Hedge = QsAsset,
+    Private = PrivatePe,
+    Management = PrivateSma,
+    Account = PrivateSma,
 }
 
 public enum FundCompanyNavStatus
 {
     Active = 0,
     Inactive = 1,
+    /// <summary>不按存续状态筛选（全部）。</summary>
+    All = 2,
+    Unknown = All,
 }
 
 public interface IFundCompanyListClient

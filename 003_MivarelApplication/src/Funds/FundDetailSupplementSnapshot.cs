@@ -1,5 +1,3 @@
-using Mivarel.Application.Markets;
-
 namespace Mivarel.Application.Funds;
 
 /// <summary>

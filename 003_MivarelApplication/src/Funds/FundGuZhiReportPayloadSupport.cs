@@ -1,7 +1,4 @@
 using System.Text.Json;
-using Mivarel.Application.Markets;
-using Mivarel.Domain.Common.Enums;
-using Mivarel.Domain.Entities;
 
 namespace Mivarel.Application.Funds;
 

@@ -9,4 +9,5 @@ public enum FundSeasonReportKind
     AssetAllocation = 0,    // period_center_type=9
     IndustryAllocation = 1, // period_center_type=11
     CrossHolding = 2,       // period_center_type=10
+    IndustryDistribution = IndustryAllocation,
 }

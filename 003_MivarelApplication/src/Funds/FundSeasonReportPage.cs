@@ -1,4 +1,3 @@
-using Mivarel.Domain.Funds;
 using System.Collections.Generic;
 
 namespace Mivarel.Application.Funds;

@@ -1,19 +1,4 @@
-using Mivarel.Domain.Ingestion;
-
 namespace Mivarel.Application.Funds;
-
-public enum FundCompanyListSegment
-{
-    PublicFundManager,
-    PrivateFundManager
-}
-
-public enum FundCompanyNavStatus
-{
-    Active,
-    All,
-    Cancelled
-}
 
 /// <summary>
 /// Page defaults to 1 and PageSize to 200, so a query built with only a segment asks for the first

@@ -10,7 +10,7 @@ public interface IFundSeasonReportApplicationService
     /// </summary>
     /// <param name="query">专题报告查询条件。</param>
     /// <returns>专题报告响应。</returns>
-    Task<FundSeasonReportResponse> GetReportAsync(FundSeasonReportQuery query);
+    Task<FundSeasonReportPage> GetReportAsync(FundSeasonReportQuery query);
 
     /// <summary>
     /// 查询基金专题报告。
@@ -18,7 +18,7 @@ public interface IFundSeasonReportApplicationService
     /// <param name="fundCode">基金代码。</param>
     /// <param name="calYear">自然年份。</param>
     /// <returns>基金专题报告响应。</returns>
-    Task<FundSeasonReportResponse> GetFundReportAsync(string fundCode, int calYear);
+    Task<FundRatingHoldingsSnapshot> GetFundReportAsync(string fundCode, int calYear);
 }
 
 /// <summary>

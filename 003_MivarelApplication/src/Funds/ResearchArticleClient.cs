@@ -7,6 +7,8 @@ public enum ResearchArticleBlockKind
     /// </summary>
     Heading = 0,
     Paragraph = 1,
+    /// <summary>导语段。</summary>
+    Lead = 2,
 }
 
 public interface IResearchArticleClient

@@ -57,7 +57,7 @@ public static class BoardSessionWarmContract
     }
 
     public static bool IsFavoriteBoardSection(LegacyBoardSection section) =>
-        section is LegacyBoardSection.SimulatedDividend or LegacyBoardSection.DividendAmount;
+        section is LegacyBoardSection.FavoriteFunds or LegacyBoardSection.MoneyFavoriteFunds;
 
     /// <summary>
     /// Operations that may run inside an activate scope; each is a local view flip, cached-state

@@ -3,61 +3,6 @@ using Mivarel.Application.Accounts;
 namespace Mivarel.Application.NavStore;
 
 /// <summary>
-/// Identifies the workflow-first legacy board sections.
-/// </summary>
-public enum LegacyBoardSection
-{
-    /// <summary>
-    /// The default whole-market summary board.
-    /// </summary>
-    Summary,
-    /// <summary>
-    /// The current-session NAV board.
-    /// </summary>
-    CurrentSessionNav,
-    /// <summary>
-    /// The current-session estimate board.
-    /// </summary>
-    CurrentSessionEstimate,
-    /// <summary>
-    /// The low-premium realtime opportunity board.
-    /// </summary>
-    LowPremiumOpportunity,
-    /// <summary>
-    /// The low-premium pending destination board.
-    /// </summary>
-    LowPremiumPendingDestination,
-    /// <summary>
-    /// The ranking current-session board.
-    /// </summary>
-    RankingCurrent,
-    /// <summary>
-    /// The ranking historical-session board.
-    /// </summary>
-    RankingHistorical,
-    /// <summary>
-    /// The history-browser board.
-    /// </summary>
-    HistoryBrowser,
-    /// <summary>
-    /// The tracing workflow boards.
-    /// </summary>
-    TracingWorkflow,
-    /// <summary>
-    /// The theme or segment share board.
-    /// </summary>
-    ThemeSegmentShare,
-    /// <summary>
-    /// The dividend and split record board.
-    /// </summary>
-    DividendSplitRecords,
-    /// <summary>
-    /// The adjusted history and replay validation boards.
-    /// </summary>
-    AdjustedHistoryValidation
-}
-
-/// <summary>
 /// Identifies how one legacy board section is currently sourced in <c>HEAD~3</c>.
 /// </summary>
 public enum LegacyBoardContentMode
@@ -89,7 +34,14 @@ public enum LegacyBoardContentMode
     /// <summary>
     /// The board stays empty because the gated HEAD~3 modules do not embed it directly.
     /// </summary>
-    EmptyBoard
+    EmptyBoard,
+    Board,
+    MoneyBoard,
+    NavTurningPoints,
+    Nav,
+    MoneyNav,
+    FavoriteFunds,
+    MoneyFavoriteFunds
 }
 
 /// <summary>

@@ -30,19 +30,33 @@ public enum LegacyBoardSection
     MoneyHistory,
     FavoriteFunds,
     MoneyFavoriteFunds,
-}
-
-/// <summary>
-/// Each mode after PlaceholderBoard matches one LegacyBoardSection, shown from a snapshot.
-/// </summary>
-public enum LegacyBoardContentMode
-{
-    PlaceholderBoard,
-    SnapshotLatestNav,
-    SnapshotMoneyLatestNav,
-    SnapshotHistoryNav,
-    SnapshotMoneyHistory,
-    SnapshotFavoriteFunds,
-    SnapshotMoneyFavoriteFunds,
-    SnapshotRealtimeValue,
+    Nav,
+    HotMivarel,
+    MoneyMivarel,
+    NavTurningPoints,
+    Predictions,
+    Confirmed,
+    FundMivarel,
+    CollectiveCurrent,
+    CollectiveMoney,
+    PrivateMoney,
+    MoneyFund,
+    MoneySupply,
+    MoneyFlow,
+    HotIndustry,
+    HotConcept,
+    Mint,
+    RecentUpdateNonMoney,
+    RecentUpdateMoney,
+    // 同值别名（表现层短名 / 路由名）。
+    Latest = LatestNav,
+    Money = MoneyNav,
+    Realtime = RealtimeValue,
+    GuZhi = RealtimeValue,
+    Guzhi = RealtimeValue,
+    Valuation = RealtimeValue,
+    History = HistoryNav,
+    Favorite = FavoriteFunds,
+    MoneyFavorite = MoneyFavoriteFunds,
+    FavoriteMoney = MoneyFavoriteFunds,
 }

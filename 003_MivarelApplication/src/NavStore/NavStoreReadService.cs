@@ -189,7 +189,7 @@ public sealed class NavStoreReadService
             var saveRepository = _warmPairDiskCache;
             ThreadPool.UnsafeQueueUserWorkItem(_ =>
             {
-                saveRepository.TrySave(savedVersion, savedPair, out _);
+                saveRepository.TrySave(savedVersion, savedPair, out string _);
             }, null);
         }
 
@@ -877,7 +877,7 @@ public sealed class NavStoreReadService
 
         if (string.IsNullOrWhiteSpace(fundCode))
         {
-            return _navBoardPresenter.BuildNoSelectedFund(moneyMode: true);
+            return _navBoardPresenter.BuildNoSelectedFund(isMoneyHistory: true);
         }
 
         var versionSnapshot = await ResolveVersionSnapshotAsync(cancellationToken);

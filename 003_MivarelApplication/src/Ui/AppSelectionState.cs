@@ -59,17 +59,17 @@ public sealed class AppSelectionState
     private static AccountSessionState CreateLoggedOutSession()
     {
         return new AccountSessionState(
-            IsAuthenticated: false,
-            AccountId: string.Empty,
-            Username: string.Empty,
-            DisplayName: string.Empty,
-            Phone: string.Empty,
-            Email: string.Empty,
-            Role: string.Empty,
-            AuthenticationMode: string.Empty,
-            IsEmailVerified: false,
-            EmailVerificationStatus: "",
-            EmailVerificationDetail: "",
-            PaidAccess: null);
+            IsLoggedIn: false,
+            AccessToken: string.Empty,
+            UserName: string.Empty,
+            UserId: string.Empty,
+            LoginId: string.Empty,
+            AuthCode: string.Empty,
+            SpecialAuth: string.Empty,
+            ConnectionText: string.Empty,
+            IsPaid: false,
+            MemberStart: string.Empty,
+            MemberEnd: string.Empty,
+            FeatureAccess: null);
     }
 }

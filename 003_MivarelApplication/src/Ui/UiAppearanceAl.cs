@@ -27,14 +27,3 @@ public interface IUiMessageLocalizer
 {
     string Get(string key, string fallback);
 }
-
-public interface IEscapeHandler
-{
-    /// <summary>
-    /// Handlers are tried by Order, and the first whose TryHandle returns true consumes the Escape
-    /// key.
-    /// </summary>
-    int Order { get; }
-
-    bool TryHandle();
-}
