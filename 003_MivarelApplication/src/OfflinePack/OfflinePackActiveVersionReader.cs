@@ -3,13 +3,14 @@ using System.Text.Json;
 namespace Mivarel.Application.OfflinePack;
 
 /// <summary>
-/// 读取数据根下 active.json 的当前净值包版本（active_version）。
+/// 读取数据根下 <c>active.json</c> 的 <c>active_version</c>（当前启用的净值 bin 包版本指针）。
 /// </summary>
 public static class OfflinePackActiveVersionReader
 {
+    public const string ActiveFileName = "active.json";
+
     /// <summary>
-    /// A blank root, a missing file, bad JSON, a missing property or a non-string value all give
-    /// null; a blank version also gives null.
+    /// A missing file, bad JSON, a missing property or a blank or non-string value all give null.
     /// </summary>
     public static string? TryReadNavBinActive(string dataRoot)
     {
@@ -20,24 +21,15 @@ public static class OfflinePackActiveVersionReader
 
         try
         {
-            var path = Path.Combine(dataRoot, "active.json");
-            if (!File.Exists(path))
-            {
-                return null;
-            }
-
-            using var doc = JsonDocument.Parse(File.ReadAllText(path));
-            if (doc.RootElement.ValueKind != JsonValueKind.Object
-                || !doc.RootElement.TryGetProperty("active_version", out var av)
-                || av.ValueKind != JsonValueKind.String)
-            {
-                return null;
-            }
-
-            var version = av.GetString();
-            return string.IsNullOrWhiteSpace(version) ? null : version.Trim();
+            using var doc = JsonDocument.Parse(File.ReadAllText(Path.Combine(dataRoot, ActiveFileName)));
+            return doc.RootElement.ValueKind == JsonValueKind.Object
+                && doc.RootElement.TryGetProperty("active_version", out var value)
+                && value.ValueKind == JsonValueKind.String
+                && !string.IsNullOrWhiteSpace(value.GetString())
+                    ? value.GetString()!.Trim()
+                    : null;
         }
-        catch
+        catch (Exception ex) when (ex is IOException or UnauthorizedAccessException or JsonException)
         {
             return null;
         }
