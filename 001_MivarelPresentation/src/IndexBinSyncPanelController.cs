@@ -103,7 +103,7 @@ public sealed class IndexBinSyncPanelController
     /// </summary>
     public async Task NoteProbeRepairFailureAsync(string? code, string? channel)
     {
-        if (_probeEscalation.NoteFailure() != IndexBinProbeEscalationDecision.FullResync)
+        if (_probeEscalation.NoteFailure() != IndexBinProbeEscalationDecision.ShouldEscalate)
         {
             return;
         }
@@ -139,17 +139,17 @@ public sealed class IndexBinSyncPanelController
             logWarn: message => _host.LogWarn(message)).ConfigureAwait(true);
         switch (outcome.Kind)
         {
-            case IndexCodeRepairDecisionKind.Repaired:
+            case IndexCodeRepairDecisionKind.SucceededNeedsReload:
                 // Invalidate before reopening so the reopened view does not serve daily rows from
                 // the replaced file.
                 _dailyCache?.InvalidateAll();
                 await ReapplyOpenIndexAsync().ConfigureAwait(true);
                 _host.SetStatus(MainWindowIndexBinSyncCopyPresenter.FormatCodeDone(code, outcome.Bytes));
                 break;
-            // NotNeeded is reported through the same failure status as RepairFailed, using the
+            // Exception is reported through the same failure status as Failed, using the
             // decision's message.
-            case IndexCodeRepairDecisionKind.NotNeeded:
-            case IndexCodeRepairDecisionKind.RepairFailed:
+            case IndexCodeRepairDecisionKind.Exception:
+            case IndexCodeRepairDecisionKind.Failed:
                 _host.SetStatus(MainWindowIndexBinSyncCopyPresenter.FormatCodeFailed(code, outcome.Message ?? string.Empty));
                 break;
         }
@@ -186,7 +186,7 @@ public sealed class IndexBinSyncPanelController
             logWarn: message => _host.LogWarn(message)).ConfigureAwait(true);
         switch (decision)
         {
-            case IndexCodeIntegrityDecision.Repaired:
+            case IndexCodeIntegrityDecision.RepairedNeedsReload:
                 _dailyCache?.InvalidateAll();
                 await ReapplyOpenIndexAsync().ConfigureAwait(true);
                 break;
@@ -300,12 +300,12 @@ public sealed class IndexBinSyncPanelController
             normalized,
             latestUrl,
             CancellationToken.None,
-            isRecentlyChecked: () => _indexCodeIntegrity.IsRecent(normalized),
+            resolveUserOpened: () => _indexCodeIntegrity.IsRecent(normalized),
             logInfo: message => _host.LogInfo(message),
             logWarn: message => _host.LogWarn(message)).ConfigureAwait(true);
         switch (decision)
         {
-            case IndexCodeManifestDecision.Broken:
+            case IndexCodeManifestDecision.BrokenRepaired:
                 _dailyCache?.InvalidateAll();
                 await ReapplyOpenIndexAsync().ConfigureAwait(true);
                 return true;

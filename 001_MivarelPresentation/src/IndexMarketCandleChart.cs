@@ -1,33 +1,5 @@
 namespace Mivarel.Presentation;
 
-/// <summary>
-/// One rendered candle in the index-values chart.
-/// Coordinates carried in "view-space" where +Y goes DOWN (matches
-/// Avalonia convention used by the rest of the canvases).
-/// </summary>
-public sealed record IndexMarketCandleGeom(
-    /// <summary>Horizontal center (slot index + 0.5).</summary>
-    double CenterX,
-    /// <summary>Candle body top Y (smaller Y = higher on screen).</summary>
-    double BodyTop,
-    /// <summary>Candle body height (always ≥ 1 so even flat bars show).</summary>
-    double BodyHeight,
-    /// <summary>UpperShadow line: vertical line from BodyTop up to UpperWickTop.</summary>
-    double UpperWickTop,
-    /// <summary>LowerShadow line: from (BodyTop+BodyHeight) down to LowerWickBottom.</summary>
-    double LowerWickBottom,
-    /// <summary>True if CandleJsonDTO.Close &gt; Open (renders with up colour).</summary>
-    bool IsUp);
-
-/// <summary>One MA overlay polyline in the chart. Points are in view-space.</summary>
-public sealed record IndexMarketMaLine(
-    /// <summary>Display label e.g. "MA7".</summary>
-    string Label,
-    /// <summary>Brush colour key resolved by the Avalonia host.</summary>
-    MaLineColor Color,
-    /// <summary>Each point = (CenterX, Y) — first slot starts at index Skip.</summary>
-    IReadOnlyList<CandlePoint> Points);
-
 /// <summary>Horizontal-center + Y coordinate on screen.</summary>
 public readonly record struct CandlePoint(double X, double Y);
 

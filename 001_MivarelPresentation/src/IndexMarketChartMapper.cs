@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Mivarel.Application.AppNode;
-using Mivarel.Application.Utils;
 
 namespace Mivarel.Presentation;
 

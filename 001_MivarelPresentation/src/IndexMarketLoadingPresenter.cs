@@ -110,7 +110,7 @@ public static class IndexMarketLoadingPresenter
                 return MinuteLoading;
             return IndexMarketPeriodCatalog.GetDataFamily(periodKind) switch
             {
-                IndexMarketDataFamily.IntradayLine => MinuteLoading,
+                IndexMarketPeriodDataFamily.MinuteSource => MinuteLoading,
                 _ => DailyEmpty
             };
         }

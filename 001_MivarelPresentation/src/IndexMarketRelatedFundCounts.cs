@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Mivarel.Application.Alerting;
 using Mivarel.Application.Funds;
 
 namespace Mivarel.Presentation;

@@ -1,6 +1,5 @@
 using Mivarel.Application.AppNode;
 using Mivarel.Domain;
-using Mivarel.Domain.IndexMarket;
 
 namespace Mivarel.Presentation;
 

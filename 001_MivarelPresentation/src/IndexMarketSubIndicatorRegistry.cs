@@ -44,14 +44,14 @@ public static class IndexMarketSubIndicatorRegistry
             LegendUsesSegments = true,
             Params = ["VolumeMaSlots"],
             MapDaily = ctx => IndexMarketSubChartMapper.MapVolumeBars(
-                ctx.AllBars, ctx.Start, ctx.Count, ctx.Width, ctx.Height, ctx.Slot, ctx.BarWidth, amount: false,
+                ctx.AllBars, ctx.Start, ctx.Count, ctx.Width, ctx.Height, ctx.Slot, ctx.BarWidth, useAmount: false,
                 ctx.Params, ctx.Caches?.Series),
             MapMinute = ctx => IndexMarketSubChartMapper.MapMinuteSessionVolume(
-                ctx.Bars, ctx.Session, ctx.Count, ctx.Height, ctx.BarWidth, amount: false, ctx.Params),
+                ctx.Bars, ctx.Session, ctx.Count, ctx.Height, ctx.BarWidth, useAmount: false, ctx.Params),
             BuildLegend = ctx => IndexMarketChartLegendPresenter.BuildVolumeLegend(
-                ctx.Bars, ctx.AbsoluteIndex, amount: false, ctx.Params, ctx.Caches?.Series),
+                ctx.Bars, ctx.AbsoluteIndex, useAmount: false, ctx.Params, ctx.Caches?.Series),
             BuildLegendSegments = ctx => IndexMarketChartLegendPresenter.BuildVolumeLegendSegments(
-                ctx.Bars, ctx.AbsoluteIndex, amount: false, ctx.Params, ctx.Caches?.Series),
+                ctx.Bars, ctx.AbsoluteIndex, useAmount: false, ctx.Params, ctx.Caches?.Series),
             BuildTipRows = ctx => BuildVolumeTipRows(ctx, amount: false)
         },
         new()
@@ -69,14 +69,14 @@ public static class IndexMarketSubIndicatorRegistry
             LegendUsesSegments = true,
             Params = ["VolumeMaSlots"],
             MapDaily = ctx => IndexMarketSubChartMapper.MapVolumeBars(
-                ctx.AllBars, ctx.Start, ctx.Count, ctx.Width, ctx.Height, ctx.Slot, ctx.BarWidth, amount: true,
+                ctx.AllBars, ctx.Start, ctx.Count, ctx.Width, ctx.Height, ctx.Slot, ctx.BarWidth, useAmount: true,
                 ctx.Params, ctx.Caches?.Series),
             MapMinute = ctx => IndexMarketSubChartMapper.MapMinuteSessionVolume(
-                ctx.Bars, ctx.Session, ctx.Count, ctx.Height, ctx.BarWidth, amount: true, ctx.Params),
+                ctx.Bars, ctx.Session, ctx.Count, ctx.Height, ctx.BarWidth, useAmount: true, ctx.Params),
             BuildLegend = ctx => IndexMarketChartLegendPresenter.BuildVolumeLegend(
-                ctx.Bars, ctx.AbsoluteIndex, amount: true, ctx.Params, ctx.Caches?.Series),
+                ctx.Bars, ctx.AbsoluteIndex, useAmount: true, ctx.Params, ctx.Caches?.Series),
             BuildLegendSegments = ctx => IndexMarketChartLegendPresenter.BuildVolumeLegendSegments(
-                ctx.Bars, ctx.AbsoluteIndex, amount: true, ctx.Params, ctx.Caches?.Series),
+                ctx.Bars, ctx.AbsoluteIndex, useAmount: true, ctx.Params, ctx.Caches?.Series),
             BuildTipRows = ctx => BuildVolumeTipRows(ctx, amount: true)
         },
         new()

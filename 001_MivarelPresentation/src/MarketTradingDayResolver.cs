@@ -89,7 +89,7 @@ public static class MarketTradingDayResolver
 
             var end = anchorText;
             var indexDaily = await appNodeApiClient
-                .GetMarketDailyAsync(accessToken, ShanghaiIndexCode, start, end, dataSource: "index", cancellationToken: cancellationToken)
+                .GetMarketDailyAsync(accessToken, ShanghaiIndexCode, start, end, sinceVersion: 0, cancellationToken: cancellationToken, assetType: "index")
                 .ConfigureAwait(false);
             // Rows for other codes are dropped in case the response mixes codes.
             var indexRows = indexDaily.Items

@@ -1,0 +1,8 @@
+namespace Mivarel.Presentation;
+
+/// <summary>报价推送的最细粒度。</summary>
+public enum IndexMarketQuoteTransportGranularity
+{
+    Minute,
+    Second
+}
