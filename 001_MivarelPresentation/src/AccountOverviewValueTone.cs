@@ -1,6 +1,6 @@
 namespace Mivarel.Presentation;
 
-/// <summary>账户概览数值的涨跌着色。</summary>
+/// <summary>概览数值涨跌着色。</summary>
 public enum AccountOverviewValueTone
 {
     Neutral,

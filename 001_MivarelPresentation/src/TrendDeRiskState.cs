@@ -1,6 +1,6 @@
 namespace Mivarel.Presentation;
 
-/// <summary>大盘中期风控策略的判定结果。</summary>
+/// <summary>大盘中期风控判定状态；结论缺失时为 Unknown。</summary>
 public enum TrendDeRiskState
 {
     Unknown,
