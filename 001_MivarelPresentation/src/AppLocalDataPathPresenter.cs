@@ -49,7 +49,7 @@ public static class AppLocalDataPathPresenter
         // The local data path is built first because it is also the final fallback when no
         // adjacent directory exists.
         ArgumentNullException.ThrowIfNull(fileExists);
-        var localData = CombineUnder(localAppData, "ZENDAVIK", "data");
+        var localData = CombineUnder(localAppData, "MIVAREL88", "data");
         var localUsable = IsUsableNavDataRoot(localData, fileExists);
 
         string? adjacentData = null;

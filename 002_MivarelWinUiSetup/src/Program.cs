@@ -76,7 +76,7 @@ internal static class Program
             return RunUninstallUi();
         }
 
-        Application.Run(new UI.SetupWizardForm(cli));
+        System.Windows.Forms.Application.Run(new UI.SetupWizardForm(cli));
         return 0;
     }
 

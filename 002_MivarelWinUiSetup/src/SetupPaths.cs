@@ -18,7 +18,7 @@ public static class SetupPaths
             var systemDir = Environment.GetFolderPath(Environment.SpecialFolder.System);
             var root = string.IsNullOrWhiteSpace(systemDir) ? null : Path.GetPathRoot(systemDir);
             if (string.IsNullOrWhiteSpace(root))
-                root = Path.GetPathRoot(Environment.SystemDirectory) ?? "C:\\";
+                root = string.IsNullOrWhiteSpace(Environment.SystemDirectory) ? "C:\\" : Path.GetPathRoot(Environment.SystemDirectory) ?? "C:\\";
             return root;
         }
     }

@@ -45,12 +45,12 @@ public static class ShortcutAndUninstall
         ArgumentException.ThrowIfNullOrWhiteSpace(installDir);
         Directory.CreateDirectory(installDir);
 
-        // Source fallback order: the given path, then the running process's executable, then a
-        // copy next to the app base directory. The first one that exists is used.
+        // Source fallback order: the given path, then the running installer's own exe (under Mono
+        // Environment.ProcessPath names the mono binary), then a copy next to the app base directory.
         var source = sourceSetupPath;
         if (string.IsNullOrWhiteSpace(source) || !File.Exists(source))
         {
-            source = Environment.ProcessPath;
+            source = System.Reflection.Assembly.GetEntryAssembly()?.Location ?? Environment.ProcessPath;
         }
         if (string.IsNullOrWhiteSpace(source) || !File.Exists(source))
         {
@@ -469,7 +469,8 @@ public static class ShortcutAndUninstall
         string description,
         string? arguments = null)
     {
-        var shellType = Type.GetTypeFromProgID("WScript.Shell");
+        Type? shellType = null;
+        try { shellType = Type.GetTypeFromProgID("WScript.Shell"); } catch (NotImplementedException) { } // Mono: no COM activation
         // Without WScript.Shell registered, or if the instance cannot be created, no shortcut is
         // written and nothing is reported.
         if (shellType is null)

@@ -227,10 +227,6 @@ internal sealed class SetupWizardForm : Form, ISetupWizardInstallHost
 
         ShowPhase(Phase.Path);
 
-        // The logo bitmap and window icon are re-rendered at the new DPI; the PictureBox itself
-        // keeps its logical size.
-        DpiChanged += (_, _) => ApplyBrandLogo();
-
         // Auto-install starts on Shown rather than in the constructor, so the dialog is visible
         // before any work or owner dialogs appear. Post-install mode only runs together with
         // auto-install.
@@ -301,6 +297,9 @@ internal sealed class SetupWizardForm : Form, ISetupWizardInstallHost
                 break;
         }
     }
+
+    // Mono's Windows Forms has no Control.DeviceDpi: the DPI is read from the form's graphics.
+    private new int DeviceDpi { get { using var g = CreateGraphics(); return (int)Math.Round(g.DpiX); } }
 
     protected override void OnHandleCreated(EventArgs e)
     {
@@ -433,7 +432,6 @@ internal sealed class SetupWizardForm : Form, ISetupWizardInstallHost
         using var dialog = new FolderBrowserDialog
         {
             Description = "选择程序安装目录",
-            UseDescriptionForTitle = true,
             SelectedPath = Directory.Exists(_pathBox.Text) ? _pathBox.Text : SetupPaths.DefaultProgramRoot,
         };
         if (dialog.ShowDialog(this) != DialogResult.OK)
