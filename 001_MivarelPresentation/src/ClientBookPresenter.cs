@@ -37,6 +37,8 @@ public static class ClientBookPresenter
                 stats,
                 account.RiskTolerance,
                 account.OtherProducts,
+                ema: null,
+                policyNews: null,
                 allocation: allocation);
 
             var severity = AccountDiagnosisPresenter.OverallSeverity(conclusions);
@@ -55,7 +57,7 @@ public static class ClientBookPresenter
                     ? account.AccountId.ToString()
                     : account.ClientCode,
                 account.RiskTolerance,
-                RiskPortfolioRecommendationPresenter.ToDisplayName(account.RiskTolerance),
+                account.RiskTolerance.ToDisplayName(),
                 totalAsset,
                 totalAsset.ToString("0.00", CultureInfo.InvariantCulture),
                 severity,
@@ -106,7 +108,7 @@ public static class ClientBookPresenter
         var actor = string.IsNullOrWhiteSpace(auditActor)
             ? ClientBookCopyPresenter.DefaultAuditActor
             : auditActor.Trim();
-        audit.Insert(0, ClientBookCopyPresenter.FormatSetRiskAudit(at, actor, RiskPortfolioRecommendationPresenter.ToDisplayName(risk)));
+        audit.Insert(0, ClientBookCopyPresenter.FormatSetRiskAudit(at, actor, risk.ToDisplayName()));
         // The newest entry sits at index 0, so trimming from index 50 drops the oldest; a 51-entry
         // log loses one line.
         const int auditRetention = 50;
