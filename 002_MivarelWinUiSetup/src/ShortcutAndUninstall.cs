@@ -94,7 +94,8 @@ public static class ShortcutAndUninstall
             CreateShortcut(desktopPath, appPath, installDir, "易天富基金大师");
         }
 
-        if (startMenu)
+        // Mono reports no Programs folder: a relative 基金大师 folder would land in the working directory.
+        if (startMenu && Environment.GetFolderPath(Environment.SpecialFolder.Programs).Length > 0)
         {
             var programsDir = Path.Combine(
                 Environment.GetFolderPath(Environment.SpecialFolder.Programs),
@@ -172,7 +173,7 @@ public static class ShortcutAndUninstall
             DisplayName);
         // 这纯粹是开始菜单快捷方式目录，清不掉不影响卸载生命周期 -> warn 即足够，
         // 不升级为 throw（与程序文件删除不同：那里清不掉 = 升级会复用脏目录）。
-        if (Directory.Exists(programsDir))
+        if (Path.IsPathRooted(programsDir) && Directory.Exists(programsDir))
         {
             try
             {
