@@ -25,7 +25,7 @@ public static class AccountDiagnosisPresenter
 
     public static IReadOnlyList<AccountDiagnosisConclusion> BuildConclusions(
         LegacyAccountOverviewStats? stats,
-        ClientRiskTolerance risk = ClientRiskTolerance.None,
+        ClientRiskTolerance risk = ClientRiskTolerance.Unspecified,
         IReadOnlyList<LegacyOtherProductHolding>? otherProducts = null,
         MarketEmaConclusionSnapshot? ema = null,
         PolicyNewsSnapshot? policyNews = null,
@@ -228,7 +228,7 @@ public static class AccountDiagnosisPresenter
             : Array.Empty<AccountDiagnosisRelatedFund>();
 
         // 4) 风险类型匹配
-        if (risk != ClientRiskTolerance.None && total > 0m)
+        if (risk != ClientRiskTolerance.Unspecified && total > 0m)
         {
             var target = RiskPortfolioRecommendationPresenter.ResolveTarget(risk);
             var name = RiskPortfolioRecommendationPresenter.ToDisplayName(risk);

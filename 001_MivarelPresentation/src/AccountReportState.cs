@@ -51,7 +51,7 @@ public sealed record AccountReportState(
     bool HideValuationFullRedeem = true,
     IReadOnlyList<AccountDiagnosisConclusion>? DiagnosisConclusions = null,
     AccountDiagnosisSeverity DiagnosisOverallSeverity = AccountDiagnosisSeverity.Warn,
-    ClientRiskTolerance RiskTolerance = ClientRiskTolerance.Unset,
+    ClientRiskTolerance RiskTolerance = ClientRiskTolerance.Unspecified,
     string RiskDisplayName = "未设置",
     RiskPortfolioRecommendation? Recommendation = null,
     IReadOnlyList<LegacyOtherProductHolding>? OtherProducts = null,

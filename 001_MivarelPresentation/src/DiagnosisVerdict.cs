@@ -138,7 +138,7 @@ public static class DiagnosisVerdictPresenter
     {
         string level = RiskToleranceOptionPresenter.ToLabel(risk);
         // For an unset risk level the liquidity flag is ignored.
-        if (risk == ClientRiskTolerance.Unset)
+        if (risk == ClientRiskTolerance.Unspecified)
         {
             return AccountDiagnosisVerdictCopyPresenter.FormatRiskSummaryUnset(level);
         }

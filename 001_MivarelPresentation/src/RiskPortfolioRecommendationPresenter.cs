@@ -17,7 +17,7 @@ public static class RiskPortfolioRecommendationPresenter
         risk switch
         {
             ClientRiskTolerance.Conservative => RiskPortfolioRecommendationCopyPresenter.RiskConservative,
-            ClientRiskTolerance.Steady => RiskPortfolioRecommendationCopyPresenter.RiskSteady,
+            ClientRiskTolerance.Balanced => RiskPortfolioRecommendationCopyPresenter.RiskSteady,
             ClientRiskTolerance.Aggressive => RiskPortfolioRecommendationCopyPresenter.RiskAggressive,
             _ => RiskPortfolioRecommendationCopyPresenter.RiskUnset,
         };
@@ -40,7 +40,7 @@ public static class RiskPortfolioRecommendationPresenter
                 100m,
                 0m,
                 RiskPortfolioRecommendationCopyPresenter.SummaryConservative),
-            ClientRiskTolerance.Steady => new RiskPortfolioTarget(
+            ClientRiskTolerance.Balanced => new RiskPortfolioTarget(
                 risk,
                 30m,
                 60m,
@@ -79,7 +79,7 @@ public static class RiskPortfolioRecommendationPresenter
                 new RiskModelSleeve(RiskPortfolioRecommendationCopyPresenter.RoleRateBond, 40m, "003376", RiskPortfolioRecommendationCopyPresenter.SampleGfCgb710),
                 new RiskModelSleeve(RiskPortfolioRecommendationCopyPresenter.RoleCreditEnhance, 20m, "110017", RiskPortfolioRecommendationCopyPresenter.SampleEfundEnhanceBond)
             ],
-            ClientRiskTolerance.Steady => BuildSleeves(
+            ClientRiskTolerance.Balanced => BuildSleeves(
                 new RiskModelSleeve(RiskPortfolioRecommendationCopyPresenter.RoleMoney, 15m, "000198", RiskPortfolioRecommendationCopyPresenter.SampleTianhongYuebao),
                 new RiskModelSleeve(RiskPortfolioRecommendationCopyPresenter.RoleFixedPlus, 35m, "110027", RiskPortfolioRecommendationCopyPresenter.SampleEfundAnxinBond),
                 50m),
@@ -238,7 +238,7 @@ public static class RiskPortfolioRecommendationPresenter
         // The branches are exclusive. Unset gets only the set-profile prompt, an empty account
         // gets only the opening plan, and only a funded account gets the band checks and the QDII
         // cap.
-        if (risk == ClientRiskTolerance.Unset)
+        if (risk == ClientRiskTolerance.Unspecified)
         {
             adj.Add(new RiskPortfolioAdjustment(
                 RiskPortfolioRecommendationCopyPresenter.ActionSetProfile,

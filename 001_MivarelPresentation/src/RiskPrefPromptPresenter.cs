@@ -27,7 +27,7 @@ public static class RiskPrefPromptPresenter
     /// 未设置风险偏好且处于指定报告页时提示。
     /// </summary>
     public static bool ShouldPrompt(ClientRiskTolerance risk, AccountReportPageKind pageKind) =>
-        risk == ClientRiskTolerance.Unset &&
+        risk == ClientRiskTolerance.Unspecified &&
         pageKind is AccountReportPageKind.Assets or AccountReportPageKind.Nav;
 }
 

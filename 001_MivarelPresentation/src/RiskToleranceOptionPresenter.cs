@@ -19,7 +19,7 @@ public static class RiskToleranceOptionPresenter
     public static string ToLabel(ClientRiskTolerance risk) => risk switch
     {
         ClientRiskTolerance.Conservative => RiskPortfolioRecommendationCopyPresenter.RiskConservative,
-        ClientRiskTolerance.Steady => RiskPortfolioRecommendationCopyPresenter.RiskSteady,
+        ClientRiskTolerance.Balanced => RiskPortfolioRecommendationCopyPresenter.RiskSteady,
         ClientRiskTolerance.Aggressive => RiskPortfolioRecommendationCopyPresenter.RiskAggressive,
         _ => RiskPortfolioRecommendationCopyPresenter.RiskUnset,
     };
@@ -28,7 +28,7 @@ public static class RiskToleranceOptionPresenter
     public static IReadOnlyList<RiskToleranceOption> Options { get; } =
     [
         new(ClientRiskTolerance.Conservative, ToLabel(ClientRiskTolerance.Conservative)),
-        new(ClientRiskTolerance.Steady, ToLabel(ClientRiskTolerance.Steady)),
+        new(ClientRiskTolerance.Balanced, ToLabel(ClientRiskTolerance.Balanced)),
         new(ClientRiskTolerance.Aggressive, ToLabel(ClientRiskTolerance.Aggressive)),
     ];
 

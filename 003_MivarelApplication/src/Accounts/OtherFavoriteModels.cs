@@ -3,7 +3,7 @@ using System.Text.Json.Serialization;
 namespace Mivarel.Application.Accounts;
 
 /// <summary>
-/// The values are stored, so 5 through 8 are unused and Other is 9. Do not renumber existing
+/// The values are stored, so 8 is unused and Other is 9. Do not renumber existing
 /// values.
 /// </summary>
 public enum OtherProductKind
@@ -12,6 +12,9 @@ public enum OtherProductKind
     PaperGold = 2,
     CrudeOil = 3,
     Deposit = 4,
+    MoneyMarketFund = 5,
+    ExchangeTraded = 6,
+    Option = 7,
     Other = 9,
 }
 
