@@ -43,7 +43,7 @@ public sealed class AccountAssetsPresenter
         // stored total.
         var snapshot = legacyStats is not null
             ? new AccountSnapshot(
-                "legacy-accountdata",
+                TraceId: "legacy-accountdata",
                 TotalAsset: localFunds,
                 AvailableCash: localCash,
                 TotalProfit: legacyStats.TotalProfit,
@@ -51,7 +51,7 @@ public sealed class AccountAssetsPresenter
                 SnapshotVersion: "legacy")
             : readModel?.Snapshot is { } remote
                 ? remote with { TotalAsset = Math.Max(0m, remote.TotalAsset), AvailableCash = Math.Max(0m, remote.AvailableCash) }
-                : new AccountSnapshot(string.Empty, TotalAsset: 0m, AvailableCash: 0m, TotalProfit: 0m, UpdatedAt: string.Empty, SnapshotVersion: string.Empty);
+                : new AccountSnapshot(TraceId: string.Empty, TotalAsset: 0m, AvailableCash: 0m, TotalProfit: 0m, UpdatedAt: string.Empty, SnapshotVersion: string.Empty);
 
         // Positions are only built for the two holdings page kinds; the flow pages skip the
         // catalog lookups entirely.
@@ -119,47 +119,47 @@ public sealed class AccountAssetsPresenter
 
         return new AccountAssetsState(
             IsLoggedIn: session.IsLoggedIn,
-            SessionLabel: AccountStatusCopyPresenter.ResolveSessionLabel(session.IsLoggedIn, false),
+            LoginStatusText: AccountStatusCopyPresenter.ResolveSessionLabel(session.IsLoggedIn, false),
             IsRefreshInProgress: isRefreshInProgress,
             UserName: session.UserName,
             UserId: session.UserId,
             LoginId: session.LoginId,
             ConnectionText: session.ConnectionText,
-            HasCachedSnapshot: hasSnapshot,
+            HasRemoteSnapshot: hasSnapshot,
             SnapshotVersion: snapshot.SnapshotVersion,
             SnapshotUpdatedAt: snapshot.UpdatedAt,
             TotalAsset: snapshot.TotalAsset,
             AvailableCash: snapshot.AvailableCash,
             TotalProfit: snapshot.TotalProfit,
-            HoldingsCount: holdingsCount,
-            TransactionsCount: allTransactions.Count,
+            PositionCount: holdingsCount,
+            TransactionCount: allTransactions.Count,
             Positions: positions,
             Transactions: deals,
-            PageHintText: resolvedHintText,
+            HintText: resolvedHintText,
             RefreshStatusText: resolvedRefreshStatusText,
             RealtimeModeText: resolvedRealtimeModeText,
             PageKind: pageKind,
-            PageTitleText: pageTitle,
-            PageSubtitleText: pageSub,
-            ShowHoldingsMetricsColumns: pageKind is AccountAssetsPageKind.Holdings or AccountAssetsPageKind.HistoryHoldings,
+            PageTitle: pageTitle,
+            PageSubtitle: pageSub,
+            ShowHistoryToolbar: pageKind == AccountAssetsPageKind.HistoryHoldings,
             HistoryAsOfDate: historyAsOfDate,
             HistoryAsOfPickerPrefill: historyAsOfPickerPrefill,
             HistoryHideRedeem: historyHideRedeem,
-            ShowOpsToolbar: AccountAssetsFlowOpsToolbarPresenter.ShowOpsToolbar(pageKind),
-            ShowTradeFilters: AccountAssetsFlowOpsToolbarPresenter.ShowTradeFilters(pageKind),
-            TradeFlowFundCodeFilter: tradeFlowFilter.FundCodeFilter ?? string.Empty,
-            TradeFlowHideDividendSplit: tradeFlowFilter.HideDividendSplit,
-            TradeFlowHideCashDeals: tradeFlowFilter.HideCashDeals,
+            ShowFlowOpsToolbar: AccountAssetsFlowOpsToolbarPresenter.ShowOpsToolbar(pageKind),
+            ShowTradeFlowFilters: AccountAssetsFlowOpsToolbarPresenter.ShowTradeFilters(pageKind),
+            TradeFundFilter: tradeFlowFilter.FundCodeFilter ?? string.Empty,
+            TradeHideDividendSplit: tradeFlowFilter.HideDividendSplit,
+            TradeHideCash: tradeFlowFilter.HideCashDeals,
             HoldingsHideZeroShare: holdingsHideZeroShare,
-            HasLegacySummary: isHoldingsPage,
-            LegacyTotalAsset: legacyStats is not null ? localFunds : Math.Max(0m, snapshot.TotalAsset),
-            LegacyMarketValue: legacyStats is not null ? localMarket : 0m,
-            LegacyTotalDividend: legacyStats?.TotalDividend ?? 0m,
-            LegacyTotalProfit: legacyStats?.TotalProfit ?? snapshot.TotalProfit,
-            LegacyTotalCost: legacyStats?.TotalCost ?? 0m,
-            LegacyCashBalance: legacyStats is not null ? localCash : Math.Max(0m, snapshot.AvailableCash),
-            LegacyTotalRedeem: legacyStats?.TotalRedeem ?? 0m,
-            LegacyTotalProfitRatePercent: legacyStats?.TotalProfitRatePercent);
+            ShowHoldingsReportBar: isHoldingsPage,
+            ReportBarTotalAsset: legacyStats is not null ? localFunds : Math.Max(0m, snapshot.TotalAsset),
+            ReportBarFundMarketValue: legacyStats is not null ? localMarket : 0m,
+            ReportBarTotalDividend: legacyStats?.TotalDividend ?? 0m,
+            ReportBarTotalProfit: legacyStats?.TotalProfit ?? snapshot.TotalProfit,
+            ReportBarTotalCost: legacyStats?.TotalCost ?? 0m,
+            ReportBarCashBalance: legacyStats is not null ? localCash : Math.Max(0m, snapshot.AvailableCash),
+            ReportBarTotalRedeem: legacyStats?.TotalRedeem ?? 0m,
+            ReportBarTotalProfitRatePercent: legacyStats?.TotalProfitRatePercent);
     }
 
     /// <summary>
@@ -281,7 +281,7 @@ public sealed class AccountAssetsPresenter
             MarketValue: h.MarketValue,
             ProfitLoss: h.ProfitLoss,
             UpdatedAt: updatedAt,
-            NavUnit: h.UnitNav > 0m ? h.UnitNav : null,
+            UnitNav: h.UnitNav > 0m ? h.UnitNav : null,
             TotalInvest: h.TotalInvest,
             NavChangePct: h.NavChangePct,
             DayProfit: h.DayProfit,
@@ -318,7 +318,7 @@ public sealed class AccountAssetsPresenter
         => cmp is null
             ? null
             : new AccountHoldingPeriodCmpItem(
-                AssetProfitLoss: cmp.Profit,
+                Profit: cmp.Profit,
                 AssetReturnPct: cmp.AssetReturnPct,
                 MarketReturnPct: cmp.MarketReturnPct);
 

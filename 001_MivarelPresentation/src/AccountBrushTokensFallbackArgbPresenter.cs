@@ -1,4 +1,3 @@
-using Mivarel.Application.Presentation;
 using Mivarel.Application.Ui;
 
 namespace Mivarel.Presentation;

@@ -1,6 +1,4 @@
 using Mivarel.Application.Accounts;
-using Mivarel.Application.Main;
-using Mivarel.Application.Presentation;
 
 namespace Mivarel.Presentation;
 

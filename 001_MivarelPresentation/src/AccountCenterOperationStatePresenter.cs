@@ -112,16 +112,16 @@ public static class AccountCenterOperationStatePresenter
     }
 
     /// <summary>
-    /// Remote failure passes savedLocalPreferences true because the local save has already
+    /// Remote failure passes isRemoteSyncFailure true because the local save has already
     /// happened. It has no isRetry and sets no mid-status.
     /// </summary>
     public static AccountCenterOperationStatePlan BuildSavePreferencesRemoteFailure(AccountFailureFeedback feedback)
     {
         ArgumentNullException.ThrowIfNull(feedback);
         return new AccountCenterOperationStatePlan(
-            AccountCenterOperationTextHelper.BuildSavePreferencesFailureHintText(feedback, savedLocalPreferences: true),
+            AccountCenterOperationTextHelper.BuildSavePreferencesFailureHintText(feedback, isRemoteSyncFailure: true),
             AccountCenterRetryKind.SavePreferences,
-            AccountCenterOperationTextHelper.BuildSavePreferencesFailureDetail(feedback, savedLocalPreferences: true),
+            AccountCenterOperationTextHelper.BuildSavePreferencesFailureDetail(feedback, isRemoteSyncFailure: true),
             AccountOperationStatusTone.Error,
             AccountCenterOperationTextHelper.BuildFailureRetryHint(feedback));
     }
@@ -139,16 +139,16 @@ public static class AccountCenterOperationStatePresenter
     }
 
     /// <summary>
-    /// savedLocalPreferences is false here, unlike the remote failure path, so the texts do not
+    /// isRemoteSyncFailure is false here, unlike the remote failure path, so the texts do not
     /// claim a local save.
     /// </summary>
     public static AccountCenterOperationStatePlan BuildSavePreferencesFailure(AccountFailureFeedback feedback, bool isRetry)
     {
         ArgumentNullException.ThrowIfNull(feedback);
         return new AccountCenterOperationStatePlan(
-            AccountCenterOperationTextHelper.BuildSavePreferencesFailureHintText(feedback, savedLocalPreferences: false),
+            AccountCenterOperationTextHelper.BuildSavePreferencesFailureHintText(feedback, isRemoteSyncFailure: false),
             AccountCenterRetryKind.SavePreferences,
-            AccountCenterOperationTextHelper.BuildSavePreferencesFailureDetail(feedback, savedLocalPreferences: false),
+            AccountCenterOperationTextHelper.BuildSavePreferencesFailureDetail(feedback, isRemoteSyncFailure: false),
             AccountOperationStatusTone.Error,
             AccountCenterOperationTextHelper.BuildFailureRetryHint(feedback),
             isRetry

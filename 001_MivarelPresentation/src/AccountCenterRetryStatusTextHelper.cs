@@ -29,7 +29,7 @@ public static class AccountCenterRetryStatusTextHelper
         var reason = AccountCenterOperationTextHelper.BuildRetryLoginMissingRequestReason();
         // retry is fixed to true because this path only arises from a retry attempt.
         var detail = AccountCenterOperationTextHelper.BuildRetryFailureDetail(
-            retry: true,
+            isRetry: true,
             retryKind: AccountCenterRetryKind.Login,
             detail: reason);
         var midStatus = AccountCenterOperationTextHelper.BuildRetryFailureMidStatus(

@@ -1,5 +1,3 @@
-using Mivarel.Application.Presentation;
-
 namespace Mivarel.Presentation;
 
 public static class AccountCenterSpecialTabPresenter

@@ -62,8 +62,8 @@ public static class AccountDiagnosisPresenter
                 AccountDiagnosisSeverity.Warn,
                 AccountDiagnosisCopyPresenter.TotalAssetEmptyTitle,
                 AccountDiagnosisCopyPresenter.TotalAssetEmptyAdvice,
-                actionKind: AccountDiagnosisActionKind.RefreshAccount,
-                actionLabel: "同步账户"));
+                ActionKind: AccountDiagnosisActionKind.RefreshAccount,
+                ActionLabel: "同步账户"));
         }
         else if (cashPct < CashLowWarnPct && fundPct > 90m)
         {
@@ -72,8 +72,8 @@ public static class AccountDiagnosisPresenter
                 AccountDiagnosisSeverity.Warn,
                 AccountDiagnosisCopyPresenter.FormatCashLowTitle(FormatPct(cashPct)),
                 AccountDiagnosisCopyPresenter.CashLowAdvice,
-                actionKind: AccountDiagnosisActionKind.ViewPortfolio,
-                actionLabel: "查看组合"));
+                ActionKind: AccountDiagnosisActionKind.ViewPortfolio,
+                ActionLabel: "查看组合"));
         }
         else if (cashPct >= 60m)
         {
@@ -82,8 +82,8 @@ public static class AccountDiagnosisPresenter
                 AccountDiagnosisSeverity.Warn,
                 AccountDiagnosisCopyPresenter.FormatCashHighTitle(FormatPct(cashPct)),
                 AccountDiagnosisCopyPresenter.CashHighAdvice,
-                actionKind: AccountDiagnosisActionKind.ViewPortfolio,
-                actionLabel: "查看组合"));
+                ActionKind: AccountDiagnosisActionKind.ViewPortfolio,
+                ActionLabel: "查看组合"));
         }
         else
         {
@@ -92,8 +92,8 @@ public static class AccountDiagnosisPresenter
                 AccountDiagnosisSeverity.Ok,
                 AccountDiagnosisCopyPresenter.FormatStructureOkTitle(FormatPct(cashPct), FormatPct(fundPct)),
                 AccountDiagnosisCopyPresenter.StructureOkAdvice,
-                actionKind: AccountDiagnosisActionKind.ViewDetail,
-                actionLabel: "展开依据"));
+                ActionKind: AccountDiagnosisActionKind.ViewDetail,
+                ActionLabel: "展开依据"));
         }
 
         // 2) 集中度（Top1、HHI，取自 AccountAllocation.Concentration）
@@ -104,8 +104,8 @@ public static class AccountDiagnosisPresenter
                 AccountDiagnosisSeverity.Warn,
                 AccountDiagnosisCopyPresenter.NoFundHoldingTitle,
                 AccountDiagnosisCopyPresenter.NoFundHoldingAdvice,
-                actionKind: AccountDiagnosisActionKind.ViewPortfolio,
-                actionLabel: "查看组合"));
+                ActionKind: AccountDiagnosisActionKind.ViewPortfolio,
+                ActionLabel: "查看组合"));
         }
         else if (allocation is null)
         {
@@ -144,10 +144,10 @@ public static class AccountDiagnosisPresenter
                         FormatPct(conc.Top1PctOfWealth),
                         n),
                     adviceConc,
-                    relatedFunds: topLine,
-                    actionKind: AccountDiagnosisActionKind.DrillDownFund,
-                    actionPayload: new AccountDiagnosisActionPayload(FundCode: conc.Top1FundCode),
-                    actionLabel: "查看持仓"));
+                    RelatedFunds: topLine,
+                    ActionKind: AccountDiagnosisActionKind.DrillDownFund,
+                    ActionPayload: new AccountDiagnosisActionPayload(FundCode: conc.Top1FundCode),
+                    ActionLabel: "查看持仓"));
             }
             else if (conc.Top1PctOfWealth >= Top1WarnPct || conc.Hhi >= HhiWarn)
             {
@@ -159,10 +159,10 @@ public static class AccountDiagnosisPresenter
                         FormatPct(conc.Top1PctOfWealth),
                         n),
                     adviceConc,
-                    relatedFunds: topLine,
-                    actionKind: AccountDiagnosisActionKind.DrillDownFund,
-                    actionPayload: new AccountDiagnosisActionPayload(FundCode: conc.Top1FundCode),
-                    actionLabel: "查看持仓"));
+                    RelatedFunds: topLine,
+                    ActionKind: AccountDiagnosisActionKind.DrillDownFund,
+                    ActionPayload: new AccountDiagnosisActionPayload(FundCode: conc.Top1FundCode),
+                    ActionLabel: "查看持仓"));
             }
             else
             {
@@ -171,8 +171,8 @@ public static class AccountDiagnosisPresenter
                     AccountDiagnosisSeverity.Ok,
                     AccountDiagnosisCopyPresenter.FormatConcentrationOkTitle(holdingCount, FormatPct(conc.Top1PctOfWealth)),
                     AccountDiagnosisCopyPresenter.ConcentrationOkAdvice,
-                    actionKind: AccountDiagnosisActionKind.ViewDetail,
-                    actionLabel: "展开依据"));
+                    ActionKind: AccountDiagnosisActionKind.ViewDetail,
+                    ActionLabel: "展开依据"));
             }
         }
 
@@ -195,9 +195,9 @@ public static class AccountDiagnosisPresenter
                 AccountDiagnosisSeverity.Alert,
                 AccountDiagnosisCopyPresenter.FormatMaxDrawdownTitle(FormatPct(drawdownPct.Value)),
                 AccountDiagnosisCopyPresenter.DrawdownAlertAdvice,
-                actionKind: AccountDiagnosisActionKind.ReduceExposure,
-                actionPayload: new AccountDiagnosisActionPayload(null, null, null, null, null, "equity-sell"),
-                actionLabel: "查看调整建议"));
+                ActionKind: AccountDiagnosisActionKind.ReduceExposure,
+                ActionPayload: new AccountDiagnosisActionPayload(null, null, null, null, null, "equity-sell"),
+                ActionLabel: "查看调整建议"));
         }
         else if (drawdownPct.Value >= MaxDrawdownWarnPct)
         {
@@ -206,9 +206,9 @@ public static class AccountDiagnosisPresenter
                 AccountDiagnosisSeverity.Warn,
                 AccountDiagnosisCopyPresenter.FormatMaxDrawdownTitle(FormatPct(drawdownPct.Value)),
                 AccountDiagnosisCopyPresenter.DrawdownWarnAdvice,
-                actionKind: AccountDiagnosisActionKind.ReduceExposure,
-                actionPayload: new AccountDiagnosisActionPayload(null, null, null, null, null, "equity-sell"),
-                actionLabel: "查看调整建议"));
+                ActionKind: AccountDiagnosisActionKind.ReduceExposure,
+                ActionPayload: new AccountDiagnosisActionPayload(null, null, null, null, null, "equity-sell"),
+                ActionLabel: "查看调整建议"));
         }
         else
         {
@@ -217,8 +217,8 @@ public static class AccountDiagnosisPresenter
                 AccountDiagnosisSeverity.Ok,
                 AccountDiagnosisCopyPresenter.FormatMaxDrawdownTitle(FormatPct(drawdownPct.Value)),
                 AccountDiagnosisCopyPresenter.DrawdownOkAdvice,
-                actionKind: AccountDiagnosisActionKind.ViewDetail,
-                actionLabel: "展开依据"));
+                ActionKind: AccountDiagnosisActionKind.ViewDetail,
+                ActionLabel: "展开依据"));
         }
 
         // This is computed once and reused by every risk-fit branch. It is empty when there are no
@@ -281,10 +281,10 @@ public static class AccountDiagnosisPresenter
                             FormatPct(accHi),
                             FormatPct(lo),
                             FormatPct(hi))),
-                        relatedFunds: holdingSlice,
-                        actionKind: AccountDiagnosisActionKind.ChangeRiskProfile,
-                        actionPayload: new AccountDiagnosisActionPayload(RiskToleranceOverride: risk),
-                        actionLabel: "设置风险类型"));
+                        RelatedFunds: holdingSlice,
+                        ActionKind: AccountDiagnosisActionKind.ChangeRiskProfile,
+                        ActionPayload: new AccountDiagnosisActionPayload(TargetRisk: risk),
+                        ActionLabel: "设置风险类型"));
                 }
                 else if (accHi < lo - tol)
                 {
@@ -297,10 +297,10 @@ public static class AccountDiagnosisPresenter
                             FormatPct(accHi),
                             FormatPct(lo),
                             FormatPct(hi))),
-                        relatedFunds: holdingSlice,
-                        actionKind: AccountDiagnosisActionKind.ChangeRiskProfile,
-                        actionPayload: new AccountDiagnosisActionPayload(RiskToleranceOverride: risk),
-                        actionLabel: "设置风险类型"));
+                        RelatedFunds: holdingSlice,
+                        ActionKind: AccountDiagnosisActionKind.ChangeRiskProfile,
+                        ActionPayload: new AccountDiagnosisActionPayload(TargetRisk: risk),
+                        ActionLabel: "设置风险类型"));
                 }
                 else if (accHi - accLo > 30m)
                 {
@@ -310,7 +310,7 @@ public static class AccountDiagnosisPresenter
                         AppendMajorHoldings(AccountDiagnosisCopyPresenter.RiskRangeTooWideAdvice),
                         holdingSlice,
                         actionKind: AccountDiagnosisActionKind.ChangeRiskProfile,
-                        actionPayload: new AccountDiagnosisActionPayload(RiskToleranceOverride: risk),
+                        actionPayload: new AccountDiagnosisActionPayload(TargetRisk: risk),
                         actionLabel: "设置风险类型"));
                 }
                 else
@@ -324,8 +324,8 @@ public static class AccountDiagnosisPresenter
                             FormatPct(accHi),
                             FormatPct(lo),
                             FormatPct(hi)),
-                        actionKind: AccountDiagnosisActionKind.ViewDetail,
-                        actionLabel: "展开依据"));
+                        ActionKind: AccountDiagnosisActionKind.ViewDetail,
+                        ActionLabel: "展开依据"));
                 }
             }
         }
@@ -356,9 +356,9 @@ public static class AccountDiagnosisPresenter
                 conservative ? AccountDiagnosisSeverity.Alert : AccountDiagnosisSeverity.Ok,
                 AccountDiagnosisCopyPresenter.FormatOtherProductsTitle(FormatMoney(otherMv), FormatMoney(moneyMv)),
                 conservative ? AccountDiagnosisCopyPresenter.OtherConservativeAdvice : AccountDiagnosisCopyPresenter.OtherOkAdvice,
-                actionKind: conservative ? AccountDiagnosisActionKind.ChangeRiskProfile : AccountDiagnosisActionKind.ViewDetail,
-                actionPayload: conservative ? new AccountDiagnosisActionPayload(RiskToleranceOverride: risk) : null,
-                actionLabel: conservative ? "设置风险类型" : "展开依据"));
+                ActionKind: conservative ? AccountDiagnosisActionKind.ChangeRiskProfile : AccountDiagnosisActionKind.ViewDetail,
+                ActionPayload: conservative ? new AccountDiagnosisActionPayload(TargetRisk: risk) : null,
+                ActionLabel: conservative ? "设置风险类型" : "展开依据"));
         }
 
         if (holdingCount > 0)
@@ -378,7 +378,7 @@ public static class AccountDiagnosisPresenter
                     slice,
                     actionKind: AccountDiagnosisActionKind.FillMissingNav,
                     actionPayload: new AccountDiagnosisActionPayload(
-                        MissingNavFundCodes: slice.Select(f => f.FundCode).ToList()),
+                        FundCodes: slice.Select(f => f.FundCode).ToList()),
                     actionLabel: "刷新净值"));
             }
         }
@@ -395,9 +395,9 @@ public static class AccountDiagnosisPresenter
                 hasSuggestion ? AccountDiagnosisSeverity.Warn : AccountDiagnosisSeverity.Ok,
                 AccountRebalanceCopyPresenter.FormatDiagnosisDirectionSummary(rebalancePlan),
                 string.Empty,
-                actionKind: AccountDiagnosisActionKind.ViewPortfolio,
-                actionPayload: new AccountDiagnosisActionPayload(null, null, null, null, null, "from-diagnosis"),
-                actionLabel: "查看调整建议"));
+                ActionKind: AccountDiagnosisActionKind.ViewPortfolio,
+                ActionPayload: new AccountDiagnosisActionPayload(null, null, null, null, null, "from-diagnosis"),
+                ActionLabel: "查看调整建议"));
         }
 
         // 7) 市场结论
@@ -442,9 +442,9 @@ public static class AccountDiagnosisPresenter
             severity,
             AccountDiagnosisCopyPresenter.FormatMarketTitle(ema.TradeDate, readout.StructureLabel),
             detail,
-            actionKind: AccountDiagnosisActionKind.ViewMarket,
-            actionPayload: new AccountDiagnosisActionPayload(MarketView: "market"),
-            actionLabel: "看市场"));
+            ActionKind: AccountDiagnosisActionKind.ViewMarket,
+            ActionPayload: new AccountDiagnosisActionPayload(SectionTag: "market"),
+            ActionLabel: "看市场"));
     }
 
     public static AccountDiagnosisSeverity OverallSeverity(IReadOnlyList<AccountDiagnosisConclusion> conclusions)
@@ -475,7 +475,7 @@ public static class AccountDiagnosisPresenter
         AccountDiagnosisActionPayload? actionPayload = null,
         string actionLabel = "同步账户") =>
         new(dimension, AccountDiagnosisSeverity.Warn, title, advice,
-            isDataGap: true, relatedFunds,
+            IsDataGap: true, relatedFunds,
             actionKind, actionPayload, actionLabel);
 
     /// <summary>

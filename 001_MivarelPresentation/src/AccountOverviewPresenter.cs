@@ -218,25 +218,25 @@ public sealed class AccountOverviewPresenter
             : ToneBySigned(dailyCmp.ProfitDelta, true);
 
         return new AccountOverviewState(
-            AccountName: accountName,
-            StatusText: statusText,
-            HintText: hintText,
-            IsRefreshInProgress: isRefreshInProgress,
-            RefreshStatusText: refreshStatusText,
-            TodayAmountText: todayAmountText,
-            TodayProfitText: todayProfitText,
-            TodayRateText: todayRateText,
-            TodayTone: todayTone,
-            OverviewRows: overviewRows,
-            TodayOverviewRows: todayOverviewRows,
-            PreviousOverviewRows: previousOverviewRows,
-            IncreaseValueRows: increaseValueRows,
-            OverviewAllocations: overviewAllocations,
-            TypeAllocation: typeAllocation,
-            ConfigAllocation: configAllocation.Slices,
-            ConfigEquityRangeText: configAllocation.EquityRangeText,
-            ConfigCoverageHintText: configAllocation.CoverageHintText,
-            ConfigConcentrationNoteText: configAllocation.ConcentrationNoteText);
+            accountNameText: accountName,
+            statDateText: statusText,
+            hintText: hintText,
+            isRefreshInProgress: isRefreshInProgress,
+            refreshStatusText: refreshStatusText,
+            heroTotalAssetText: todayAmountText,
+            heroDayProfitText: todayProfitText,
+            heroDayRateText: todayRateText,
+            heroDayTone: todayTone,
+            assetRows: overviewRows,
+            dailyCurrentRows: todayOverviewRows,
+            dailyPreviousRows: previousOverviewRows,
+            periodRows: increaseValueRows,
+            allocationSlices: overviewAllocations,
+            typeAllocationSlices: typeAllocation,
+            configAllocationSlices: configAllocation.Slices,
+            equityRangeText: configAllocation.EquityRangeText,
+            coverageHintText: configAllocation.CoverageHintText,
+            concentrationNoteText: configAllocation.ConcentrationNoteText);
     }
 
     /// <summary>

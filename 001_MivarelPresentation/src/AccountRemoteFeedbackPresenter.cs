@@ -41,7 +41,7 @@ public sealed class AccountRemoteFeedbackPresenter
             return new AccountFailureFeedback(
                 AccountRemoteFailureCopyPresenter.ReasonTimeout,
                 AccountRemoteFailureCopyPresenter.RecoveryTimeout,
-                routeOff: false,
+                RequireRelogin: false,
                 AccountFailureKind.Timeout);
         }
 
@@ -54,7 +54,7 @@ public sealed class AccountRemoteFeedbackPresenter
                 return new AccountFailureFeedback(
                     AccountRemoteFailureCopyPresenter.ReasonNetwork,
                     AccountRemoteFailureCopyPresenter.RecoveryNetwork,
-                    routeOff: false,
+                    RequireRelogin: false,
                     AccountFailureKind.Network);
             }
 
@@ -66,27 +66,27 @@ public sealed class AccountRemoteFeedbackPresenter
                 408 => new AccountFailureFeedback(
                     AccountRemoteFailureCopyPresenter.ReasonTimeout408,
                     AccountRemoteFailureCopyPresenter.RecoveryTimeout,
-                    routeOff: false,
+                    RequireRelogin: false,
                     AccountFailureKind.Timeout),
                 401 => new AccountFailureFeedback(
                     AccountRemoteFailureCopyPresenter.ReasonUnauthorized,
                     AccountRemoteFailureCopyPresenter.RecoveryUnauthorized,
-                    routeOff: true,
+                    RequireRelogin: true,
                     AccountFailureKind.Unauthorized),
                 429 => new AccountFailureFeedback(
                     AccountRemoteFailureCopyPresenter.ReasonTooMany,
                     AccountRemoteFailureCopyPresenter.RecoveryTooMany,
-                    routeOff: false,
+                    RequireRelogin: false,
                     AccountFailureKind.TooManyRequests),
                 >= 500 => new AccountFailureFeedback(
                     AccountRemoteFailureCopyPresenter.ReasonServer(code),
                     AccountRemoteFailureCopyPresenter.RecoveryServer,
-                    routeOff: false,
+                    RequireRelogin: false,
                     AccountFailureKind.ServerError),
                 _ => new AccountFailureFeedback(
                     AccountRemoteFailureCopyPresenter.ReasonClient(code),
                     AccountRemoteFailureCopyPresenter.RecoveryClient,
-                    routeOff: false,
+                    RequireRelogin: false,
                     AccountFailureKind.ClientError)
             };
         }
@@ -99,7 +99,7 @@ public sealed class AccountRemoteFeedbackPresenter
         return new AccountFailureFeedback(
             reason,
             AccountRemoteFailureCopyPresenter.RecoveryUnknown,
-            routeOff: false,
+            RequireRelogin: false,
             AccountFailureKind.Unknown);
     }
 

@@ -1,5 +1,3 @@
-using Mivarel.Application.Presentation;
-
 namespace Mivarel.Presentation;
 
 /// <summary>交易流水筛选（Account 侧）。</summary>

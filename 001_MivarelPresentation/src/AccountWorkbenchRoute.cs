@@ -1,5 +1,3 @@
-using Mivarel.Application.Portfolio;
-
 namespace Mivarel.Presentation;
 
 /// <summary>

@@ -37,8 +37,8 @@ public static class ClientBookPresenter
                 stats,
                 account.RiskTolerance,
                 account.OtherProducts,
-                familyOverview: null,
-                degradedSources: null,
+                ema: null,
+                policyNews: null,
                 allocation: allocation);
 
             var severity = AccountDiagnosisPresenter.OverallSeverity(conclusions);

@@ -42,7 +42,7 @@ public static class DiagnosisSparklinePresenter
         }
 
         var index = AccountPerformanceAnalyzer.BuildIndexSeries(
-            curve!, markToMarket: true);
+            curve!, fundSide: true);
         if (index.Count == 0)
         {
             return Empty(axis, NoIndexReason);
@@ -81,7 +81,7 @@ public static class DiagnosisSparklinePresenter
         }
 
         var index = AccountPerformanceAnalyzer.BuildIndexSeries(
-            curve!, markToMarket: true);
+            curve!, fundSide: true);
         // Fewer than 20 index points cannot fill a single window.
         if (index.Count < VolWindow)
         {

@@ -13,7 +13,7 @@ public static class RiskPortfolioRecommendationPresenter
     /// <summary>每种权益风格从示例池选取的基金数；池中不足时以占位行提示候选池不足。</summary>
     public const int EquityPerStyle = 3;
 
-    public static string ToDisplayName(ClientRiskTolerance risk) =>
+    public static string ToDisplayName(this ClientRiskTolerance risk) =>
         risk switch
         {
             ClientRiskTolerance.Conservative => RiskPortfolioRecommendationCopyPresenter.RiskConservative,

@@ -1,5 +1,3 @@
-using Mivarel.Application.Common;
-
 namespace Mivarel.Presentation;
 
 /// <summary>

@@ -70,7 +70,7 @@ public static class AccountGridSkeletonSpecBuilder
             bool isStar = StarTitles.Contains(def.Title) || StarTitles.Contains(def.HeaderText);
             if (isStar)
             {
-                cols.Add(new SkeletonColumnSpec(Width: starBudget, IsStar: true, RatioInStar: 1d));
+                cols.Add(new SkeletonColumnSpec(Width: starBudget, IsStar: true, FillRatio: 1d));
                 contentWidth += starBudget;
             }
             else
@@ -78,7 +78,7 @@ public static class AccountGridSkeletonSpecBuilder
                 double w = def.Width > 0 ? def.Width : 80d;
                 // The ratio is indexed by the column position, star columns included, so a star
                 // column skips its slot in the cycle; column 9 reuses ratio 0.48.
-                cols.Add(new SkeletonColumnSpec(Width: w, IsStar: false, RatioInStar: RatioPattern[i % RatioPattern.Length]));
+                cols.Add(new SkeletonColumnSpec(Width: w, IsStar: false, FillRatio: RatioPattern[i % RatioPattern.Length]));
                 contentWidth += w;
             }
         }
