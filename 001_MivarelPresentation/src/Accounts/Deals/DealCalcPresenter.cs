@@ -101,10 +101,10 @@ public static class DealCalcPresenter
                 ToDecimal(purchase.DealFee),
                 ToDecimal(feeRate),
                 NetNav: ToDecimal(netNav),
-                TotalNetNav: 0,
-                ChargeTiming: (int)chargeTiming,
-                FeeRateMode: (int)feeRateMode,
-                DividendMode: (int)dividendMode,
+                RelatedDealId: 0,
+                Data4: (int)chargeTiming,
+                Data5: (int)feeRateMode,
+                Data6: (int)dividendMode,
                 Remark: "认购/申购计算器添加")
         };
 
@@ -139,10 +139,10 @@ public static class DealCalcPresenter
                 ToDecimal(redeem.DealFee),
                 ToDecimal(redeemFeeRatePercent),
                 NetNav: ToDecimal(redeemNav),
-                TotalNetNav: 0,
-                ChargeTiming: 0,
-                FeeRateMode: 0,
-                DividendMode: 0,
+                RelatedDealId: 0,
+                Data4: 0,
+                Data5: 0,
+                Data6: 0,
                 Remark: "认购/申购计算器添加"));
         }
 
@@ -212,10 +212,10 @@ public static class DealCalcPresenter
                 NetNav: costValue > 0 && redeemShare > 0
                     ? costValue / ToDecimal(redeemShare)
                     : ToDecimal(netNav),
-                TotalNetNav: 0,
-                ChargeTiming: 0,
-                FeeRateMode: 0,
-                DividendMode: 0,
+                RelatedDealId: 0,
+                Data4: 0,
+                Data5: 0,
+                Data6: 0,
                 Remark: "赎回计算器添加--平帐用"),
             new(
                 3,
@@ -227,10 +227,10 @@ public static class DealCalcPresenter
                 ToDecimal(fee),
                 ToDecimal(feeRatePercent),
                 NetNav: ToDecimal(netNav),
-                TotalNetNav: 0,
-                ChargeTiming: 0,
-                FeeRateMode: 0,
-                DividendMode: 0,
+                RelatedDealId: 0,
+                Data4: 0,
+                Data5: 0,
+                Data6: 0,
                 Remark: "赎回计算器添加"),
         };
 
@@ -615,10 +615,10 @@ public static class DealCalcPresenter
                 ToDecimal(calc.DealFee),
                 ToDecimal(plan.FeeRate),
                 NetNav: nav,
-                TotalNetNav: 0,
-                ChargeTiming: (int)plan.ChargeTiming,
-                FeeRateMode: (int)plan.FeeRateMode,
-                DividendMode: (int)plan.DividendMode,
+                RelatedDealId: 0,
+                Data4: (int)plan.ChargeTiming,
+                Data5: (int)plan.FeeRateMode,
+                Data6: (int)plan.DividendMode,
                 Remark: "定投计算器添加"));
         }
 
@@ -713,10 +713,10 @@ public static class DealCalcPresenter
                 0,
                 ToDecimal(plan.RedeemFeeRatePercent),
                 NetNav: redeemNav,
-                TotalNetNav: 0,
-                ChargeTiming: 0,
-                FeeRateMode: 0,
-                DividendMode: 0,
+                RelatedDealId: 0,
+                Data4: 0,
+                Data5: 0,
+                Data6: 0,
                 Remark: "定投计算器赎回"),
         };
         return (RunWhatIf(all, code, name, nav, navYmd), null);
@@ -955,10 +955,10 @@ public static class DealCalcPresenter
                     0,
                     0,
                     NetNav: navByDate.TryGetValue(exYmd, out var cashNav) && cashNav > 0 ? cashNav : null,
-                    TotalNetNav: 0,
-                    ChargeTiming: 0,
-                    FeeRateMode: 0,
-                    DividendMode: 0,
+                    RelatedDealId: 0,
+                    Data4: 0,
+                    Data5: 0,
+                    Data6: 0,
                     Remark: "模拟现金分红"));
                 continue;
             }
@@ -987,10 +987,10 @@ public static class DealCalcPresenter
                 0,
                 0,
                 NetNav: invNav,
-                TotalNetNav: 0,
-                ChargeTiming: 0,
-                FeeRateMode: 0,
-                DividendMode: 0,
+                RelatedDealId: 0,
+                Data4: 0,
+                Data5: 0,
+                Data6: 0,
                 Remark: "模拟红利再投"));
             // Reinvested shares count toward every later dividend event.
             runningShare += addShare;
