@@ -47,13 +47,3 @@ public enum DealFeeRateMode
     Percentage = 1,
     FixedAmount = 2
 }
-
-public enum TimerBuyPeriodType
-{
-    /// <summary>
-    /// Month is 0, unlike the other enums here, which start at 1.
-    /// </summary>
-    Month = 0,
-    Week = 1,
-    Day = 2
-}

@@ -1,3 +1,5 @@
+using Mivarel.Application.Accounts;
+
 namespace Mivarel.Presentation.Accounts.Deals;
 
 /// <summary>
