@@ -58,7 +58,7 @@ public class AccountsSessionTests
 
         var anonymous = await new MainStatusPresenter(client).LoadAsync(new MainStatusLoadOptions("zs", " ", "1.0"), CancellationToken.None);
         Assert.False(anonymous.IsLoggedIn);
-        Assert.Equal(["0", "desktop"], issued);
+        Assert.Equal(["0", "desktop"], issued!);
         Assert.DoesNotContain("LoginAsync", fake.Log);
 
         fake.Calls["GetMarketStateAsync"] = _ => throw new HttpRequestException("down");
