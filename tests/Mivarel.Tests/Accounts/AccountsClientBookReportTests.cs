@@ -9,6 +9,25 @@ public class AccountsClientBookReportTests
     private static LegacyAccountFileAccount Account(int id, string name, bool deleted = false) =>
         new(name, id, 0, [], IsDeleted: deleted, RiskTolerance: ClientRiskTolerance.Balanced);
 
+    [Fact]
+    public void ClientBook_SkipsDeletedAccounts_AndSumsAum()
+    {
+        var file = new LegacyAccountFileData(1, [Account(1, "张三"), Account(2, "李四", deleted: true)]);
+
+        var rows = ClientBookPresenter.BuildRows(file,
+            _ => new LegacyAccountOverviewStats("张三", 20240105, 1234.5m, 0m, 1234.5m, 0m, 0m, 0m, 0m, null, []));
+
+        var row = Assert.Single(rows);
+        Assert.Equal("稳健型", row.RiskDisplayName);
+        Assert.True(row.IsDefault);
+        Assert.Equal("1", row.ClientCode);
+        Assert.Equal("1234.50", ClientBookPresenter.BuildSummary(rows).TotalAumText);
+        Assert.Empty(ClientBookPresenter.BuildRows(null));
+
+        var edited = ClientBookPresenter.WithRisk(file.Accounts[0], ClientRiskTolerance.Aggressive, "顾问");
+        Assert.Equal(ClientRiskTolerance.Aggressive, edited.RiskTolerance);
+        Assert.Single(edited.AuditLog!);
+    }
 
     [Fact]
     public void Report_PerformanceNeeds60Days_AndCurveMapsIntoPlotBox()

@@ -9,7 +9,30 @@ public class AccountsDiagnosisTests
     private static LegacyAccountOverviewStats Stats(decimal total) =>
         new("账户一", 20240105, total, 0m, total, 0m, 0m, 0m, 0m, null, []);
 
+    [Fact]
+    public void Diagnosis_WithoutStats_GivesDataGapThenMarket()
+    {
+        var list = AccountDiagnosisPresenter.BuildConclusions(null);
 
+        Assert.Equal(2, list.Count);
+        Assert.Equal(AccountDiagnosisCopyPresenter.NoLocalStatsTitle, list[0].Title);
+        Assert.True(list[0].IsDataGap);
+        Assert.Equal(AccountDiagnosisActionKind.RefreshAccount, list[0].ActionKind);
+        Assert.Equal(AccountDiagnosisCopyPresenter.DimMarket, list[1].Dimension);
+        // Data gaps never raise the overall level, and with nothing else to score it stays Warn.
+        Assert.Equal(AccountDiagnosisSeverity.Warn, AccountDiagnosisPresenter.OverallSeverity(list));
+    }
+
+    [Fact]
+    public void Diagnosis_EmptyTotalAsset_IsWarn()
+    {
+        var list = AccountDiagnosisPresenter.BuildConclusions(Stats(0m));
+
+        var first = list[0];
+        Assert.Equal(AccountDiagnosisCopyPresenter.TotalAssetEmptyTitle, first.Title);
+        Assert.Equal(AccountDiagnosisSeverity.Warn, first.Severity);
+        Assert.False(first.IsDataGap);
+    }
 
     [Fact]
     public void HealthScore_NoStatsCosts60_DrawdownDeductsLinearly()

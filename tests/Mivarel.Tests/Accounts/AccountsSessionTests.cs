@@ -85,4 +85,15 @@ public class AccountsSessionTests
             UserEntitlement.PromptBody(PaidFeature.MarketTrend, "2024-01-05", new DateOnly(2024, 1, 5)));
     }
 
+    [Fact]
+    public void FavoriteList_RemovePlanNeedsASelection()
+    {
+        var noSelection = FavoriteListMutationPresenter.BuildRemovePlan(null, false);
+        Assert.False(noSelection.ShouldMutate);
+        Assert.Null(noSelection.FundCode);
+
+        var remove = FavoriteListMutationPresenter.BuildRemovePlan("000001", true);
+        Assert.True(remove.ShouldMutate);
+        Assert.Equal(AccountShortcutTarget.MoneyFavoriteFunds, remove.RestoreTarget);
+    }
 }
