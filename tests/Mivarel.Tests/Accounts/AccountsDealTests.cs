@@ -1,5 +1,6 @@
 using Mivarel.Application.Accounts;
 using Mivarel.Application.Funds;
+using Mivarel.Presentation;
 using Mivarel.Presentation.Accounts.Deals;
 
 namespace Mivarel.Tests;
@@ -40,6 +41,11 @@ public class AccountsDealTests
         Assert.Equal(0, FundSgshFeeResolver.ResolvePurchase(null, 100, DealChargeTiming.FrontEnd, isMoneyFund: true)!.Rate);
         Assert.Null(FundSgshFeeResolver.ResolvePurchase(null, 100, DealChargeTiming.FrontEnd, false));
         Assert.Null(FundSgshFeeResolver.ParseRateText("详见公告"));
+
+        var account = new LegacyAccountFileAccount("a", 1, 0,
+            [new LegacyAccountDealRecord(2, 1, "000001", 20240101, 1000m, 1000m, 0m, 0m, 1m)]);
+        Assert.Equal(30, AccountHoldingDaysPresenter.Resolve(account, "000001", new DateTime(2024, 1, 31), null));
+        Assert.Equal(int.MaxValue, AccountHoldingDaysPresenter.Resolve(account, "000002", new DateTime(2024, 1, 31), null));
     }
 
     [Fact]
