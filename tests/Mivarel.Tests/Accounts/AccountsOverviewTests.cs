@@ -57,6 +57,7 @@ public class AccountsOverviewTests
         Assert.Equal("000002", holdings.Positions[0].FundCode);
         Assert.True(holdings.Positions[1].IsSummaryRow);
         Assert.False(holdings.ShowHistoryToolbar);
+        Assert.Empty(presenter.Build(Session, readModel with { Positions = [] }).Positions);
 
         var cash = presenter.Build(Session, readModel, pageKind: AccountAssetsPageKind.CashFlow);
         Assert.Empty(cash.Positions);

@@ -68,6 +68,19 @@ public class AccountsSessionTests
     }
 
     [Fact]
+    public void Credentials_ForgettingPasswordClearsItAndAutoLogin()
+    {
+        var existing = new AccountPreferences { Username = "old", AutoLogin = true, Password = "x" };
+
+        var kept = AccountCredentialPersistence.PersistAfterLogin(existing, " zs ", "pw", rememberPassword: true);
+        Assert.Equal(("zs", "pw", true), (kept.Username, kept.Password, kept.AutoLogin));
+        Assert.Equal(["zs", "old"], kept.RecentUsernames);
+
+        var forgotten = AccountCredentialPersistence.PersistAfterLogin(existing, "zs", "pw", rememberPassword: false, autoLogin: true);
+        Assert.Equal(("", false), (forgotten.Password, forgotten.AutoLogin));
+    }
+
+    [Fact]
     public void Entitlement_LoggedOutOrUnpaidSessionIsRefused()
     {
         var presenter = new AccountSessionPresenter();
