@@ -1,9 +1,11 @@
+using Mivarel.Application;
+using Mivarel.Application.NavStore;
 using Mivarel.Application.Ui;
 using Mivarel.Presentation;
 
 namespace Mivarel.Tests;
 
-// U1 startup progress, U3 appearance JSON file, U5 home snapshot, U8 data paths and dump names.
+// U1 startup progress, U2 menu/toolbar/shortcuts/routes, U3 appearance JSON file, U5 home snapshot, U8 data paths and dump names.
 public class NavChromeStartupTests
 {
     [Fact]
@@ -28,6 +30,31 @@ public class NavChromeStartupTests
         var same = StartupProgressPresenter.MarkSucceeded(steps, StartupStepKey.LoadCompanies, "");
         Assert.Equal(steps, same);
         Assert.Equal(0d, StartupProgressPresenter.ComputeProgress(Array.Empty<StartupProgressStep>()));
+    }
+
+    [Fact]
+    public void U2_ShortcutsToolbarAndRoutes()
+    {
+        Assert.True(MainChromeToolbarShortcutPresenter.TryResolvePrimaryDigit(true, 1, out var route));
+        Assert.Equal(MainChromeToolbarShortcutPresenter.RouteNav, route);
+        Assert.False(MainChromeToolbarShortcutPresenter.TryResolvePrimaryDigit(false, 1, out route));
+        Assert.Null(route);
+        Assert.False(MainChromeToolbarShortcutPresenter.TryResolvePrimaryDigit(true, 5, out _));
+        Assert.True(MainChromeToolbarShortcutPresenter.TryResolveMenuAccelerator(" f12 ", out route));
+        Assert.Equal(MainChromeToolbarShortcutPresenter.RouteAccount, route);
+
+        var nav = MainChromeDefinitionPresenter.ResolveToolbarCommand("净值");
+        Assert.Equal(MainChromeCommandKind.OpenLegacyBoardSection, nav.Kind);
+        Assert.Equal(LegacyBoardSection.Nav, nav.LegacyBoardSection);
+        Assert.Equal(5, MainChromeDefinitionPresenter.BuildToolbarLayout(ChromeNavUniverse.Etch).Count(e => !e.IsSeparator));
+
+        Assert.Equal(MainChromeMenuCommandActionTarget.ShowLinkMonitor, MainChromeMenuCommandActionPresenter.Build(MainChromeCommandKind.ShowLinkMonitor).Target);
+        Assert.False(MainChromeMenuCommandActionPresenter.Build(MainChromeCommandKind.OpenAbout).IsHandled);
+
+        Assert.Equal("L2.Board.MoneyNav", ChromeBoardRoutePresenter.ForBoardSection(LegacyBoardSection.Money));
+        Assert.True(ChromeBoardRoutePresenter.TryParseBoardSection("L2.Board.FavoriteFunds", out var section));
+        Assert.Equal(LegacyBoardSection.FavoriteFunds, section);
+        Assert.False(ChromeBoardRoutePresenter.TryParseBoardSection("L1.Nav", out _));
     }
 
     [Fact]
