@@ -37,7 +37,7 @@ public static class FundDetailFundAnalysisPresenter
             heroLines.Add(new FundDetailFundAnalysisLine(
                 FundDetailFundRatingPanelCopyPresenter.AnnualReturn,
                 FormatPercent(rating.Cagr),
-                Primary: true));
+                IsSigned: true));
         }
 
         // Drawdown from the detail snapshot wins over the rating row; the rating value is used
@@ -47,14 +47,14 @@ public static class FundDetailFundAnalysisPresenter
             heroLines.Add(new FundDetailFundAnalysisLine(
                 FundDetailFundRatingPanelCopyPresenter.MaxDrawdown,
                 FormatPercent(detail.MaxDrawdown),
-                Primary: true));
+                IsSigned: true));
         }
         else if (rating?.MaxDrawdown is not null)
         {
             heroLines.Add(new FundDetailFundAnalysisLine(
                 FundDetailFundRatingPanelCopyPresenter.MaxDrawdown,
                 FormatPercent(rating.MaxDrawdown),
-                Primary: true));
+                IsSigned: true));
         }
 
         // Sharpe follows the same detail-first rule, but it is marked non-primary and printed as a
@@ -64,14 +64,14 @@ public static class FundDetailFundAnalysisPresenter
             heroLines.Add(new FundDetailFundAnalysisLine(
                 "Sharpe",
                 detail.Sharpe.Value.ToString("0.00", CultureInfo.InvariantCulture),
-                Primary: false));
+                IsSigned: false));
         }
         else if (rating?.Sharpe is not null)
         {
             heroLines.Add(new FundDetailFundAnalysisLine(
                 "Sharpe",
                 rating.Sharpe.Value.ToString("0.00", CultureInfo.InvariantCulture),
-                Primary: false));
+                IsSigned: false));
         }
 
         // If no hero figure exists, the star cell is shown so the hero area is never empty; rating
@@ -84,7 +84,7 @@ public static class FundDetailFundAnalysisPresenter
                     rating?.Star,
                     rating?.IsPassive ?? false,
                     rating?.TrackingGrade),
-                Primary: false));
+                IsSigned: false));
         }
 
         var radarBars = FundDetailRatingVisualBuilder.BuildRadarBars(rating, detail);

@@ -1,6 +1,5 @@
 using Mivarel.Application.Funds;
 using Mivarel.Application.Ui;
-using Mivarel.Domain.Rating;
 
 namespace Mivarel.Presentation;
 

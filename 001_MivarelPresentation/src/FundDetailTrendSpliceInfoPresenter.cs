@@ -1,7 +1,3 @@
-using Mivarel.Application.UseCases;
-using Mivarel.Domain.Enums;
-using Mivarel.Presentation.Services;
-
 namespace Mivarel.Presentation
 {
     /// <summary>组合窗基金信息：主基金行与各叠加行的文本构建；主基金行色环索引用 <c>-1</c>。</summary>

@@ -1,5 +1,3 @@
-using Mivarel.Application.Grpc;
-
 namespace Mivarel.Presentation;
 
 /// <summary>引导页磁盘日志文案（纯函数；InvariantCulture）。</summary>

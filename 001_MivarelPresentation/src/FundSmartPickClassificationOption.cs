@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Mivarel.Application.Funds;
-using Mivarel.Domain.Funds;
 
 namespace Mivarel.Presentation;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Mivarel.Application.Funds;
-using Mivarel.Domain.Ratings;
 
 namespace Mivarel.Presentation;
 

@@ -1,5 +1,4 @@
 using Mivarel.Application.Ui;
-using Mivarel.Domain.Models.Shioaji.Bz;
 
 namespace Mivarel.Presentation;
 

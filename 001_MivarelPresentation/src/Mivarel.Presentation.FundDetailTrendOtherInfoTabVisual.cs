@@ -1,5 +1,3 @@
-using Mivarel.Domain.Models.Shioaji.Bz;
-
 namespace Mivarel.Presentation;
 
 /// <summary>

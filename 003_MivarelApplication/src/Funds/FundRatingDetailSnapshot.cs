@@ -58,6 +58,13 @@ public sealed record FundRatingDetailSnapshot(
         MaxDrawdown is null && Sharpe is null && Sortino is null && Volatility is null;
 
     /// <summary>
+    /// True when at least one radar axis percentile is present.
+    /// </summary>
+    public bool HasRadarAxes =>
+        AxisReturnPct is not null || AxisVolPct is not null || AxisDrawdownPct is not null
+        || AxisRiskAdjPct is not null || AxisSortinoPct is not null;
+
+    /// <summary>
     /// Alias of <c>AvailableHoldingsYears</c>. Always non-null.
     /// </summary>
     public IReadOnlyList<int> HoldingsYears => AvailableHoldingsYears ?? Array.Empty<int>();

@@ -1,0 +1,11 @@
+namespace Mivarel.Presentation;
+
+/// <summary>
+/// Where a splice candidate is taken from.
+/// </summary>
+public enum FundSpliceAddSource
+{
+    None,
+    Keypad,
+    Tree
+}
