@@ -147,9 +147,9 @@ public static class FundDetailManagerAnalysisPresenter
                     profileEntry.EducationText,
                     profileEntry.BiographyText,
                     TenureDurationText: duration,
-                    TenureStartDateText: profileEntry.TenureStartDateText,
-                    TenureEndDateText: "---",
-                    FirstTenureDurationText: duration);
+                    TenureStartText: profileEntry.TenureStartDateText,
+                    TenureEndText: "---",
+                    CareerYearsText: duration);
             }).ToList();
             return new FundDetailManagerAnalysisVisual(
                 currentName,
@@ -459,13 +459,13 @@ public static class FundDetailManagerAnalysisPresenter
             education ?? "---",
             biography,
             avatar,
-            TenureUid: entry.MgrUid is > 0 ? entry.MgrUid.Value.ToString() : null,
+            MgrUidText: entry.MgrUid is > 0 ? entry.MgrUid.Value.ToString() : null,
             StarText: starText,
             TenureStarText: FormatTenureStar(entry.TenureRating),
-            TenureCagrText: FormatTenurePercent(entry.TenureRating?.Cagr),
+            TenureReturnText: FormatTenurePercent(entry.TenureRating?.Cagr),
             TenureDrawdownText: FormatTenurePercent(entry.TenureRating?.MaxDrawdown),
             TenureSharpeText: FormatTenureNumber(entry.TenureRating?.Sharpe),
-            TenureRadarInsightText: string.IsNullOrWhiteSpace(entry.TenureRating?.RadarComment)
+            TenureRadarComment: string.IsNullOrWhiteSpace(entry.TenureRating?.RadarComment)
                 ? null
                 : entry.TenureRating.RadarComment.Trim(),
             TenureCompositeText: FormatTenureNumber(entry.TenureRating?.Composite),
@@ -473,15 +473,15 @@ public static class FundDetailManagerAnalysisPresenter
             TenureRatingDateText: string.IsNullOrWhiteSpace(entry.TenureRating?.RatingDate)
                 ? null
                 : entry.TenureRating.RatingDate.Trim(),
-            CompanyText: company,
+            CompanyHintText: company,
             TenureDurationText: tenureDuration,
             ActiveFundsTitle: activeTitle,
-            ActiveFundRows: activeRows,
-            TenureHistoryTitle: tenureTitle,
-            TenureRows: tenureRows,
-            TenureStartDateText: tenureStartLabel,
-            TenureEndDateText: tenureEndLabel,
-            FirstTenureDurationText: firstTenureDuration);
+            ActiveFunds: activeRows,
+            TenuresTitle: tenureTitle,
+            Tenures: tenureRows,
+            TenureStartText: tenureStartLabel,
+            TenureEndText: tenureEndLabel,
+            CareerYearsText: firstTenureDuration);
     }
 
     private static string FormatTenurePair(string? start, string? end)

@@ -47,8 +47,8 @@ public static class FundDetailSgshFeePresenter
                 Cell(item.HoldingTier),
                 Cell(item.RateText)
             ],
-            bold: false,
-            zebra: index % 2 == 1)).ToList();
+            IsHeader: false,
+            IsZebraAlt: index % 2 == 1)).ToList();
 
         return new FundDetailBottomInfoContent(FundDetailBottomInfoContentKind.Table,
             string.Empty,

@@ -37,11 +37,11 @@ public static class FundDetailTrendHoverReadoutPresenter
         if (percentMode && isMoney)
         {
             return new FundDetailTrendHoverReadout(
-                Date: date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture),
-                Label: MoneyNavLabel,
-                Value: accNav.ToString("0.0000", CultureInfo.InvariantCulture) + "%",
-                DailyChange: "---",
-                Tone: FundDetailTrendHoverChangeTone.None);
+                DateText: date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture),
+                NavLabel: MoneyNavLabel,
+                NavText: accNav.ToString("0.0000", CultureInfo.InvariantCulture) + "%",
+                ChangeText: "---",
+                ChangeTone: FundDetailTrendHoverChangeTone.None);
         }
 
         // The daily change uses unit NAV only when that series lines up one-to-one with accNav;
@@ -60,19 +60,19 @@ public static class FundDetailTrendHoverReadoutPresenter
             // change.
             var displayPctValue = MfcFundTrendChartRenderer.ToPercentRatio(accNav, benchmarkNav) * 100d;
             return new FundDetailTrendHoverReadout(
-                Date: date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture),
-                Label: PercentNavLabel,
-                Value: FormatSignedPercent(displayPctValue),
-                DailyChange: index > 0 ? FormatSignedPercent(dailyPct) : "---",
-                Tone: ResolveChangeTone(index > 0 ? dailyPct : 0, index > 0));
+                DateText: date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture),
+                NavLabel: PercentNavLabel,
+                NavText: FormatSignedPercent(displayPctValue),
+                ChangeText: index > 0 ? FormatSignedPercent(dailyPct) : "---",
+                ChangeTone: ResolveChangeTone(index > 0 ? dailyPct : 0, index > 0));
         }
 
         return new FundDetailTrendHoverReadout(
-            Date: date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture),
-            Label: HistoryNavLabel,
-            Value: accNav.ToString("0.0000", CultureInfo.InvariantCulture),
-            DailyChange: index > 0 ? FormatSignedPercent(dailyPct) : "---",
-            Tone: ResolveChangeTone(index > 0 ? dailyPct : 0, index > 0));
+            DateText: date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture),
+            NavLabel: HistoryNavLabel,
+            NavText: accNav.ToString("0.0000", CultureInfo.InvariantCulture),
+            ChangeText: index > 0 ? FormatSignedPercent(dailyPct) : "---",
+            ChangeTone: ResolveChangeTone(index > 0 ? dailyPct : 0, index > 0));
     }
 
     public static string FormatCrosshairAxisValue(
@@ -104,11 +104,11 @@ public static class FundDetailTrendHoverReadoutPresenter
     private static FundDetailTrendHoverReadout EmptyReadout()
     {
         return new FundDetailTrendHoverReadout(
-            Date: "---",
-            Label: HistoryNavLabel,
-            Value: "---",
-            DailyChange: "---",
-            Tone: FundDetailTrendHoverChangeTone.None);
+            DateText: "---",
+            NavLabel: HistoryNavLabel,
+            NavText: "---",
+            ChangeText: "---",
+            ChangeTone: FundDetailTrendHoverChangeTone.None);
     }
 
     private static double ComputeDailyPct(double nav, double prevNav)

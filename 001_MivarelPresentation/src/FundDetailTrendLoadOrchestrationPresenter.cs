@@ -26,9 +26,9 @@ public static class FundDetailTrendLoadOrchestrationPresenter
         var tailOk = tailRowCount > 0;
         var dirty = holeOk || tailOk;
         return new FundDetailTrendLocalEnrichMergePlan(
-            ApplyHistoryHole: holeOk,
-            ApplyDailyTail: tailOk,
-            MergeDirty: dirty);
+            MergeHoleRows: holeOk,
+            MergeTailRows: tailOk,
+            RemoteFetched: dirty);
     }
 
     /// <summary>

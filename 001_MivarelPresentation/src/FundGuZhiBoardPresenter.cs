@@ -107,7 +107,7 @@ public sealed class FundGuZhiBoardPresenter
                 FundGuZhiDisplayRules.FormatDeviationPercent(deviation),
                 setupDate,
                 companyName,
-                IsPositive: change is null || change >= 0m,
+                IsEstimatedRiseUp: change is null || change >= 0m,
                 EstimatedChangePctSortKey: change,
                 DeviationPctSortKey: deviation,
                 BoardTabKey: boardTabKey,

@@ -40,11 +40,11 @@ public static class FundManagerUidDetailPresenter
             managerName,
             FormatTenureRange(tenureText),
             FundManagerUidDetailCopyPresenter.StatusActive,
-            Gender: NormalizeOptional(profile?.Gender),
-            Education: NormalizeOptional(education),
-            Bio: bio,
+            GenderText: NormalizeOptional(profile?.Gender),
+            EducationText: NormalizeOptional(education),
+            BiographyText: bio,
             AvatarUrl: profile?.AvatarUrl,
-            MgrUid: mgrUidText,
+            MgrUidText: mgrUidText,
             StarText: starText == "---" ? null : starText);
         var content = new FundDetailBottomInfoContent(
             FundDetailBottomInfoContentKind.ManagerCards,

@@ -116,7 +116,7 @@ public static class FundRatingColumnCatalog
         return $"{star.Value}★";
     }
 
-    public static string FormatPercent(double? value, bool multiplyBy100 = true)
+    public static string FormatPercent(double? value, bool multiplyBy100 = true, bool includePlusSign = false)
     {
         if (value is null || double.IsNaN(value.Value) || double.IsInfinity(value.Value))
             return "—";
@@ -125,7 +125,8 @@ public static class FundRatingColumnCatalog
         // is already a percentage.
         var scaled = multiplyBy100 ? value.Value * 100d : value.Value;
         // Invariant culture keeps "." as the decimal separator whatever the user's locale.
-        return scaled.ToString("0.##", CultureInfo.InvariantCulture) + "%";
+        return (includePlusSign && scaled > 0 ? "+" : string.Empty)
+            + scaled.ToString("0.##", CultureInfo.InvariantCulture) + "%";
     }
 
     public static string FormatDecimal(double? value, string format = "0.##")

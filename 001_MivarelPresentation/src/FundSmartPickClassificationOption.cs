@@ -4,4 +4,4 @@ using Mivarel.Application.Funds;
 namespace Mivarel.Presentation;
 
 /// <summary>智能选基分类下拉选项模型。</summary>
-public sealed record FundSmartPickClassificationOption(string Id, string Label, IReadOnlyList<string> NameHints);
+public sealed record FundSmartPickClassificationOption(string Id, string Label, params IReadOnlyList<string> NameHints);

@@ -361,9 +361,9 @@ public static class FundSmartPickPresenter
         FundCatalogMeta meta = default;
         foreach (var code in EnumerateCatalogLookupCodes(row))
         {
-            // meta is passed by ref and reused across codes. A match is only accepted when
-            // TryGetMeta succeeds on that code.
-            if (fundCatalog.TryGetMeta(code, ref meta)
+            // meta is reused across codes. A match is only accepted when TryGetMeta succeeds on
+            // that code.
+            if (fundCatalog.TryGetMeta(code, out meta)
                 && string.Equals((meta.InvestType ?? string.Empty).Trim(), mainType, StringComparison.Ordinal))
             {
                 return true;

@@ -32,7 +32,7 @@ public static partial class ResearchArticleHtmlParser
         var articleMatch = ArticleContentRegex().Match(html);
         // If no article_content block is found, the result has no blocks and is flagged complex.
         if (!articleMatch.Success)
-            return new ResearchArticleContent(title, source, time, [], UsesComplexLayout: true);
+            return new ResearchArticleContent(title, source, time, [], HasComplexLayout: true);
 
         var body = articleMatch.Groups["body"].Value;
         // The check is case-insensitive, so tags like "<TABLE" or "<Img" also set the flag.
@@ -73,7 +73,7 @@ public static partial class ResearchArticleHtmlParser
     }
 
     private static ResearchArticleContent Empty(string title)
-        => new(title, ResearchReportListCopyPresenter.ResearchCenterSource, string.Empty, [], UsesComplexLayout: false);
+        => new(title, ResearchReportListCopyPresenter.ResearchCenterSource, string.Empty, [], HasComplexLayout: false);
 
     /// <summary>
     /// The lazy match stops at the first &lt;/div&gt;, so a nested div cuts the body short.

@@ -44,11 +44,11 @@ public static class PrivatePeHoldersSkeletonSpecBuilder
     public static IReadOnlyList<SkeletonColumnSpec> BuildStockColumns()
         =>
         [
-            new SkeletonColumnSpec(Width: TitleStarBudget, IsStar: true, RatioInStar: 1d),
-            new SkeletonColumnSpec(Width: 72,  IsStar: false, RatioInStar: RatioPattern[1]),
-            new SkeletonColumnSpec(Width: 100, IsStar: false, RatioInStar: RatioPattern[2]),
-            new SkeletonColumnSpec(Width: ChipsApproxWidth, IsStar: false, RatioInStar: RatioPattern[3]),
-            new SkeletonColumnSpec(Width: 36,  IsStar: false, RatioInStar: RatioPattern[4]),
+            new SkeletonColumnSpec(Width: TitleStarBudget, IsStar: true, FillRatio: 1d),
+            new SkeletonColumnSpec(Width: 72,  IsStar: false, FillRatio: RatioPattern[1]),
+            new SkeletonColumnSpec(Width: 100, IsStar: false, FillRatio: RatioPattern[2]),
+            new SkeletonColumnSpec(Width: ChipsApproxWidth, IsStar: false, FillRatio: RatioPattern[3]),
+            new SkeletonColumnSpec(Width: 36,  IsStar: false, FillRatio: RatioPattern[4]),
         ];
 
     /// <summary>
@@ -57,10 +57,10 @@ public static class PrivatePeHoldersSkeletonSpecBuilder
     public static IReadOnlyList<SkeletonColumnSpec> BuildProductColumns()
         =>
         [
-            new SkeletonColumnSpec(Width: TitleStarBudget, IsStar: true, RatioInStar: 1d),
-            new SkeletonColumnSpec(Width: 72,  IsStar: false, RatioInStar: RatioPattern[1]),
-            new SkeletonColumnSpec(Width: 100, IsStar: false, RatioInStar: RatioPattern[2]),
-            new SkeletonColumnSpec(Width: ChipsApproxWidth, IsStar: false, RatioInStar: RatioPattern[3]),
+            new SkeletonColumnSpec(Width: TitleStarBudget, IsStar: true, FillRatio: 1d),
+            new SkeletonColumnSpec(Width: 72,  IsStar: false, FillRatio: RatioPattern[1]),
+            new SkeletonColumnSpec(Width: 100, IsStar: false, FillRatio: RatioPattern[2]),
+            new SkeletonColumnSpec(Width: ChipsApproxWidth, IsStar: false, FillRatio: RatioPattern[3]),
         ];
 
     /// <summary>

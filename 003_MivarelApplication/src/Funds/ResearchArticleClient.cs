@@ -3,10 +3,11 @@ namespace Mivarel.Application.Funds;
 public enum ResearchArticleBlockKind
 {
     /// <summary>
-    /// Article body blocks are either headings or paragraphs.
+    /// Article body blocks are headings, paragraphs or the lead (intro) paragraph.
     /// </summary>
     Heading = 0,
     Paragraph = 1,
+    Lead = 2,
 }
 
 public interface IResearchArticleClient
