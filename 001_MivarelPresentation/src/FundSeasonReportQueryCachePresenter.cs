@@ -50,7 +50,7 @@ public static class FundSeasonReportQueryCachePresenter
     /// </summary>
     public static int CountRowsForKind(FundSeasonReportPage page, FundSeasonReportKind kind) => kind switch
     {
-        FundSeasonReportKind.IndustryAllocation => page.IndustryRows.Count,
+        FundSeasonReportKind.IndustryDistribution => page.IndustryRows.Count,
         FundSeasonReportKind.CrossHolding => page.CrossHoldingRows.Count,
         _ => page.AssetRows.Count,
     };

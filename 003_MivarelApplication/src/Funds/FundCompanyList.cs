@@ -9,22 +9,12 @@ public enum FundCompanyListSegment
     QsAsset = 1,
     PrivatePe = 2,
     PrivateSma = 3,
-    // Segment names of the presentation lists; the name goes into the cache file name.
-    Public = 4,
-    Private = 5,
-    Hedge = 6,
-    Management = 7,
-    Collective = 8,
-    Securities = 9,
-    Account = 10,
 }
 
 public enum FundCompanyNavStatus
 {
     Active = 0,
     Inactive = 1,
-    All = 2,
-    Unknown = 3,
 }
 
 public interface IFundCompanyListClient

@@ -3,11 +3,10 @@ namespace Mivarel.Application.Funds;
 public enum ResearchArticleBlockKind
 {
     /// <summary>
-    /// Article body blocks are headings, paragraphs or the lead (intro) paragraph.
+    /// Article body blocks are either headings or paragraphs.
     /// </summary>
     Heading = 0,
     Paragraph = 1,
-    Lead = 2,
 }
 
 public interface IResearchArticleClient
