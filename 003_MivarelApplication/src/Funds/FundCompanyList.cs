@@ -9,14 +9,14 @@ public enum FundCompanyListSegment
     QsAsset = 1,
     PrivatePe = 2,
     PrivateSma = 3,
-    // 同值别名（表现层用词）：公募 / 券商集合 / 私募 / 专户。
-    Public = PublicGm,
-    Collective = QsAsset,
-    Securities = QsAsset,
-    Hedge = QsAsset,
-    Private = PrivatePe,
-    Management = PrivateSma,
-    Account = PrivateSma,
+    // 表现层用词：公募 / 券商集合 / 私募 / 专户。各自取值，枚举名写入缓存文件名（list-Public-All.json）。
+    Public = 4,
+    Collective = 5,
+    Securities = 6,
+    Hedge = 7,
+    Private = 8,
+    Management = 9,
+    Account = 10,
 }
 
 public enum FundCompanyNavStatus
