@@ -1,8 +1,6 @@
 namespace Mivarel.Presentation;
 
-/// <summary>
-/// 走势区视图页签；成员 0 为初始页签（历史净值）。
-/// </summary>
+/// <summary>基金详情走势区的视图页签；初始页签为 HistoryNav（成员 0）。</summary>
 public enum FundDetailTrendViewTab
 {
     HistoryNav,

@@ -1,8 +1,6 @@
 namespace Mivarel.Presentation;
 
-/// <summary>
-/// Draw layers of the legacy fund trend chart, back to front.
-/// </summary>
+/// <summary>旧版基金走势图的绘制图层，按绘制先后排列。</summary>
 public enum MfcFundTrendLayerKind
 {
     Background,

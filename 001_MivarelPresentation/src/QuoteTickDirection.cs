@@ -1,8 +1,6 @@
 namespace Mivarel.Presentation;
 
-/// <summary>
-/// Direction of the last quote tick against its reference; Flat (0) is no change.
-/// </summary>
+/// <summary>最新报价相对参考价的方向；Flat（无变化）为默认值。</summary>
 public enum QuoteTickDirection
 {
     Flat,
