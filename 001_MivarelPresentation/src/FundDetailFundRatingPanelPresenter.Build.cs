@@ -61,7 +61,7 @@ public static partial class FundDetailFundRatingPanelPresenter
 
         return new FundDetailFundRatingPanelVisual(
             starText,
-            FundRatingColumnCatalog.FormatText(detail?.RadarMethodVersion ?? detail?.MethodVersion),
+            FundRatingColumnCatalog.FormatText(detail?.MethodVersion),
             FundRatingColumnCatalog.FormatText(detail?.ReportDate),
             FundRatingColumnCatalog.FormatText(isPassive ? detail?.PassiveNavEnd ?? detail?.NavEnd : detail?.NavEnd),
             FormatEstablishDays(detail?.EstablishDays),
