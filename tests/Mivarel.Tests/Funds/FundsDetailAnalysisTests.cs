@@ -75,40 +75,10 @@ public class FundsDetailAnalysisTests
         Assert.Equal(string.Empty, FundDetailHoldingInsightPresenter.Build(null));
     }
 
-    private sealed class FakeCatalog(Dictionary<string, (string Name, string Type)> funds) : IFundCatalog
-    {
-        public bool IsReady => true;
-        public int NameCount => funds.Count;
-        public int MetaCount => funds.Count;
-        public int ProfileCount => 0;
-        public IReadOnlyList<FundCompanyOption> Companies => [];
-        public bool TryGetName(string fundCode, out string name)
-        {
-            var found = funds.TryGetValue(fundCode, out var f);
-            name = found ? f.Name : string.Empty;
-            return found;
-        }
-        public bool TryGetMeta(string fundCode, out FundCatalogMeta meta)
-        {
-            var found = funds.TryGetValue(fundCode, out var f);
-            meta = found ? new FundCatalogMeta(f.Type, null) : default;
-            return found;
-        }
-        public bool TryGetProfile(string fundCode, out FundCatalogProfile profile) { profile = default; return false; }
-        public IReadOnlyList<string> EnumerateCodes() => funds.Keys.ToList();
-        public IReadOnlyList<string> TakeCodes(int maxCount, out bool truncated) { truncated = false; return funds.Keys.Take(maxCount).ToList(); }
-        public void ReplaceNames(IReadOnlyDictionary<string, string> names) { }
-        public void ReplaceMeta(IReadOnlyDictionary<string, FundCatalogMeta> meta) { }
-        public void ReplaceProfiles(IReadOnlyDictionary<string, FundCatalogProfile> profiles) { }
-        public void ReplaceCompanies(IReadOnlyList<FundCompanyOption> companies) { }
-        public void MarkReady() { }
-        public void Reset() { }
-    }
-
     [Fact]
     public void Peer_funds_of_the_same_type_exclude_the_current_fund_and_money_funds()
     {
-        var catalog = new FakeCatalog(new()
+        var catalog = new FundsFakeCatalog(new()
         {
             ["000001"] = ("华夏成长", "股票型"),
             ["000002"] = ("甲股票", "股票型"),
