@@ -58,6 +58,30 @@ public class NavChromeBoardTests
         Assert.Equal("---", payloads["D"].DayAllRankText);
     }
 
+    [Fact]
+    public void N3_FilterRiseOnlyAndFavourites_MoneyBoardIgnoresStoredFilter()
+    {
+        var rows = new[]
+        {
+            new LegacyBoardFilterRow("001", "股票型", "股票型", "1.20%"),
+            new LegacyBoardFilterRow("002", "债券型", "债券型", "-0.30%"),
+            new LegacyBoardFilterRow("003", "股票型", "股票型", "0.50%"),
+        };
+        var filter = LegacyBoardFilterPresenter.BuildDefaultFilter() with
+        {
+            Range = LegacyBoardRangeFilter.RiseOnly,
+            Favorite = LegacyBoardFavoriteFilter.FavoriteOnly,
+        };
+        var favorites = new HashSet<string> { "002", "003" };
+
+        var filtered = new LegacyBoardFilterPresenter().Apply(rows, r => r, filter, favorites);
+        Assert.Equal(new[] { "003" }, filtered.Select(r => r.Code));
+
+        // A money board ignores the stored filter and shows every row.
+        var money = LegacyBoardFilterPresenter.BuildEffectiveFilter(filter, LegacyBoardFilterContext.MoneyNav);
+        Assert.Equal(3, new LegacyBoardFilterPresenter().Apply(rows, r => r, money, favorites).Count);
+    }
+
     private static LegacyBoardRankSortRow RankRow(string code, string weekTypeRank) =>
         new(code, "", "", weekTypeRank, "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "");
 
