@@ -99,8 +99,21 @@ public class AccountsSessionTests
     }
 
     [Fact]
-    public void FavoriteList_RemovePlanNeedsASelection()
+    public void FavoriteFunds_PagesAndRemovePlanNeedsASelection()
     {
+        var t = new DateTime(2024, 1, 5, 9, 30, 0);
+        var funds = new[]
+        {
+            new FavoriteFundRecord("000001", "华夏成长", t, "股票型"),
+            new FavoriteFundRecord("000009", "易方达天天理财货币", t.AddDays(1), "货币型"),
+        };
+        var presenter = new FavoriteFundsPagePresenter();
+        var all = presenter.Build(funds);
+        Assert.Equal(2, all.TotalCount);
+        Assert.Equal("2024-01-06 09:30:00", all.LatestAddedAtText);
+        Assert.Equal("000009", Assert.Single(presenter.BuildMoneyFunds(funds).Funds).FundCode);
+        Assert.Equal("-", presenter.Build([]).LatestAddedAtText);
+
         var noSelection = FavoriteListMutationPresenter.BuildRemovePlan(null, false);
         Assert.False(noSelection.ShouldMutate);
         Assert.Null(noSelection.FundCode);
