@@ -45,7 +45,7 @@ public class SetupJobTests
         // same spot (disabled until the done page shows) with the launch box pre-checked.
         var script = """
             mono "$EXE" & pid=$!
-            w=$(win "基金大师") || exit 11; sleep 1
+            w=$(win "基金大师") || exit 11; sleep 3
             xdotool mousemove --window $w 200 143 click 1 key ctrl+a type "$1"
             xdotool mousemove --window $w 492 317 click 1
             waitfile "$2/active.json" || { kill $pid; exit 12; }
