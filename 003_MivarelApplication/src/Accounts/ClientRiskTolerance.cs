@@ -9,8 +9,4 @@ public enum ClientRiskTolerance
     Conservative = 1,
     Balanced = 2,
     Aggressive = 3,
-    // 同值别名（表现层用词）：未设 / 稳健。
-    None = Unspecified,
-    Unset = Unspecified,
-    Steady = Balanced,
 }

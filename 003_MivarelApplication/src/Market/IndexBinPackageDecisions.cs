@@ -13,7 +13,6 @@ public enum IndexCodeIntegrityDecision
     RepairedNeedsReload,
     RepairFailed,
     CheckError,
-    Repaired = RepairedNeedsReload,
 }
 
 /// <summary>
@@ -25,7 +24,6 @@ public enum IndexCodeManifestDecision
     BrokenRepaired,
     BrokenRepairFailed,
     Error,
-    Broken = BrokenRepaired,
 }
 
 /// <summary>指数 bin 包同步（行情启动 / F5）结果语义，供 UI 区分「跳过 / 未发布 / 失败 / 已是最新 / 已安装 / 异常」。</summary>
@@ -48,10 +46,6 @@ public enum IndexCodeRepairDecisionKind
     SucceededNeedsReload,
     Failed,
     Exception,
-    /// <summary>代码一致，无需修复。</summary>
-    NotNeeded,
-    Repaired = SucceededNeedsReload,
-    RepairFailed = Failed,
 }
 
 /// <summary>整包校验后的探测失败次数升级阈值决策。</summary>
@@ -66,5 +60,4 @@ public enum IndexBinProbeEscalationDecision
     /// today.
     /// </summary>
     ShouldEscalate,
-    FullResync = ShouldEscalate,
 }
