@@ -345,7 +345,7 @@ public static class AccountDiagnosisPresenter
         if (others.Count > 0)
         {
             var otherMv = others.Sum(p => p.MarketValue);
-            var moneyMv = others.Where(p => p.Kind == OtherProductKind.MoneyMarketFund).Sum(p => p.MarketValue);
+            var insureMv = others.Where(p => p.Kind == OtherProductKind.Insurance).Sum(p => p.MarketValue);
             // Only exchange-traded and option holdings with a positive total value count as
             // derivative risk. They lead to an Alert only when the profile is Conservative. Every
             // other profile gets Ok.
@@ -354,7 +354,7 @@ public static class AccountDiagnosisPresenter
             list.Add(new AccountDiagnosisConclusion(
                 AccountDiagnosisCopyPresenter.DimMultiProduct,
                 conservative ? AccountDiagnosisSeverity.Alert : AccountDiagnosisSeverity.Ok,
-                AccountDiagnosisCopyPresenter.FormatOtherProductsTitle(FormatMoney(otherMv), FormatMoney(moneyMv)),
+                AccountDiagnosisCopyPresenter.FormatOtherProductsTitle(FormatMoney(otherMv), FormatMoney(insureMv)),
                 conservative ? AccountDiagnosisCopyPresenter.OtherConservativeAdvice : AccountDiagnosisCopyPresenter.OtherOkAdvice,
                 ActionKind: conservative ? AccountDiagnosisActionKind.ChangeRiskProfile : AccountDiagnosisActionKind.ViewDetail,
                 ActionPayload: conservative ? new AccountDiagnosisActionPayload(TargetRisk: risk) : null,

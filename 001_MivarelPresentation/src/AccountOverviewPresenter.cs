@@ -636,7 +636,7 @@ public sealed class AccountOverviewPresenter
         {
             AccountRiskBucket.Equity => ConfigEquity,
             AccountRiskBucket.Mixed => ConfigHybrid,
-            AccountRiskBucket.BondLike or AccountRiskBucket.MoneyLike or AccountRiskBucket.FundOfFunds => ConfigFixedCash,
+            AccountRiskBucket.BondLike or AccountRiskBucket.BondPlus or AccountRiskBucket.MoneyLike or AccountRiskBucket.FundOfFunds => ConfigFixedCash,
             AccountRiskBucket.QDII => ConfigQdii,
             AccountRiskBucket.REITs => ConfigReits,
             AccountRiskBucket.Commodity => ConfigCommodity,

@@ -33,7 +33,7 @@ public static class FundDetailOtherInfoTableLayout
 
     public static IReadOnlyList<string> HoldingHeaders =>
         [T("Rank", "序号"), T("Code", "代码"), T("StockName", "名称"), T("Shares", "持股数(万股)"), T("MarketValue", "持仓市值(万元)"),
-         T("NavRatio", "占净值比"), T("FloatRatio", "占流通股比"), T("TotalRatio", "占总股本比"), T("SharesDelta", "持股变动")];
+         T("NavRatio", "占净值比"), T("StockRatio", "占股票投资比"), T("TotalRatio", "占总股本比"), T("SharesDelta", "持股变动")];
 
     public static IReadOnlyList<FundDetailBottomInfoColumnDef> HoldingColumns =>
     [
@@ -43,7 +43,7 @@ public static class FundDetailOtherInfoTableLayout
         new("Shares", 96, R),
         new("MarketValue", 104, R),
         new("NavRatio", 80, R),
-        new("FloatRatio", 88, R),
+        new("StockRatio", 88, R),
         new("TotalRatio", 88, R),
         new("SharesDelta", 96, R, FillRemaining: true, UseSignedColor: true),
     ];

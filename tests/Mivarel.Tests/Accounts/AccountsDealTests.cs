@@ -81,6 +81,14 @@ public class AccountsDealTests
         Assert.Equal([20240115, 20240215], deals.Select(d => d.TradeDate));
         Assert.Equal("请选择基金!", DealCalcPresenter.BuildTimerBuyWhatIfDeals(plan with { FundCode = "" }, nav).Error);
 
+        var redeemPlan = plan with { EndYyyymmdd = 20240301, FeeRate = 0, IncludeRedeem = true, RedeemYyyymmdd = 20240301, RedeemFeeRatePercent = 0.5 };
+        var (whatIf, simError) = DealCalcPresenter.SimulateTimerBuy(redeemPlan, new Dictionary<int, decimal>(nav) { [20240301] = 1.5m });
+        Assert.Null(simError);
+        // 1000 + 800 shares sold at 1.5 = 2700, less the 0.5 % fee of 13.50.
+        var redeem = Assert.Single(whatIf!.Deals, d => d.DealType == 3);
+        Assert.Equal((2686.5m, 13.5m), (Math.Round(redeem.Amount, 2), Math.Round(redeem.DealFee, 2)));
+        Assert.Equal(686.5m, Math.Round(whatIf.Profit.Profit, 2));
+
         var template = TimerBuyCompareTemplateDefaults.CreateDefault(new DateTime(2024, 6, 1));
         Assert.Equal((20230601, 20260601), (template.BeginDateYyyymmdd, template.EndDateYyyymmdd));
     }

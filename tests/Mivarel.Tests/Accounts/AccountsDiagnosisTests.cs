@@ -35,6 +35,21 @@ public class AccountsDiagnosisTests
     }
 
     [Fact]
+    public void Diagnosis_MultiProductTitle_ShowsTheInsuranceSum()
+    {
+        var others = new LegacyOtherProductHolding[]
+        {
+            new("p1", OtherProductKind.Insurance, "年金险", 5000m, 5000m),
+            new("p2", OtherProductKind.MoneyMarketFund, "货基", 2000m, 2000m),
+        };
+
+        var list = AccountDiagnosisPresenter.BuildConclusions(Stats(100000m), otherProducts: others);
+
+        var multi = Assert.Single(list, c => c.Dimension == AccountDiagnosisCopyPresenter.DimMultiProduct);
+        Assert.Equal(AccountDiagnosisCopyPresenter.FormatOtherProductsTitle("7000.00", "5000.00"), multi.Title);
+    }
+
+    [Fact]
     public void HealthScore_NoStatsCosts60_DrawdownDeductsLinearly()
     {
         var none = AccountHealthScorePresenter.Build(new(null, null, null, null, null, 0, 0, 0, HasStats: false));

@@ -29,6 +29,26 @@ public class AccountsOverviewTests
     }
 
     [Fact]
+    public void Overview_ConfigRing_PutsBondPlusFundsUnderFixedIncomeAndCash()
+    {
+        var readModel = new AccountReadModel(
+            new AccountSnapshot("v1", 6000m, 0m, 0m, "2024-01-05 15:00", "trace"),
+            [
+                Position("000001", 3000m) with { InvestType = "股票型" },
+                Position("000002", 2000m) with { InvestType = "货币型" },
+                Position("000003", 1000m) with { InvestType = "债券型", InvestStyle = "二级债基" },
+            ],
+            []);
+
+        var state = new AccountOverviewPresenter().Build(Session, readModel);
+
+        var fixedCash = Assert.Single(state.ConfigAllocationSlices, s => s.Name == AccountOverviewCopyPresenter.ConfigFixedCash);
+        Assert.Equal("50.0%", fixedCash.PercentText);
+        Assert.DoesNotContain(state.ConfigAllocationSlices, s => s.Name == AccountOverviewCopyPresenter.ConfigUnknown);
+        Assert.Equal(string.Empty, state.CoverageHintText);
+    }
+
+    [Fact]
     public void Overview_NullReadModelShowsNoData_NullSessionThrows()
     {
         var state = new AccountOverviewPresenter().Build(Session, null!);

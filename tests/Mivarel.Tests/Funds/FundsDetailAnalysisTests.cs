@@ -76,6 +76,21 @@ public class FundsDetailAnalysisTests
     }
 
     [Fact]
+    public void Holdings_tab_heads_the_stock_share_column_after_what_fills_it()
+    {
+        var holdings = new FundDetailReportSummary("2024-06-30", null) { Lines = [new("1", "贵州茅台", "9.50%", CodeText: "600519")] };
+        var assets = new FundDetailReportSummary("2024-06-30", null) { Lines = [new("1", "股票", "88.50%")] };
+
+        var tab = FundDetailTrendOtherInfoTabPresenter.BuildStructuredContent(
+            FundDetailTrendOtherInfoTab.Holdings, null, null, null, null, assetReports: [assets], holdingReports: [holdings]);
+
+        var column = tab.TableHeaders.ToList().IndexOf("占股票投资比");
+        Assert.Equal(6, column);
+        Assert.Equal("10.73%", tab.TableRows.Single().Cells[column]);
+        Assert.DoesNotContain("占流通股比", tab.TableHeaders);
+    }
+
+    [Fact]
     public void Peer_funds_of_the_same_type_exclude_the_current_fund_and_money_funds()
     {
         var catalog = new FundsFakeCatalog(new()

@@ -687,7 +687,7 @@ public static class DealCalcPresenter
         }
 
         // The holding is taken from a first simulation. The redemption record then sells all of
-        // it, with amount and fee left at 0 for the calculator to fill in.
+        // it at the redeem day's NAV, its amount and fee worked out by CalcRedeem.
         var what = RunWhatIf(deals, code, name, nav, navYmd);
         var holdShare = what.Profit.HoldShare;
         if (holdShare <= 0)
@@ -701,6 +701,7 @@ public static class DealCalcPresenter
             return (null, "赎回日期无可用净值，无法计算!");
         }
 
+        var redeem = CalcRedeem((double)holdShare, (double)redeemNav, plan.RedeemFeeRatePercent);
         var all = new List<LegacyAccountDealRecord>(deals)
         {
             new(
@@ -708,9 +709,9 @@ public static class DealCalcPresenter
                 deals.Count + 1,
                 code,
                 plan.RedeemYyyymmdd,
-                0,
+                ToDecimal(redeem.Amount),
                 holdShare,
-                0,
+                ToDecimal(redeem.DealFee),
                 ToDecimal(plan.RedeemFeeRatePercent),
                 NetNav: redeemNav,
                 RelatedDealId: 0,
