@@ -8,10 +8,11 @@ public enum ChromeNavUniverse
     Public = 0,
     Collective = 1,
     Private = 2,
-    Shared = 3,
-    MarketPreferred = 4,
-    NavigationDefault = 5,
-    Mivarel = 6,
-    Etch = 7,
-    Money = 8,
+    // 同值别名（表现层用词）。
+    Shared = Private,
+    MarketPreferred = Public,
+    NavigationDefault = Public,
+    Mivarel = Public,
+    Etch = Collective,
+    Money = Private,
 }

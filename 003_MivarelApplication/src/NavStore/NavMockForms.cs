@@ -34,8 +34,6 @@ public enum LegacyBoardSection
     HotMivarel,
     MoneyMivarel,
     NavTurningPoints,
-    Predictions,
-    Confirmed,
     FundMivarel,
     CollectiveCurrent,
     CollectiveMoney,
@@ -50,6 +48,8 @@ public enum LegacyBoardSection
     RecentUpdateMoney,
     // 同值别名（表现层短名 / 路由名）。
     Latest = LatestNav,
+    Predictions = RealtimeValue,
+    Confirmed = MoneyHistory,
     Money = MoneyNav,
     Realtime = RealtimeValue,
     GuZhi = RealtimeValue,

@@ -58,6 +58,27 @@ public class NavChromeStartupTests
     }
 
     [Fact]
+    public void U2_MenuAndToolbar_OpenTheUniversesAndBoardsThatTheRestOfTheCodeReads()
+    {
+        var collective = MainChromeDefinitionPresenter.ResolveMenuCommand(MainChromeDefinitionCopyPresenter.Label011);
+        Assert.Equal(ChromeNavUniverse.Collective, collective.NavUniverse);
+        Assert.Equal("Q", ChromeNavUniversePresenter.ResolveManagerListUniverse(collective.NavUniverse!.Value));
+        var plainCollective = MainChromeDefinitionPresenter.ResolveMenuCommand(ChromeNavUniverseCopyPresenter.CollectiveNav);
+        Assert.Equal(5, MainChromeDefinitionPresenter.BuildToolbarLayout(plainCollective.NavUniverse!.Value).Count(e => !e.IsSeparator));
+
+        var priv = MainChromeDefinitionPresenter.ResolveMenuCommand(MainChromeDefinitionCopyPresenter.Label012);
+        Assert.Equal("S", ChromeNavUniversePresenter.ResolveManagerListUniverse(priv.NavUniverse!.Value));
+        Assert.Equal(FavoriteBoardCacheSlot.PrivateLatest, FavoriteBoardCacheTargetPresenter.Resolve(priv.NavUniverse.Value).LatestHot);
+        var fund = MainChromeDefinitionPresenter.ResolveMenuCommand(ChromeNavUniverseCopyPresenter.FundNav);
+        Assert.True(FundDetailHistPersistGatePresenter.AllowsUniverseHistPersist(fund.NavUniverse!.Value));
+
+        var valuation = MainChromeDefinitionPresenter.ResolveToolbarCommand(MainChromeDefinitionCopyPresenter.ToolbarValuation);
+        Assert.Equal("L2.Board.RealtimeValue", ChromeBoardRoutePresenter.ForBoardSection(valuation.LegacyBoardSection!.Value));
+        var moneyHistory = MainChromeDefinitionPresenter.ResolveMenuCommand(MainChromeDefinitionCopyPresenter.Label010);
+        Assert.Equal("L2.Board.MoneyHistory", ChromeBoardRoutePresenter.ForBoardSection(moneyHistory.LegacyBoardSection!.Value));
+    }
+
+    [Fact]
     public void U3_AppearanceFile_IsNormalizedAndCached()
     {
         var dir = Directory.CreateTempSubdirectory("nav-appearance-").FullName;
