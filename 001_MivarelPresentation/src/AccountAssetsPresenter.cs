@@ -67,7 +67,7 @@ public sealed class AccountAssetsPresenter
                 fundCatalog)
             : Array.Empty<AccountPositionItem>();
         // Counted before the totals row is added, so it reflects fund rows only.
-        var holdingsCount = enrichedPositions.Count;
+        var holdingsCount = enrichedPositions.Count(p => !p.IsSummaryRow);
         var positions = pageKind switch
         {
             AccountAssetsPageKind.Holdings or AccountAssetsPageKind.HistoryHoldings =>
@@ -267,6 +267,7 @@ public sealed class AccountAssetsPresenter
             ? legacy.Holdings
             : legacy.FundSlices;
         return source
+            .Where(h => !(historyHideRedeem && pageKind == AccountAssetsPageKind.HistoryHoldings && IsDisplayZeroSharePosition(h.Share)))
             .Select(h => MapHoldingSlice(h, updatedAt))
             .ToList();
     }
@@ -323,8 +324,8 @@ public sealed class AccountAssetsPresenter
                 MarketReturnPct: cmp.MarketReturnPct);
 
     /// <summary>
-    /// Appends one totals row; with no positions nothing is appended, so an empty page shows no
-    /// lone totals row.
+    /// Appends one totals row; with no positions, or with an incoming totals row, nothing is
+    /// appended, so an empty page shows no lone totals row.
     /// </summary>
     private static IReadOnlyList<AccountPositionItem> BuildPositionsWithSummary(
         IReadOnlyList<AccountPositionItem> positions,
@@ -365,6 +366,9 @@ public sealed class AccountAssetsPresenter
                 AutoCarryDelta: 0m));
             return list;
         }
+
+        if (positions.Any(p => p.IsSummaryRow))
+            return positions;
 
         // Without local statistics only market value and profit are summed; quantity stays zero
         // because shares of different funds are not comparable.
