@@ -82,16 +82,16 @@ public sealed class AccountSessionUiState
         Interlocked.Exchange(ref _lastSyncAutoResolvedConflicts, value);
 
     /// <summary>
-    /// Resetting both counters to 0 means a version or generation kept from before Clear can match
-    /// again after that many bumps.
+    /// Both counters are bumped, so a version or generation kept from before Clear no longer
+    /// matches afterwards.
     /// </summary>
     public void Clear()
     {
         SwitcherRefreshPendingWhileModal = false;
         IsSwitchLogoutPending = false;
         LocalDataEpoch = 0;
-        CloudSyncScheduleVersion = 0;
-        WorkbenchApplyGeneration = 0;
+        BumpCloudSyncScheduleVersion();
+        BumpWorkbenchApplyGeneration();
         ReadOnlyTokenModeLogged = null;
         CurveNavHistBackfillInProgress = false;
         // The exchange is atomic, so an Add running at the same time is either counted before the
