@@ -482,6 +482,15 @@ public static class DealCalcPresenter
                 break;
             }
 
+            if (periodType == TimerBuyPeriodType.Month)
+            {
+                // The planned day is applied again, so a month-end cap does not carry into later months.
+                var n = next.Value;
+                var targetDay = periodDay < 1 ? 1 : periodDay > 31 ? 31 : periodDay;
+                var maxDay = DateTime.DaysInMonth(n.Year, n.Month);
+                next = new DateTimeOffset(new DateTime(n.Year, n.Month, targetDay < maxDay ? targetDay : maxDay));
+            }
+
             curDate = next.Value;
         }
 
@@ -534,7 +543,8 @@ public static class DealCalcPresenter
     private static DateTimeOffset? GetNextTimerBuyDate(DateTimeOffset cur, int endYmd, TimerBuyPeriodType periodType, int periodCount)
     {
         // Each date is computed from the previous one. After a month-end clamp, AddMonths can keep
-        // the shorter day: 28 Feb plus one month gives 28 Mar.
+        // the shorter day: 28 Feb plus one month gives 28 Mar, so the caller applies the planned
+        // day again.
         var next = periodType switch
         {
             TimerBuyPeriodType.Month => cur.AddMonths(periodCount),
