@@ -46,7 +46,7 @@ public static class BoardSectionOpenOrchestrationPresenter
     /// 命中后，<c>K_BOARD_SECTION_OPEN_CACHE=false</c> 仍沿旧缓存跳过 <c>open…chain</c>。
     /// </summary>
     public static bool DecideUniverseForceReloadCacheReady(bool isPublicUniverse, bool cacheIsBinarySource)
-        => isPublicUniverse | cacheIsBinarySource;
+        => isPublicUniverse && cacheIsBinarySource;
 
     /// <summary>
     /// 热寻址默认子 Tab 入口的 warm-activate 分支条件：
