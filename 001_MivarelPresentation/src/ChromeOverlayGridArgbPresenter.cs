@@ -7,11 +7,11 @@ public static class ChromeOverlayGridArgbPresenter
     /// <summary>
     /// The tuple order is RGBA with alpha last, and alpha 255 means fully opaque.
     /// </summary>
-    public static (byte R, byte G, byte B, byte A) GridLine => (255, 48, 52, 59);
+    public static (byte R, byte G, byte B, byte A) GridLine => (48, 52, 59, 255);
 
     public static (byte R, byte G, byte B, byte A) Transparent => (0, 0, 0, 0);
 
-    public static (byte R, byte G, byte B, byte A) LightGridLine => (255, 213, 219, 227);
+    public static (byte R, byte G, byte B, byte A) LightGridLine => (213, 219, 227, 255);
 
     /// <summary>
     /// The theme is read on every call, so a theme switch takes effect without a cache.
