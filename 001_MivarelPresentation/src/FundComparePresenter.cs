@@ -34,10 +34,9 @@ public static class FundComparePresenter
         }
 
         var d = value.Value;
-        // Treats a magnitude in (0, 1] as a fraction and scales it by 100, so 0.0523 becomes
-        // "5.23%". Anything else is taken as already a percentage, so 12.5 becomes "12.50%". A
-        // true 0.8% return is therefore shown as "80.00%", and exactly 1 becomes "100.00%".
-        var pct = Math.Abs(d) <= 1 && Math.Abs(d) > 0 ? d * 100 : d;
+        // Every value is taken as already a percentage, so 12.5 becomes "12.50%" and a 0.8%
+        // return is shown as "0.80%".
+        var pct = d;
         return pct.ToString("0.00", CultureInfo.InvariantCulture) + "%";
     }
 
