@@ -178,7 +178,7 @@ public static class FundDetailGuZhiHoldingContributionPresenter
         var inputs = new List<FundDetailGuZhiHoldingContributionInput>(lines.Count);
         foreach (var line in lines)
         {
-            var code = line.CodeText ?? string.Empty;
+            var code = ListedFundQuoteCodePresenter.StripExchangePrefix(line.CodeText ?? string.Empty);
             // An explicit weight wins; the weight column text is parsed only as a fallback.
             var weight = line.NavWeightPct ?? TryParsePercent(line.ValueText);
             double? changePct = null;
@@ -200,7 +200,7 @@ public static class FundDetailGuZhiHoldingContributionPresenter
         var rates = CalcContributionRates(inputs);
         return lines.Select(line =>
         {
-            var code = line.CodeText ?? string.Empty;
+            var code = ListedFundQuoteCodePresenter.StripExchangePrefix(line.CodeText ?? string.Empty);
             // A missing quote blanks every quote-derived column, including current market value,
             // instead of keeping stale values.
             if (string.IsNullOrWhiteSpace(code) || !quotes.TryGetValue(code, out var quote) || quote is null)
@@ -472,8 +472,8 @@ public sealed class FundDetailGuZhiHoldingQuoteStreamState
     {
         MarkDisconnected();
         Reconnects = 0;
-        // Resetting the generation to zero lets a loop that still holds generation 0 match again.
-        WsReconnectGeneration = 0;
+        // Bumping the generation makes any loop still holding an earlier generation stop matching.
+        BumpWsReconnectGeneration();
         Connection = null;
         FundCode = string.Empty;
         CodesKey = string.Empty;
