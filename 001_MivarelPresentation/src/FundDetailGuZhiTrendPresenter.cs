@@ -142,22 +142,22 @@ public static class FundDetailGuZhiTrendPresenter
         {
             if (IsHkCashSessionTheme(theme))
             {
-                // Filtering by minute of day alone keeps matching minutes from every fetched day,
-                // because no date window is applied here.
-                return ordered.Where(p => IsInHkCashSessionMinutes(p.Time.Hour * 60 + p.Time.Minute)).ToList();
+                // Points are filtered by minute of day, then only the latest calendar day is kept,
+                // since the axis maps minutes of a single day.
+                return KeepLatestCalendarDay(ordered.Where(p => IsInHkCashSessionMinutes(p.Time.Hour * 60 + p.Time.Minute)).ToList());
             }
             var overnightEnd = ResolveHkOvernightEndMinutes(theme, clock);
-            return ordered
+            return KeepLatestCalendarDay(ordered
                 .Where(p => IsInHkSessionMinutes(p.Time.Hour * 60 + p.Time.Minute, overnightEnd))
-                .ToList();
+                .ToList());
         }
         if (string.Equals(gzTimeline, "eu_session", StringComparison.OrdinalIgnoreCase))
         {
             var dayStart = ResolveEuDayStartMinutes(theme, clock);
             var overnightEnd = ResolveEuOvernightEndMinutes(clock);
-            return ordered
+            return KeepLatestCalendarDay(ordered
                 .Where(p => IsInEuSessionMinutes(p.Time.Hour * 60 + p.Time.Minute, dayStart, overnightEnd))
-                .ToList();
+                .ToList(), dayStart);
         }
 
         // Timelines other than HK and EU are cut to the absolute start..end window, with both ends
@@ -165,6 +165,17 @@ public static class FundDetailGuZhiTrendPresenter
         return ordered
             .Where(p => p.Time >= start && p.Time <= end)
             .ToList();
+    }
+
+    /// <summary>只保留最新一日的点；日界为 dayStartMinutes，其前的跨零点夜盘归前一日。</summary>
+    private static List<FundGuZhiTrendPoint> KeepLatestCalendarDay(List<FundGuZhiTrendPoint> points, int dayStartMinutes = 0)
+    {
+        if (points.Count == 0)
+        {
+            return points;
+        }
+        var latestDay = points.Max(p => p.Time).AddMinutes(-dayStartMinutes).Date;
+        return points.Where(p => p.Time.AddMinutes(-dayStartMinutes).Date == latestDay).ToList();
     }
 
     /// <summary>
