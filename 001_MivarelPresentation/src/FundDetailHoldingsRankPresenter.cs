@@ -63,7 +63,7 @@ public static class FundDetailHoldingsRankPresenter
         {
             // Short rows yield an empty name and are skipped by the blank-name check below rather
             // than throwing.
-            var name = ni < row.Count ? row[ni].Trim() : string.Empty;
+            var name = ni < row.Count ? (row[ni] ?? string.Empty).Trim() : string.Empty;
             var weightCell = wi < row.Count ? row[wi] ?? string.Empty : string.Empty;
             if (string.IsNullOrWhiteSpace(name) || !TryParseWeight(weightCell, out var weight))
             {
