@@ -68,8 +68,8 @@ public static class FundKeypadFilterPresenter
                 continue;
             }
 
-            // rank=NoRank（未命中）不入桶；超出桶范围的 rank 也跳过（保留守护）。
-            if (rank < 0 || rank > query.Length)
+            // rank=NoRank（未命中）不入桶；超出桶范围的 rank 会先扩容桶数组。
+            if (rank < 0)
             {
                 continue;
             }
@@ -77,6 +77,15 @@ public static class FundKeypadFilterPresenter
             // Buckets are allocated lazily, only when a non-zero rank first occurs, so pure prefix
             // searches allocate nothing extra.
             buckets ??= CreateHigherBuckets(query.Length);
+            if (rank >= buckets.Length)
+            {
+                var oldLength = buckets.Length;
+                Array.Resize(ref buckets, rank + 1);
+                for (var extra = oldLength; extra <= rank; extra++)
+                {
+                    buckets[extra] = new List<FundKeypadEntry>();
+                }
+            }
 
             var bucket = buckets[rank];
             // Each bucket is capped separately; the total cap is applied when the buckets are
@@ -99,7 +108,7 @@ public static class FundKeypadFilterPresenter
 
         // Buckets are merged in ascending rank, e.g. for a 3-char query the order is rank 0, then
         // 1, then 2, then 3, stopping at 80 items.
-        for (var rank = 1; rank <= query.Length && combined.Count < MaxRenderItems; rank++)
+        for (var rank = 1; rank < buckets.Length && combined.Count < MaxRenderItems; rank++)
         {
             var bucket = buckets[rank];
             for (var index = 0; index < bucket.Count && combined.Count < MaxRenderItems; index++)
