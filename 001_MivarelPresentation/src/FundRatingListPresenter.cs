@@ -135,20 +135,36 @@ public static class FundRatingListPresenter
         // The column key is trimmed and lowercased, so "CAGR " and "cagr" select the same sort.
         var key = (sortColumn ?? string.Empty).Trim().ToLowerInvariant();
         // Null metrics sort as double.MinValue and a null star as -1, so missing values go last
-        // when descending and first when ascending. The star fallback breaks ties by peer rank
-        // text, always ascending and ordinal, whatever the main order.
+        // when descending and first when ascending. The star fallback breaks ties by peer rank,
+        // always ascending, whatever the main order.
         return key switch
         {
             "code" => OrderBy(rows, row => row.FundCode, StringComparer.OrdinalIgnoreCase, ascending),
             "name" => OrderBy(rows, row => row.FundName, StringComparer.OrdinalIgnoreCase, ascending),
-            "peer" => OrderBy(rows, row => row.PeerRankText, StringComparer.Ordinal, ascending),
+            "peer" => OrderBy(rows, row => row.PeerRankText, Comparer<string>.Create(ComparePeerRank), ascending),
             "cagr" => OrderBy(rows, row => row.Cagr ?? double.MinValue, Comparer<double>.Default, ascending),
             "drawdown" => OrderBy(rows, row => row.MaxDrawdown ?? double.MinValue, Comparer<double>.Default, ascending),
             "sharpe" => OrderBy(rows, row => row.Sharpe ?? double.MinValue, Comparer<double>.Default, ascending),
             "company" => OrderBy(rows, row => row.CompanyName, StringComparer.OrdinalIgnoreCase, ascending),
             "strategy" => OrderBy(rows, row => row.StrategyTypeName, StringComparer.OrdinalIgnoreCase, ascending),
-            _ => OrderBy(rows, row => row.Star ?? -1, Comparer<int>.Default, ascending).ThenBy(row => row.PeerRankText, StringComparer.Ordinal),
+            _ => OrderBy(rows, row => row.Star ?? -1, Comparer<int>.Default, ascending).ThenBy(row => row.PeerRankText, Comparer<string>.Create(ComparePeerRank)),
         };
+    }
+
+    private static int ComparePeerRank(string x, string y)
+    {
+        if (TryParseLeadingRank(x, out var xRank) && TryParseLeadingRank(y, out var yRank) && xRank != yRank)
+        {
+            return xRank.CompareTo(yRank);
+        }
+
+        return string.CompareOrdinal(x, y);
+    }
+
+    private static bool TryParseLeadingRank(string text, out long rank)
+    {
+        var digits = new string((text ?? string.Empty).TrimStart().TakeWhile(c => c >= '0' && c <= '9').ToArray());
+        return long.TryParse(digits, out rank);
     }
 
     private static IOrderedEnumerable<T> OrderBy<T, TKey>(
