@@ -41,7 +41,7 @@ public static class FundSeasonReportQueryCachePresenter
         FundSeasonReportKind kind,
         DateTime utcNow,
         TimeSpan? ttl = null)
-        => Classify(entry, utcNow, ttl) == FundSeasonReportQueryCacheHit.Fresh
+        => ShouldRestore(Classify(entry, utcNow, ttl))
            && entry != null
            && CountRowsForKind(entry.Page, kind) > 0;
 
