@@ -756,11 +756,18 @@ public static class FundSmartPickPresenter
 
         if (classificationLookup is not null)
         {
-            // When both a sector and an index are chosen, the lookup returns only sector members.
-            // The catalog scan below still checks both options for its own rows.
-            var lookupCodes = hasSector
+            // When both a sector and an index are chosen, only sector members that are also index
+            // members are used. The catalog scan below still checks both options for its own rows.
+            IReadOnlyList<string> lookupCodes = hasSector
                 ? classificationLookup.GetSectorThemeMemberCodes(filter.SectorThemeId)
                 : classificationLookup.GetTrackedIndexMemberCodes(filter.TrackedIndexId);
+            if (hasSector && hasTracked)
+            {
+                var trackedCodes = new HashSet<string>(
+                    classificationLookup.GetTrackedIndexMemberCodes(filter.TrackedIndexId).Select(NormalizeFundCode),
+                    StringComparer.Ordinal);
+                lookupCodes = lookupCodes.Where(c => trackedCodes.Contains(NormalizeFundCode(c))).ToList();
+            }
             AppendLookupMemberRows(matchedRows, existing, lookupCodes, fundCatalog, mainTypeTags, extraTags, keyword);
         }
 
