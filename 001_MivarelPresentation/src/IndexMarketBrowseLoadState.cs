@@ -51,11 +51,11 @@ public sealed class IndexMarketBrowseLoadState {
     }
 
     /// <summary>
-    /// 重置所有状态为初始值。
+    /// 重置所有状态为初始值；加载代号则递增，使未完成的加载失效。
     /// </summary>
     public void Clear() {
-        // Resetting to 0 can let a generation captured before an earlier bump match again later.
-        LoadGeneration = 0;
+        // Bumping instead of resetting keeps any generation captured before Clear from matching again.
+        Interlocked.Increment(ref _loadGeneration);
         IndexBrowseLastLoadTick = 0;
         ListedBrowseLastLoadTick = 0;
         IndustryBoardWarmDone = false;
