@@ -372,8 +372,8 @@ public static class IndexMarketOhlcAggregator
         if (count <= 0)
             return Array.Empty<IndexMarketOhlcBar>();
 
-        // If volumes is empty, this returns an empty list, and the volumeDeltas[i] read below
-        // would throw.
+        // If volumes is empty or short, this returns a shorter list, and entries it lacks below
+        // read as 0.
         var volumeDeltas = NormalizeToPerBarVolumes(volumes, count, minuteKeys);
         var result = new List<IndexMarketOhlcBar>(count);
         var barPrevClose = prevClose ?? 0d;
@@ -387,7 +387,7 @@ public static class IndexMarketOhlcAggregator
                 p,
                 p,
                 barPrevClose,
-                volumeDeltas[i],
+                volumeDeltas.Count > i ? volumeDeltas[i] : 0d,
                 amounts.Count > i ? amounts[i] : 0d));
             // Each minute is a flat bar (O=H=L=C), and its PrevClose is the previous minute's
             // price.
