@@ -65,7 +65,13 @@ public static class IndexMarketSessionTimeline
     /// <summary>A 股连续竞价窗口（09:30–11:30、13:00–15:00）。</summary>
     public static bool IsAshareSessionOpen(DateTime? now = null)
     {
-        var t = (now ?? DateTime.Now).TimeOfDay;
+        var dt = now ?? DateTime.Now;
+        if (dt.DayOfWeek is DayOfWeek.Saturday or DayOfWeek.Sunday)
+        {
+            return false;
+        }
+
+        var t = dt.TimeOfDay;
         if (t >= new TimeSpan(9, 30, 0) && t < new TimeSpan(11, 30, 0))
         {
             return true;
