@@ -222,7 +222,7 @@ public sealed class LegacyBoardColumnLayoutStore
             or "Month" or "Since" or "MonthRank" or "ThreeYear" or "SinceRank" or "QuarterRank"
             or "HalfYearAll" or "ThisYearAll" or "TwoYearRank" or "FiveYearAll" or "QuarterAll"
             or "TwoYearAll" or "HalfYearRank" or "ThisYearRank" or "ThreeYearAll" or "FiveYearRank"
-            or "ThreeYearRank" => true,
+            or "ThreeYearRank" or "Week" or "WeekRank" => true,
         _ => false,
     };
 
