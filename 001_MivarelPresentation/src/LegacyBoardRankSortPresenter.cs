@@ -145,7 +145,7 @@ public sealed class LegacyBoardRankSortPresenter
             return new LegacyBoardRankSortIconState("\uE8CB", 0.55d);
         }
 
-        var glyph = current.Direction == LegacyBoardRankSortDirection.Descending ? "\uE70E" : "\uE70B";
+        var glyph = current.Direction == LegacyBoardRankSortDirection.Descending ? "\uE70E" : "\uE70D";
         return new LegacyBoardRankSortIconState(glyph, 0.95d);
     }
 
