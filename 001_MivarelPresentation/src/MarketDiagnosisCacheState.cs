@@ -45,13 +45,12 @@ public sealed class MarketDiagnosisCacheState
     }
 
     /// <summary>
-    /// Resetting the version to 0 means a fetch started before the clear that holds version 0 would
-    /// still match.
+    /// Clearing advances the version, so a fetch started before the clear no longer matches.
     /// </summary>
     public void Clear()
     {
         ClearPayload();
-        FetchVersion = 0;
+        BumpFetchVersion();
         FetchedAtUtc = default;
         EmaBehindForceRefreshAtUtc = default;
     }
