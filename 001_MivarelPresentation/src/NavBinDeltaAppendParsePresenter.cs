@@ -53,7 +53,7 @@ public static class NavBinDeltaAppendParsePresenter
             position += RecordHeaderBytes;
             // A length above int.MaxValue or past the end stops parsing, so a truncated last
             // record is dropped and only whole records are counted and summed.
-            if (recLen > int.MaxValue || position + (int)recLen > payload.Length)
+            if (recLen > int.MaxValue || (int)recLen > payload.Length - position)
                 break;
 
             var body = payload.Slice(position, (int)recLen);
