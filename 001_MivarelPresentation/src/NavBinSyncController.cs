@@ -235,7 +235,10 @@ public sealed class NavBinSyncController
         }
         finally
         {
-            EndSession();
+            if (_syncCts is not null && _syncCts.Token == session.Cancellation)
+            {
+                EndSession();
+            }
         }
 
         // The result is handled after the finally block, so the session is already cleared when
@@ -710,7 +713,10 @@ public sealed class NavBinSyncController
         }
         finally
         {
-            EndSession();
+            if (_syncCts is not null && _syncCts.Token == session.Cancellation)
+            {
+                EndSession();
+            }
         }
     }
 
