@@ -44,8 +44,7 @@ public sealed class StartupLayerSessionState
         => Interlocked.Increment(ref _firstScreenRealizeGeneration);
 
     /// <summary>
-    /// After Clear the generation is 0 again, so a token captured before any bump matches until the
-    /// next bump.
+    /// Clear advances the generation, so a token captured before Clear no longer matches.
     /// </summary>
     public bool MatchesFirstScreenRealizeGeneration(long generation)
         => generation == FirstScreenRealizeGeneration;
@@ -69,7 +68,7 @@ public sealed class StartupLayerSessionState
 
     /// <summary>
     /// Resets every fact to its initial value, including OffscreenParkX back to the int.MinValue
-    /// sentinel and the generation to 0.
+    /// sentinel, and advances the generation so earlier tokens stop matching.
     /// </summary>
     public void Clear()
     {
@@ -81,6 +80,6 @@ public sealed class StartupLayerSessionState
         StartupLayerMounted = false;
         OffscreenParkX = int.MinValue;
         StartupParkedOffscreen = false;
-        Volatile.Write(ref _firstScreenRealizeGeneration, 0);
+        Interlocked.Increment(ref _firstScreenRealizeGeneration);
     }
 }
