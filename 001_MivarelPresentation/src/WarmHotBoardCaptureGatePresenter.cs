@@ -8,8 +8,8 @@ public static class WarmHotBoardCaptureGatePresenter
         // An empty cache always accepts the incoming capture.
         if (!cacheHasSource)
             return true;
-        // With a source already cached, only a binary package over a non-binary source overwrites
+        // With a source already cached, only a non-binary capture over a binary source overwrites
         // it.
-        return incomingIsBinaryPackage && !cacheIsBinarySource;
+        return !incomingIsBinaryPackage && cacheIsBinarySource;
     }
 }
