@@ -49,13 +49,13 @@ internal static class ProgramInstallJournal
         using (var fs = new FileStream(tmp, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
         {
             // Flush(true) pushes the temp file to disk before it replaces the live journal, so the
-            // copy never reads half-written data.
+            // rename never exposes half-written data.
             fs.Flush(true);
         }
 
         // Overwrite is required: the journal is rewritten at least twice per install, first with
         // backup_complete false, then true.
-        File.Copy(tmp, path, true);
+        File.Move(tmp, path, true);
         File.Delete(tmp);
     }
 
