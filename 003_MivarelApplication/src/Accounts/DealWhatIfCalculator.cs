@@ -66,6 +66,7 @@ public static class DealWhatIfCalculator
                 foreach (var d in deals)
                 {
                     if (string.IsNullOrWhiteSpace(d.FundCode)) continue;
+                    if (code.Length > 0 && !string.Equals(d.FundCode.Trim(), code, StringComparison.OrdinalIgnoreCase)) continue;
                     if (d.NetNav is not > 0m || d.TradeDate > asOfDate) continue;
                     if (nav > 0m && d.TradeDate < GetDealDateForCode(deals, d.FundCode, asOfDate)) continue;
                     nav = d.NetNav!.Value;
