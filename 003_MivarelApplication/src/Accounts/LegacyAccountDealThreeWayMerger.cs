@@ -7,7 +7,8 @@ public static class LegacyAccountDealThreeWayMerger
 {
     /// <summary>
     /// Each deal is matched across base, local and remote by its content key. Only payload fields
-    /// (fee, remark, extra data) can differ under one key. Result IDs are renumbered 1..n.
+    /// (fee, remark, extra data) can differ under one key. Result IDs are renumbered 1..n when there
+    /// are no conflicts; otherwise ApplyConflictChoices renumbers them.
     /// </summary>
     public static LegacyAccountDealMergeResult Merge(
         uint accountId,
@@ -43,6 +44,17 @@ public static class LegacyAccountDealThreeWayMerger
         {
             keys.Add(key);
         }
+
+        // Local and remote deals get one shared id per key, in their prior id order, with related
+        // ids carried over by key.
+        var globalIds = keys
+            .OrderBy(k => localIndex.TryGetValue(k, out var l) ? l.DealId
+                : remoteIndex.TryGetValue(k, out var r) ? r.DealId : 0)
+            .ThenBy(k => k, StringComparer.Ordinal)
+            .Select((k, i) => (Key: k, Id: i + 1))
+            .ToDictionary(p => p.Key, p => p.Id, StringComparer.Ordinal);
+        localIndex = Relink(localIndex, globalIds);
+        remoteIndex = Relink(remoteIndex, globalIds);
 
         var merged = new List<LegacyAccountDealRecord>();
         var conflicts = new List<AccountDealSyncConflict>();
@@ -143,7 +155,7 @@ public static class LegacyAccountDealThreeWayMerger
         }
 
         // Conflicting deals are kept out of MergedDeals until ApplyConflictChoices adds them.
-        return new LegacyAccountDealMergeResult(RemapDealIds(merged), conflicts);
+        return new LegacyAccountDealMergeResult(conflicts.Count == 0 ? RemapDealIds(merged) : merged, conflicts);
     }
 
     public static IReadOnlyList<LegacyAccountDealRecord> ApplyConflictChoices(
@@ -221,6 +233,28 @@ public static class LegacyAccountDealThreeWayMerger
         }
 
         return map;
+    }
+
+    private static Dictionary<string, LegacyAccountDealRecord> Relink(
+        Dictionary<string, LegacyAccountDealRecord> index,
+        Dictionary<string, int> globalIds)
+    {
+        var keyById = new Dictionary<int, string>();
+        foreach (var (key, deal) in index)
+        {
+            keyById.TryAdd(deal.DealId, key);
+        }
+
+        return index.ToDictionary(
+            p => p.Key,
+            p => p.Value with
+            {
+                DealId = globalIds[p.Key],
+                RelatedDealId = p.Value.RelatedDealId > 0 && keyById.TryGetValue(p.Value.RelatedDealId, out var related)
+                    ? globalIds[related]
+                    : 0,
+            },
+            StringComparer.Ordinal);
     }
 
     /// <summary>
