@@ -52,6 +52,8 @@ public static class MoneyCarryOverCalculator
         // compounding.
         ordered.Sort((a, b) => a.Ymd.CompareTo(b.Ymd));
         var carryDates = rule.IsDaily ? null : ResolveCarryDates(ordered, rule, targetYmd);
+        // The anchor's own month reached its first trading day (or its fixed day) on or before the anchor.
+        if (carryDates is not null && ordered[0].Ymd / 100 == anchorYmd / 100 && (rule.DayKind == MoneyCarryDayKind.MonthFirstTradingDay || rule.DayKind == MoneyCarryDayKind.MonthDayOnOrAfter && anchorYmd % 100 >= (rule.Day ?? 1))) carryDates.Remove(ordered[0].Ymd);
         var rise = 1d;
         var pending = 1d;
         foreach (var item in ordered)
