@@ -434,7 +434,9 @@ public sealed class NavBoardPresenter
                 candidate,
                 index + 1,
                 isMoney,
-                isDayCompareSortable: !isMoney && IsLatestSortable(candidate, latestTradeDate, latestPrevTradeDate))).ToArray());
+                isDayCompareSortable: isMoney
+                    ? IsMoneySortable(candidate, latestTradeDate, latestPrevTradeDate)
+                    : IsLatestSortable(candidate, latestTradeDate, latestPrevTradeDate))).ToArray());
     }
 
     /// <summary>
@@ -925,9 +927,8 @@ public sealed class NavBoardPresenter
     }
 
     /// <summary>
-    /// Scaled values with a magnitude of 0.25 or less after dividing by 1_000_000 are taken as
-    /// fractions and multiplied by 100. Larger values are taken as already being percents. For
-    /// example, 150_000 becomes 0.15 and shows as 15.00%, while 2_500_000 shows as 2.50%.
+    /// Scaled values are percents after dividing by 1_000_000. For example, 100_000 shows as
+    /// 0.10%, while 2_500_000 shows as 2.50%.
     /// </summary>
     private static string FormatPercent(long? value)
     {
@@ -937,10 +938,6 @@ public sealed class NavBoardPresenter
         }
 
         var percent = value.Value / 1_000_000m;
-        if (Math.Abs(percent) <= 0.25m)
-        {
-            percent *= 100m;
-        }
 
         return $"{percent:0.00}%";
     }
