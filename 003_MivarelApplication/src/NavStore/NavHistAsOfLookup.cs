@@ -149,7 +149,7 @@ public static class NavHistAsOfLookup
         if (item.F8 is { } adj && adj > 0)
         {
             endNav = new NavEndNav(
-                UnitOrAdj: (decimal)adj,
+                Unit: item.F2 is { } u && u > 0 ? (decimal)u : 0m,
                 AdjOnly: (decimal)adj,
                 UseAdj: true);
             return true;
@@ -158,7 +158,7 @@ public static class NavHistAsOfLookup
         if (item.F2 is { } unit && unit > 0)
         {
             endNav = new NavEndNav(
-                UnitOrAdj: (decimal)unit,
+                Unit: (decimal)unit,
                 AdjOnly: null,
                 UseAdj: false);
             return true;
@@ -210,8 +210,8 @@ public static class NavHistAsOfLookup
         if (end.UseAdj && startAdj is > 0 && end.AdjOnly is > 0)
             return (end.AdjOnly!.Value - startAdj.Value) / startAdj.Value;
 
-        if (startUnit is > 0 && end.UnitOrAdj > 0)
-            return (end.UnitOrAdj - startUnit.Value) / startUnit.Value;
+        if (startUnit is > 0 && end.Unit > 0)
+            return (end.Unit - startUnit.Value) / startUnit.Value;
 
         return null;
     }
@@ -377,7 +377,7 @@ public static class NavHistAsOfLookup
     private static DateOnly AddCalendarYears(DateOnly date, int years) => date.AddYears(years);
 
     private readonly record struct NavEndNav(
-        decimal UnitOrAdj,
+        decimal Unit,
         decimal? AdjOnly,
         bool UseAdj)
     {
@@ -386,10 +386,10 @@ public static class NavHistAsOfLookup
             var adj = ScaleNav(record.AdjNav);
             var unit = ScaleNav(record.UnitNav);
             if (adj is > 0)
-                return new NavEndNav(adj.Value, adj, UseAdj: true);
+                return new NavEndNav(unit ?? 0m, adj, UseAdj: true);
             if (unit is > 0)
                 return new NavEndNav(unit.Value, null, UseAdj: false);
-            // With neither NAV positive the default value has UnitOrAdj 0 and UseAdj false, so
+            // With neither NAV positive the default value has Unit 0 and UseAdj false, so
             // every ratio computed from it is null.
             return default;
         }
