@@ -1662,8 +1662,8 @@ public sealed class NavStoreReadService
 
     /// <summary>
     /// 在 statDate 之前（不含）取最近的历史交易日 yyyymmdd。
-    /// 优先级：latest.bin prevTradeDate
-    ///          → hist 序列逆序中的第二个交易日。
+    /// 优先级：latest.bin tradeDate（早于 statDate 时）/ prevTradeDate
+    ///          → hist 序列中早于 statDate 的最近交易日。
     /// 失败一律回退到 null。
     /// </summary>
     public async Task<int?> ResolvePreviousNavDateAsync(
@@ -1709,7 +1709,8 @@ public sealed class NavStoreReadService
                 {
                     continue;
                 }
-                if (row.PrevTradeDate is not int td)
+                // A row already dated before statDate is itself the nearest earlier trading day.
+                if ((row.TradeDate < statDateYyyymmdd ? row.TradeDate : row.PrevTradeDate) is not int td)
                 {
                     continue;
                 }
@@ -1732,7 +1733,7 @@ public sealed class NavStoreReadService
             }
         }
 
-        // 2) hist 兜底 — 每支基金取 <= statDate 序列逆序的第二笔
+        // 2) hist 兜底 — 每支基金取 < statDate 的最近一笔
         if (!CanReadHistory(context) || !IsBinaryHistDirectory(context.HistoryDirectory) || _hotHistoryFactory is null)
         {
             return null;
@@ -1740,7 +1741,7 @@ public sealed class NavStoreReadService
 
         var hot = GetHotHistoryStore(context.HistoryDirectory);
         var fromDate = ShiftYyyymmdd(statDateYyyymmdd, -400);
-        // Hist is read one code after another; a fund with fewer than two valid dates adds
+        // Hist is read one code after another; a fund with no valid date before statDate adds
         // nothing.
         foreach (var code in wanted)
         {
@@ -1752,9 +1753,9 @@ public sealed class NavStoreReadService
                 .OrderByDescending(d => d)
                 .ToList();
             // dates[0] = 最近一笔，dates[1] = 其前一交易日
-            if (dates.Count >= 2)
+            if (dates.Count >= 1)
             {
-                var candidate = dates[1];
+                var candidate = dates[0] < statDateYyyymmdd ? dates[0] : dates.Count >= 2 ? dates[1] : 0;
                 if (candidate > dateOld)
                 {
                     dateOld = candidate;
