@@ -198,7 +198,7 @@ public sealed class UiAppearanceSettings
             FundDetailTrendHideBottomInfo = settings.FundDetailTrendHideBottomInfo,
             FundDetailTrendBottomInfoHeight = trendBottomInfoH,
             FundDetailTrendRightPaneWidth = trendRightW,
-            PresenceHeartbeatEnabled = true,
+            PresenceHeartbeatEnabled = settings.PresenceHeartbeatEnabled,
             WindowX = w > 0 ? settings.WindowX : 0,
             WindowY = w > 0 ? settings.WindowY : 0,
             WindowWidth = w,
