@@ -72,6 +72,8 @@ public class AccountsDealTests
         Assert.Equal([20240115, 20240215, 20240315],
             DealCalcPresenter.GenerateTimerBuyDates(20240101, 20240401, TimerBuyPeriodType.Month, 1, 15));
         Assert.Empty(DealCalcPresenter.GenerateTimerBuyDates(20240401, 20240101, TimerBuyPeriodType.Month, 1, 15));
+        Assert.Equal([20240131, 20240229, 20240331, 20240430],
+            DealCalcPresenter.GenerateTimerBuyDates(20240101, 20240501, TimerBuyPeriodType.Month, 1, 31));
 
         var plan = new TimerBuyPlan("000001", "x", 20240101, 20240401, TimerBuyPeriodType.Month, 1, 15, 1000,
             DealChargeTiming.FrontEnd, DealFeeRateMode.Percentage, 0.5, DealDividendMode.Cash, false, 0, 0);
