@@ -85,6 +85,28 @@ public class AccountsOverviewTests
     }
 
     [Fact]
+    public void Assets_IncomingTotalsRowNotDoubled_AndHistoryHidesRedeemed()
+    {
+        var readModel = new AccountReadModel(
+            new AccountSnapshot("v1", 10000m, 4000m, 0m, "2024-01-05 15:00", "trace"),
+            [Position("000001", 10m), Position("000002", 20m), Position("", 30m) with { IsSummaryRow = true }],
+            []);
+        var presenter = new AccountAssetsPresenter();
+
+        var holdings = presenter.Build(Session, readModel);
+        Assert.Equal(2, holdings.PositionCount);
+        Assert.Equal(3, holdings.Positions.Count);
+        Assert.Equal(30m, holdings.Positions[2].MarketValue);
+
+        var stats = new LegacyAccountOverviewStats("a", 20240105, 10m, 10m, 0m, 0m, 0m, 0m, 0m, null,
+            [new LegacyAccountHoldingSlice("000001", "x", 0m, 0m, 1m), new LegacyAccountHoldingSlice("000002", "y", 10m, 10m, 1m)]);
+        var history = presenter.Build(Session, null, legacyStats: stats,
+            pageKind: AccountAssetsPageKind.HistoryHoldings, historyHideRedeem: true);
+        Assert.Equal(1, history.PositionCount);
+        Assert.Equal("000002", history.Positions[0].FundCode);
+    }
+
+    [Fact]
     public void HoldingsCsv_QuotesNamesBlanksNearZeroAndSkipsSummary()
     {
         var row = new AccountPositionItem("000001", "华夏,成长", 1000m, 1100m, 100m, "2024-01-05 15:00",
