@@ -19,7 +19,7 @@ public class FundsListsTests
         Assert.Equal(-1, FundComparePresenter.FindBestIndex([null, double.NaN], preferHigher: false));
         Assert.Equal(123, FundComparePresenter.TryParseMgrUid("https://x.example/jl/m123abc"));
         Assert.Null(FundComparePresenter.TryParseMgrUid("https://x.example/jl/abc"));
-        Assert.Equal("5.23%", FundComparePresenter.FormatPct(0.0523));
+        Assert.Equal("0.50%", FundComparePresenter.FormatPct(0.5));
         Assert.Equal(FundComparePresenter.FormatPct(null), FundComparePresenter.FormatPct(double.NaN));
         Assert.Equal(FundCompareValueTone.Down, FundComparePresenter.ResolveTone(-0.1));
     }
@@ -170,6 +170,7 @@ public class FundsListsTests
 
         Assert.Equal(["000001"], FundKeypadFilterPresenter.Filter(entries, "hx").Select(e => e.Code));
         Assert.Equal(["110011"], FundKeypadFilterPresenter.Filter(entries, "1100").Select(e => e.Code));
+        Assert.Equal(["110011"], FundKeypadFilterPresenter.Filter(entries, "小盘").Select(e => e.Code));
         Assert.Equal(["000001", "110011"], FundKeypadFilterPresenter.Filter(entries, "  ").Select(e => e.Code));
     }
 }
