@@ -1,4 +1,5 @@
 using Mivarel.Application.AppNode;
+using Mivarel.Application.Funds;
 using Mivarel.Presentation;
 
 namespace Mivarel.Tests;
@@ -86,5 +87,10 @@ public class FundsTrendTests
         Assert.Equal("15.000", FundDetailGuZhiHoldingContributionPresenter.FormatContributionRate(rates["600519"]));
         Assert.Equal("---", FundDetailGuZhiHoldingContributionPresenter.FormatContributionRate(null));
         Assert.Empty(FundDetailGuZhiHoldingContributionPresenter.CalcContributionRates([]));
+
+        var quoted = FundDetailGuZhiHoldingContributionPresenter.ApplyQuotes(
+            [new FundDetailLineItem("1", "贵州茅台", "10%", CodeText: "SH600519")],
+            new Dictionary<string, FundDetailGuZhiHoldingQuote> { ["600519"] = new(10.5, 10, 10) });
+        Assert.Equal(("10.50", "5.00%"), (quoted[0].LastPriceText, quoted[0].ChangePctText));
     }
 }
