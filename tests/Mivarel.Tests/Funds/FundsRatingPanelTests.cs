@@ -67,5 +67,7 @@ public class FundsRatingPanelTests
         Assert.Equal([1.0, 0.5, 0.25], bars.Select(b => b.BarRatio));
         Assert.Equal(["#FFE07070", "#FF6BCB77", null], bars.Select(b => b.BarBrushHex));
         Assert.Empty(FundDetailHoldingsRankPresenter.FromSections([]));
+        IReadOnlyList<IReadOnlyList<string>> withBlankName = [.. rows, [null!, "5.00", "0"]];
+        Assert.Equal(3, FundDetailHoldingsRankPresenter.FromSections([new("table", null, null, ["股票名称", "占比(%)"], withBlankName)]).Count);
     }
 }
