@@ -74,7 +74,7 @@ public sealed class FundKeypadSessionState
         PendingFingerprint = null;
         SuspendCount = 0;
         SpliceSelectDialogOpen = false;
-        UiApplyGeneration = 0;
+        BumpUiApplyGeneration();
         ExitBuild();
     }
 }
