@@ -63,12 +63,12 @@ public sealed class IndexDailyOlderPageLoadState
     }
 
     /// <summary>
-    /// Resets the generation to zero as well as the frontier; End then clears the code and
-    /// in-flight flag.
+    /// Bumps the generation so in-flight responses go stale, and resets the frontier; End then
+    /// clears the code and in-flight flag.
     /// </summary>
     public void Clear()
     {
-        Generation = 0;
+        BumpGeneration();
         EmptyFrontierTradeDate = string.Empty;
         EmptySkipCount = 0;
         End();
