@@ -81,14 +81,13 @@ public sealed class IndexMarketStreamState
     }
 
     /// <summary>
-    /// Full reset also zeroes the generation, so any pending reconnect carrying a nonzero
-    /// generation no longer matches.
+    /// Full reset also bumps the generation, so any pending reconnect no longer matches.
     /// </summary>
     public void Clear()
     {
         MarkDisconnected();
         Reconnects = 0;
-        WsReconnectGeneration = 0;
+        BumpWsReconnectGeneration();
         Connection = null;
         StreamKey = string.Empty;
         ClearMinuteSession();
