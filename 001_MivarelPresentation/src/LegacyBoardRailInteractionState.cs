@@ -71,12 +71,12 @@ public sealed class LegacyBoardRailInteractionState
     }
 
     /// <summary>
-    /// Resets the version to 0, so a version captured before Clear still matches only if no bump
-    /// happened since.
+    /// Bumps the version instead of resetting it, so a version captured before Clear no longer
+    /// matches.
     /// </summary>
     public void Clear()
     {
-        RefreshVersion = 0;
+        BumpRefreshVersion();
         SyncingHorizontalScrollBar = false;
         SyncingVerticalScrollBar = false;
         SyncingHeaderBodyHorizontalScroll = false;
