@@ -13,5 +13,5 @@ public sealed class LoadGenerationState
  /// </summary>
  public int Bump(){return Interlocked.Increment(ref _generation);}
  public bool Matches(int generation){return generation==Value;}
- public void Clear(){Value=0;}
+ public void Clear(){Bump();}
 }
