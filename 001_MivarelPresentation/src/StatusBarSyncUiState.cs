@@ -2,7 +2,7 @@ namespace Mivarel.Presentation;
 
 /// <summary>
 /// 同步 chip：生命周期状态 + <b>feed 代次</b>——<see cref="BumpFeedGeneration"/> 在拉网前执行，
-/// 迟到回调以 <see cref="MatchesFeedGeneration"/> 判定是否过期；终态/清空不 Bump，<see cref="Clear"/> 将代次归 0。
+/// 迟到回调以 <see cref="MatchesFeedGeneration"/> 判定是否过期；终态不 Bump，<see cref="Clear"/> 递增代次使在途回调过期。
 /// </summary>
 public sealed class StatusBarSyncUiState
 {
@@ -36,8 +36,8 @@ public sealed class StatusBarSyncUiState
     {
         SyncState = StatusBarSyncHealthState.Idle;
         SyncToolTip = MainWindowChromeCopyPresenter.SyncBarIdle;
-        // Resetting to 0 means a generation captured before the clear can match again after a
-        // later bump back to the same number.
-        Volatile.Write(ref _feedGeneration, 0);
+        // Bumping instead of resetting keeps a generation captured before the clear from matching
+        // again.
+        BumpFeedGeneration();
     }
 }
