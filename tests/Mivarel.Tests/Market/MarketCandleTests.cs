@@ -63,6 +63,16 @@ public class MarketCandleTests
     }
 
     [Fact]
+    public void BuildIntradayBars_WithoutVolumes_BuildsZeroVolumeBars()
+    {
+        var bars = IndexMarketOhlcAggregator.BuildIntradayBars(
+            "2024-01-05", [10, 12], [930, 931], volumes: [], amounts: [], prevClose: 9.5);
+
+        Assert.Equal([0d, 0d], bars.Select(b => b.Volume));
+        Assert.Equal(10, bars[1].PrevClose);
+    }
+
+    [Fact]
     public void PeriodCatalog_MinuteKindsUseMinuteSource()
     {
         Assert.Equal(IndexMarketPeriodDataFamily.MinuteSource, IndexMarketPeriodCatalog.GetDataFamily(IndexMarketPeriodKind.Min15));
