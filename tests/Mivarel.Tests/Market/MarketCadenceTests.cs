@@ -25,6 +25,8 @@ public class MarketCadenceTests
         // Industry boards ("BK…") never take the live transport.
         Assert.Equal("1A0001", IndexMarketQuoteTransportPresenter.FilterOpenSessionCodesCsv([Shanghai, Board], morning));
         Assert.True(IndexMarketSessionTimeline.IsAsharePreOpen(new DateTime(2024, 1, 5, 9, 15, 0)));
+        // Saturday 10:00 is inside the session hours but not a trading day.
+        Assert.False(IndexMarketSessionTimeline.IsSessionOpen(Shanghai, new DateTime(2024, 1, 6, 10, 0, 0)));
         Assert.False(IndexMarketPollInterval.IsLiveTrading("pre-open break", false));
         Assert.True(IndexMarketPollInterval.IsLiveTrading("continuous", false));
     }
