@@ -59,6 +59,17 @@ public class NavChromeNavSyncTests
         public int ClearLocalPackage() => 0;
     }
 
+    private sealed class BlockingPackageSync : INavBinPackageSyncService
+    {
+        public async Task<NavBinSyncResult> SyncFromPublishRootAsync(string publishRoot, CancellationToken cancellationToken, IProgress<NavBinSyncProgressReport>? progress = null)
+        {
+            await Task.Delay(Timeout.Infinite, cancellationToken);
+            return NavBinSyncResult.UpToDate("v7");
+        }
+
+        public int ClearLocalPackage() => 0;
+    }
+
     private sealed class FakeManifest : INavBinManifestService
     {
         public TaskCompletionSource<NavBinFileCheck> Check { get; } = new(TaskCreationOptions.RunContinuationsAsynchronously);
@@ -87,6 +98,21 @@ public class NavChromeNavSyncTests
 
         Assert.Contains(host.Logs, l => l.StartsWith("sync-http backoff-schedule", StringComparison.Ordinal) && l.EndsWith("delays=30s,2m,5m", StringComparison.Ordinal));
         Assert.Equal(1, host.Invalidations);
+    }
+
+    [Fact]
+    public async Task SupersededImport_LeavesTheNewerImportCancelable()
+    {
+        var controller = new NavBinSyncController(new FakeHost(), new BlockingPackageSync(), new FakeHttpSync(), manifest: null);
+
+        var first = controller.ImportFromPublishRootAsync("publish");
+        var second = controller.ImportFromPublishRootAsync("publish");
+        await first;
+
+        Assert.True(controller.IsSyncInFlight);
+        Assert.True(controller.TryCancel());
+        await second;
+        Assert.False(controller.IsSyncInFlight);
     }
 
     [Fact]
