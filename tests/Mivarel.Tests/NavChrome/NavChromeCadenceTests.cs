@@ -71,5 +71,9 @@ public class NavChromeCadenceTests
         var ticket = generation.Bump();
         generation.Bump();
         Assert.False(generation.Matches(ticket));
+        // A ticket taken before Clear stays stale after the next bump.
+        generation.Clear();
+        generation.Bump();
+        Assert.False(generation.Matches(ticket));
     }
 }
