@@ -121,6 +121,25 @@ public class AccountJobsTests
     }
 
     [Fact]
+    public void A13_ThreeWayMerge_KeepsRelatedLinks_AcrossSidesAndConflicts()
+    {
+        var a = Deal(2, 1, "000001", 20240103, 1000m, 1000m, 1.0m);
+        var b = Deal(3, 2, "000001", 20240105, 500m, 500m, 1.0m) with { RelatedDealId = 1 };
+        var tombstones = new HashSet<string>();
+
+        // Remote numbers its own deals: its new deal c takes id 1, which is a's id locally.
+        var c = Deal(2, 1, "000002", 20240102, 300m, 300m, 1.0m);
+        var merged = LegacyAccountDealThreeWayMerger.Merge(7, "acc", new[] { a, b }, new[] { a, b },
+            new[] { c, a with { DealId = 2 }, b with { DealId = 3, RelatedDealId = 2 } }, tombstones).MergedDeals;
+        Assert.Equal(merged.Single(d => d.DealType == 2 && d.FundCode == "000001").DealId, merged.Single(d => d.DealType == 3).RelatedDealId);
+
+        // a is in conflict, so it is missing from MergedDeals until the choice is applied.
+        var both = LegacyAccountDealThreeWayMerger.Merge(7, "acc", new[] { a, b }, new[] { a with { Remark = "L" }, b }, new[] { a with { Remark = "R" }, b }, tombstones);
+        var resolved = LegacyAccountDealThreeWayMerger.ApplyConflictChoices(both, new Dictionary<string, AccountDealConflictChoice>());
+        Assert.Equal(resolved.Single(d => d.DealType == 2).DealId, resolved.Single(d => d.DealType == 3).RelatedDealId);
+    }
+
+    [Fact]
     public void A13_NewRemoteDealDeletedLocally_IsDropped()
     {
         var remoteOnly = Deal(2, 9, "000002", 20240104, 500m, 500m, 1.0m);
