@@ -69,6 +69,15 @@ public class NavHistoryJobsTests : IDisposable
         Assert.Equal(0.7m, money.Week);
         Assert.Equal(0.7m, money.SinceInception);
         Assert.Null(money.Year);
+
+        // A start without adjusted NAV compares unit to unit, never adjusted end to unit start.
+        var mixedPath = NavHistAsOfLookup.ResolveNavHistPath(_root, router, "000002");
+        WriteHist(mixedPath, "MVNAVH01", 32, new[]
+        {
+            (20231229, new[] { 1_000_000L, 1_000_000L, long.MinValue }),
+            (20240105, new[] { 1_100_000L, 1_100_000L, 2_200_000L }),
+        });
+        Assert.Equal(0.1m, NavHistAsOfLookup.TryComputeNavPeriodReturns(mixedPath, 20240105)!.Week);
     }
 
     [Fact]
