@@ -24,6 +24,8 @@ public class NavChromeBoardTests
         Assert.Equal("5.00%", board.Rows[0].RisePctText);
         Assert.Equal("1/2 1/2", board.Rows[0].CategoryRankText);
         Assert.Equal("2/2 2/2", board.Rows[1].CategoryRankText);
+        // A small move stays as it is: 1.0010 against 1.0000 is 0.10%, not 10.00%.
+        Assert.Equal("0.10%", new NavBoardPresenter().BuildLatest(new[] { Latest("000003", "股票型", 1_001_000) }, ChromeNavUniverse.Public).Rows[0].RisePctText);
 
         // Only REITs given: the board is empty rather than failing.
         var empty = new NavBoardPresenter().BuildLatest(new[] { Latest("508000", "REITs", 1_010_000) }, ChromeNavUniverse.Public);
