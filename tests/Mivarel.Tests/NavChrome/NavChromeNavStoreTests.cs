@@ -53,6 +53,10 @@ public class NavChromeNavStoreTests
         var series = await service.LoadUnitNavSeriesAsync(" 000001 ", 0, 99999999, CancellationToken.None);
         Assert.Equal(new[] { (20240103, 1.0m), (20240105, 1.02m) }, series);
 
+        // The previous NAV date is the nearest history date before the stat date.
+        Assert.Equal(20240103, await service.ResolvePreviousNavDateAsync(new[] { "000001" }, 20240105, CancellationToken.None));
+        Assert.Equal(20240105, await service.ResolvePreviousNavDateAsync(new[] { "000001" }, 20240108, CancellationToken.None));
+
         // Harmless mistakes: an as-of date before 1900 or a blank code give empty answers.
         Assert.Empty(await service.ResolveUnitNavAsOfAsync(new[] { "000001" }, 1899, CancellationToken.None));
         Assert.Empty(await service.LoadUnitNavSeriesAsync("  ", 0, 99999999, CancellationToken.None));
