@@ -21,7 +21,7 @@ public static class LegacyAccountStatCalculator
     public const int DealConvertOut = 4;
     public const int DealConvertIn = 5;
     public const int DealDividendCash = 6;
-    public const int DealDividendRede = 7;
+    public const int DealDividendReinvest = 7;
     public const int DealSplit = 8;
     public const int DealTimerBuy = 9;
     public const int DealUpdateHbShare = 10;
@@ -1365,7 +1365,7 @@ public static class LegacyAccountStatCalculator
         DealConvertOut => "CONVERT_OUT",
         DealConvertIn => "CONVERT_IN",
         DealDividendCash => "DIVIDEND",
-        DealDividendRede => "DIVIDEND_REINVEST",
+        DealDividendReinvest => "DIVIDEND_REINVEST",
         DealSplit => "SPLIT",
         DealDeposit => "DEPOSIT",
         DealWithdraw => "WITHDRAW",
@@ -1446,7 +1446,7 @@ public static class LegacyAccountStatCalculator
             case DealDividendCash:
                 accum.TotalDividend += deal.Amount;
                 break;
-            case DealDividendRede:
+            case DealDividendReinvest:
             // A forced increase adds shares but no cost, even though ResolveDealCashFlow takes its
             // amount out of cash.
             case DealForceInc:
