@@ -63,7 +63,7 @@ public static class LinkMonitorCopyPresenter
             UiMessages.Get("LinkMonFormatRefreshPartialFail", "最近刷新: {0:yyyy-MM-dd HH:mm:ss} (部分失败)"),
             refreshedAt.ToLocalTime());
 
-    public static string WindowTitle => MainChromeDefinitionCopyPresenter.Label018;
+    public static string WindowTitle => MainChromeDefinitionCopyPresenter.MenuDataLinkMonitor;
 
     /// <summary>
     /// The message is inserted as given, with no trimming or length limit.

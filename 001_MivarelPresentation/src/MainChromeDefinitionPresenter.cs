@@ -64,60 +64,60 @@ public static class MainChromeDefinitionPresenter
     public static IReadOnlyList<MainChromeMenuDefinition> BuildMenuDefinitions() =>
     [
         new MainChromeMenuDefinition(
-            MainChromeDefinitionCopyPresenter.Label001,
+            MainChromeDefinitionCopyPresenter.MenuMarket,
             [
-                MainChromeDefinitionCopyPresenter.Label002,
-                MainChromeDefinitionCopyPresenter.Label003,
-                MainChromeDefinitionCopyPresenter.Label004,
-                MainChromeDefinitionCopyPresenter.Label005,
+                MainChromeDefinitionCopyPresenter.MenuFundNav,
+                MainChromeDefinitionCopyPresenter.MenuRealtimeValuation,
+                MainChromeDefinitionCopyPresenter.MenuListedFunds,
+                MainChromeDefinitionCopyPresenter.MenuIndex,
                 "-",
-                MainChromeDefinitionCopyPresenter.Label006,
-                MainChromeDefinitionCopyPresenter.Label007,
+                MainChromeDefinitionCopyPresenter.MenuCollectiveNav,
+                MainChromeDefinitionCopyPresenter.MenuPrivateNav,
                 "-",
-                MainChromeDefinitionCopyPresenter.Label008,
-                MainChromeDefinitionCopyPresenter.Label009,
-                MainChromeDefinitionCopyPresenter.Label010,
-                MainChromeDefinitionCopyPresenter.Label011,
-                MainChromeDefinitionCopyPresenter.Label012]),
+                MainChromeDefinitionCopyPresenter.MenuHistoryNav,
+                MainChromeDefinitionCopyPresenter.MenuMoneyNav,
+                MainChromeDefinitionCopyPresenter.MenuMoneyHistoryNav,
+                MainChromeDefinitionCopyPresenter.MenuCollectiveHistoryNav,
+                MainChromeDefinitionCopyPresenter.MenuPrivateHistoryNav]),
         new MainChromeMenuDefinition(
-            MainChromeDefinitionCopyPresenter.Label019,
+            MainChromeDefinitionCopyPresenter.MenuNewsCenter,
             [
-                MainChromeDefinitionCopyPresenter.Label020,
-                MainChromeDefinitionCopyPresenter.Label021]),
+                MainChromeDefinitionCopyPresenter.MenuFundAnnouncements,
+                MainChromeDefinitionCopyPresenter.MenuResearchReports]),
         new MainChromeMenuDefinition(
-            MainChromeDefinitionCopyPresenter.Label022,
+            MainChromeDefinitionCopyPresenter.MenuFundAnalysis,
             [
-                MainChromeDefinitionCopyPresenter.Label023,
-                MainChromeDefinitionCopyPresenter.Label024,
-                MainChromeDefinitionCopyPresenter.Label025,
-                MainChromeDefinitionCopyPresenter.Label026,
+                MainChromeDefinitionCopyPresenter.MenuSeasonReportAnalysis,
+                MainChromeDefinitionCopyPresenter.MenuFundRating,
+                MainChromeDefinitionCopyPresenter.MenuFundManagerAnalysis,
+                MainChromeDefinitionCopyPresenter.MenuFundCompanyAnalysis,
                 "-",
-                MainChromeDefinitionCopyPresenter.Label027,
-                MainChromeDefinitionCopyPresenter.Label028,
-                MainChromeDefinitionCopyPresenter.Label029,
-                MainChromeDefinitionCopyPresenter.Label030]),
+                MainChromeDefinitionCopyPresenter.MenuSingleFundAnalysis,
+                MainChromeDefinitionCopyPresenter.MenuSingleFundFundAnalysis,
+                MainChromeDefinitionCopyPresenter.MenuSingleFundManagerAnalysis,
+                MainChromeDefinitionCopyPresenter.MenuSingleFundCompanyAnalysis]),
         new MainChromeMenuDefinition(
-            MainChromeDefinitionCopyPresenter.Label031,
-            [MainChromeDefinitionCopyPresenter.Label032]),
+            MainChromeDefinitionCopyPresenter.MenuMyFunds,
+            [MainChromeDefinitionCopyPresenter.MenuMyAccount]),
         new MainChromeMenuDefinition(
-            MainChromeDefinitionCopyPresenter.Label033,
+            MainChromeDefinitionCopyPresenter.MenuFundTools,
             [
-                MainChromeDefinitionCopyPresenter.Label034,
-                MainChromeDefinitionCopyPresenter.Label035,
+                MainChromeDefinitionCopyPresenter.MenuFundCompare,
+                MainChromeDefinitionCopyPresenter.MenuSmartPick,
                 "-",
-                MainChromeDefinitionCopyPresenter.Label036,
-                MainChromeDefinitionCopyPresenter.Label037,
-                MainChromeDefinitionCopyPresenter.Label038,
-                MainChromeDefinitionCopyPresenter.Label039]),
+                MainChromeDefinitionCopyPresenter.MenuSipCalculator,
+                MainChromeDefinitionCopyPresenter.MenuPurchaseSubscribeCalculator,
+                MainChromeDefinitionCopyPresenter.MenuRedeemCalculator,
+                MainChromeDefinitionCopyPresenter.MenuCalculator]),
         new MainChromeMenuDefinition(
-            MainChromeDefinitionCopyPresenter.Label040,
+            MainChromeDefinitionCopyPresenter.MenuSettings,
             [
-                MainChromeDefinitionCopyPresenter.Label041,
-                MainChromeDefinitionCopyPresenter.Label042,
+                MainChromeDefinitionCopyPresenter.MenuSettingsItem,
+                MainChromeDefinitionCopyPresenter.MenuRelogin,
                 "-",
-                MainChromeDefinitionCopyPresenter.Label043,
+                MainChromeDefinitionCopyPresenter.MenuModifyRegistration,
                 "-",
-                MainChromeDefinitionCopyPresenter.Label084,
+                MainChromeDefinitionCopyPresenter.MenuAbout,
             ])
     ];
 
@@ -284,7 +284,7 @@ public static class MainChromeDefinitionPresenter
     public static bool IsAppearanceSettingsEntry(string text)
     {
         var normalized = NormalizeCommandLabel(text ?? string.Empty);
-        return string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label044, StringComparison.Ordinal)
+        return string.Equals(normalized, MainChromeDefinitionCopyPresenter.Settings, StringComparison.Ordinal)
             || string.Equals(normalized, MainChromeDefinitionCopyPresenter.ToolbarSettings, StringComparison.Ordinal);
     }
 
@@ -292,125 +292,125 @@ public static class MainChromeDefinitionPresenter
     {
         var normalized = NormalizeCommandLabel(text ?? string.Empty);
         return string.Equals(normalized, MainChromeDefinitionCopyPresenter.ToolbarRating, StringComparison.Ordinal)
-            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label045, StringComparison.Ordinal)
-            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label046, StringComparison.Ordinal);
+            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.FundRating, StringComparison.Ordinal)
+            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.RadarReview, StringComparison.Ordinal);
     }
 
     public static bool IsFundManagerEntry(string text)
     {
         var normalized = NormalizeCommandLabel(text ?? string.Empty);
         return string.Equals(normalized, MainChromeDefinitionCopyPresenter.ToolbarManager, StringComparison.Ordinal)
-            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label047, StringComparison.Ordinal)
-            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label029, StringComparison.Ordinal);
+            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.FundManagerAnalysis, StringComparison.Ordinal)
+            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.MenuSingleFundManagerAnalysis, StringComparison.Ordinal);
     }
 
     public static bool IsFundCompareEntry(string text)
     {
         var normalized = NormalizeCommandLabel(text ?? string.Empty);
         return string.Equals(normalized, MainChromeDefinitionCopyPresenter.ToolbarCompare, StringComparison.Ordinal)
-            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label048, StringComparison.Ordinal);
+            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.FundCompare, StringComparison.Ordinal);
     }
 
     public static bool IsResearchReportEntry(string text)
     {
         var normalized = NormalizeCommandLabel(text ?? string.Empty);
         return string.Equals(normalized, MainChromeDefinitionCopyPresenter.ToolbarReport, StringComparison.Ordinal)
-            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label049, StringComparison.Ordinal);
+            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.ResearchReports, StringComparison.Ordinal);
     }
 
     public static bool IsFundAnnouncementEntry(string text)
     {
         var normalized = NormalizeCommandLabel(text ?? string.Empty);
         return string.Equals(normalized, MainChromeDefinitionCopyPresenter.ToolbarAnnouncement, StringComparison.Ordinal)
-            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label050, StringComparison.Ordinal);
+            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.FundAnnouncements, StringComparison.Ordinal);
     }
 
     public static bool IsPurchaseCalcEntry(string text)
     {
         var normalized = NormalizeCommandLabel(text ?? string.Empty);
-        return string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label051, StringComparison.Ordinal)
-            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label052, StringComparison.Ordinal)
-            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label053, StringComparison.Ordinal);
+        return string.Equals(normalized, MainChromeDefinitionCopyPresenter.PurchaseSubscribeCalculator, StringComparison.Ordinal)
+            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.PurchaseCalculator, StringComparison.Ordinal)
+            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.SubscribeCalculator, StringComparison.Ordinal);
     }
 
     public static bool IsRedeemCalcEntry(string text)
-        => string.Equals(NormalizeCommandLabel(text ?? string.Empty), MainChromeDefinitionCopyPresenter.Label054, StringComparison.Ordinal);
+        => string.Equals(NormalizeCommandLabel(text ?? string.Empty), MainChromeDefinitionCopyPresenter.RedeemCalculator, StringComparison.Ordinal);
 
     public static bool IsSystemCalculatorEntry(string text)
-        => string.Equals(NormalizeCommandLabel(text ?? string.Empty), MainChromeDefinitionCopyPresenter.Label055, StringComparison.Ordinal);
+        => string.Equals(NormalizeCommandLabel(text ?? string.Empty), MainChromeDefinitionCopyPresenter.Calculator, StringComparison.Ordinal);
 
     public static bool IsTimerBuyCalcEntry(string text)
-        => string.Equals(NormalizeCommandLabel(text ?? string.Empty), MainChromeDefinitionCopyPresenter.Label056, StringComparison.Ordinal);
+        => string.Equals(NormalizeCommandLabel(text ?? string.Empty), MainChromeDefinitionCopyPresenter.SipCalculator, StringComparison.Ordinal);
 
     public static bool IsListedFundMarketEntry(string text)
     {
         var normalized = NormalizeCommandLabel(text ?? string.Empty);
         return string.Equals(normalized, MainChromeDefinitionCopyPresenter.ToolbarListed, StringComparison.Ordinal)
-            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label057, StringComparison.Ordinal);
+            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.ListedFunds, StringComparison.Ordinal);
     }
 
     public static bool IsTimerBuyCompareEntry(string text)
     {
         var normalized = NormalizeCommandLabel(text ?? string.Empty);
         return string.Equals(normalized, MainChromeDefinitionCopyPresenter.ToolbarSip, StringComparison.Ordinal)
-            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label058, StringComparison.Ordinal);
+            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.SipCompare, StringComparison.Ordinal);
     }
 
     public static bool IsSeasonReportEntry(string text)
     {
         var normalized = NormalizeCommandLabel(text ?? string.Empty);
         return string.Equals(normalized, MainChromeDefinitionCopyPresenter.ToolbarSeason, StringComparison.Ordinal)
-            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label059, StringComparison.Ordinal);
+            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.SeasonReportAnalysis, StringComparison.Ordinal);
     }
 
     public static bool IsSmartPickEntry(string text)
     {
         var normalized = NormalizeCommandLabel(text ?? string.Empty);
         return string.Equals(normalized, MainChromeDefinitionCopyPresenter.ToolbarSmartPick, StringComparison.Ordinal)
-            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label060, StringComparison.Ordinal);
+            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.SmartPick, StringComparison.Ordinal);
     }
 
     public static bool IsRiskPortfolioEntry(string text)
     {
         var normalized = NormalizeCommandLabel(text ?? string.Empty);
         return string.Equals(normalized, MainChromeDefinitionCopyPresenter.ToolbarPortfolio, StringComparison.Ordinal)
-            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label061, StringComparison.Ordinal);
+            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.PortfolioRecommendation, StringComparison.Ordinal);
     }
 
     public static bool IsPrivatePeHoldersEntry(string text)
     {
         var normalized = NormalizeCommandLabel(text ?? string.Empty);
         return string.Equals(normalized, MainChromeDefinitionCopyPresenter.ToolbarHeavy, StringComparison.Ordinal)
-            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label062, StringComparison.Ordinal)
-            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label063, StringComparison.Ordinal);
+            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.HeavyHoldingStocks, StringComparison.Ordinal)
+            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.PrivateHeavyHoldingStocks, StringComparison.Ordinal);
     }
 
     public static bool IsFundCompanyEntry(string text)
     {
         var normalized = NormalizeCommandLabel(text ?? string.Empty);
         return string.Equals(normalized, MainChromeDefinitionCopyPresenter.ToolbarCompany, StringComparison.Ordinal)
-            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label064, StringComparison.Ordinal)
-            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label030, StringComparison.Ordinal);
+            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.FundCompanyAnalysis, StringComparison.Ordinal)
+            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.MenuSingleFundCompanyAnalysis, StringComparison.Ordinal);
     }
 
     public static bool IsFundDetailEntry(string text)
     {
         var normalized = NormalizeCommandLabel(text ?? string.Empty);
-        return string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label065, StringComparison.Ordinal)
-            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label028, StringComparison.Ordinal);
+        return string.Equals(normalized, MainChromeDefinitionCopyPresenter.SingleFundAnalysis, StringComparison.Ordinal)
+            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.MenuSingleFundFundAnalysis, StringComparison.Ordinal);
     }
 
     public static bool IsHistoryNavEntry(string text)
     {
         var normalized = NormalizeCommandLabel(text ?? string.Empty);
-        return string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label008, StringComparison.Ordinal)
-            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label010, StringComparison.Ordinal)
-            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label011, StringComparison.Ordinal)
-            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label012, StringComparison.Ordinal);
+        return string.Equals(normalized, MainChromeDefinitionCopyPresenter.MenuHistoryNav, StringComparison.Ordinal)
+            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.MenuMoneyHistoryNav, StringComparison.Ordinal)
+            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.MenuCollectiveHistoryNav, StringComparison.Ordinal)
+            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.MenuPrivateHistoryNav, StringComparison.Ordinal);
     }
 
     public static bool IsExportFundTrendEntry(string text)
-        => string.Equals(NormalizeCommandLabel(text ?? string.Empty), MainChromeDefinitionCopyPresenter.Label066, StringComparison.Ordinal);
+        => string.Equals(NormalizeCommandLabel(text ?? string.Empty), MainChromeDefinitionCopyPresenter.DataExport, StringComparison.Ordinal);
 
     public static bool IsPrimaryShellToolbarEntry(string text)
     {
@@ -429,7 +429,7 @@ public static class MainChromeDefinitionPresenter
     {
         var normalized = NormalizeCommandLabel(text ?? string.Empty);
         return string.Equals(normalized, MainChromeDefinitionCopyPresenter.ToolbarValuation, StringComparison.Ordinal)
-            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label067, StringComparison.Ordinal);
+            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.RealtimeValuation, StringComparison.Ordinal);
     }
 
     /// <summary>
@@ -439,70 +439,70 @@ public static class MainChromeDefinitionPresenter
     /// </summary>
     public static bool IsAccountCenterEntry(string text)
         => string.Equals(text, MainChromeDefinitionCopyPresenter.ToolbarAccount, StringComparison.Ordinal)
-            || string.Equals(text, MainChromeDefinitionCopyPresenter.Label068, StringComparison.Ordinal);
+            || string.Equals(text, MainChromeDefinitionCopyPresenter.MyAccount, StringComparison.Ordinal);
 
     public static bool IsReloginEntry(string text)
-        => string.Equals(text, MainChromeDefinitionCopyPresenter.Label069, StringComparison.Ordinal);
+        => string.Equals(text, MainChromeDefinitionCopyPresenter.Relogin, StringComparison.Ordinal);
 
     /// <summary>
-    /// Label071 matches both here and IsMoneyFavoriteListEntry. Callers have to test this broader
-    /// set first and then narrow it.
+    /// FavoriteMoneyFunds matches both here and IsMoneyFavoriteListEntry. Callers have to test this
+    /// broader set first and then narrow it.
     /// </summary>
     public static bool IsFavoriteListEntry(string text)
         => string.Equals(text, MainChromeDefinitionCopyPresenter.ToolbarFavorite, StringComparison.Ordinal)
-            || string.Equals(text, MainChromeDefinitionCopyPresenter.Label070, StringComparison.Ordinal)
-            || string.Equals(text, MainChromeDefinitionCopyPresenter.Label071, StringComparison.Ordinal)
-            || string.Equals(text, MainChromeDefinitionCopyPresenter.Label072, StringComparison.Ordinal);
+            || string.Equals(text, MainChromeDefinitionCopyPresenter.FavoriteFunds, StringComparison.Ordinal)
+            || string.Equals(text, MainChromeDefinitionCopyPresenter.FavoriteMoneyFunds, StringComparison.Ordinal)
+            || string.Equals(text, MainChromeDefinitionCopyPresenter.SetFavoriteFunds, StringComparison.Ordinal);
 
     public static bool IsMoneyFavoriteListEntry(string text)
-        => string.Equals(text, MainChromeDefinitionCopyPresenter.Label071, StringComparison.Ordinal);
+        => string.Equals(text, MainChromeDefinitionCopyPresenter.FavoriteMoneyFunds, StringComparison.Ordinal);
 
     public static bool IsFavoriteAddEntry(string text)
-        => string.Equals(text, MainChromeDefinitionCopyPresenter.Label073, StringComparison.Ordinal);
+        => string.Equals(text, MainChromeDefinitionCopyPresenter.AddDefaultFavorite, StringComparison.Ordinal);
 
     public static bool IsFavoriteRemoveEntry(string text)
-        => string.Equals(text, MainChromeDefinitionCopyPresenter.Label074, StringComparison.Ordinal);
+        => string.Equals(text, MainChromeDefinitionCopyPresenter.RemoveDefaultFavorite, StringComparison.Ordinal);
 
     public static bool IsLocalNavPackageImportEntry(string text)
-        => string.Equals(text, MainChromeDefinitionCopyPresenter.Label014, StringComparison.Ordinal);
+        => string.Equals(text, MainChromeDefinitionCopyPresenter.MenuImportLocalNavPackages, StringComparison.Ordinal);
 
     public static bool IsLocalDataResyncEntry(string text)
     {
         var normalized = NormalizeCommandLabel(text ?? string.Empty);
-        return string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label015, StringComparison.Ordinal)
-            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label075, StringComparison.Ordinal);
+        return string.Equals(normalized, MainChromeDefinitionCopyPresenter.MenuResyncIndexDataPackages, StringComparison.Ordinal)
+            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.DataRepair, StringComparison.Ordinal);
     }
 
     public static bool IsCurrentIndexDataRepairEntry(string text)
     {
         var normalized = NormalizeCommandLabel(text ?? string.Empty);
-        return string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label016, StringComparison.Ordinal)
-            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label076, StringComparison.Ordinal);
+        return string.Equals(normalized, MainChromeDefinitionCopyPresenter.MenuRepairCurrentIndexData, StringComparison.Ordinal)
+            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.RepairCurrentIndex, StringComparison.Ordinal);
     }
 
     public static bool IsMenuSectionReminderEntry(string text)
-        => string.Equals(NormalizeCommandLabel(text ?? string.Empty), MainChromeDefinitionCopyPresenter.Label077, StringComparison.Ordinal);
+        => string.Equals(NormalizeCommandLabel(text ?? string.Empty), MainChromeDefinitionCopyPresenter.TradingFeatures, StringComparison.Ordinal);
 
     public static bool IsHistManifestDiagnosticEntry(string text)
     {
         var normalized = NormalizeCommandLabel(text ?? string.Empty);
-        return string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label017, StringComparison.Ordinal)
-            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label078, StringComparison.Ordinal)
-            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label079, StringComparison.Ordinal)
-            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label080, StringComparison.Ordinal);
+        return string.Equals(normalized, MainChromeDefinitionCopyPresenter.MenuLocalHistoryDirectoryMonitor, StringComparison.Ordinal)
+            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.LocalHistoryDirectory, StringComparison.Ordinal)
+            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.NavHistoryIndex, StringComparison.Ordinal)
+            || string.Equals(normalized, MainChromeDefinitionCopyPresenter.NavHistIndex, StringComparison.Ordinal);
     }
 
     public static bool IsLinkMonitorEntry(string text)
-        => string.Equals(NormalizeCommandLabel(text ?? string.Empty), MainChromeDefinitionCopyPresenter.Label018, StringComparison.Ordinal);
+        => string.Equals(NormalizeCommandLabel(text ?? string.Empty), MainChromeDefinitionCopyPresenter.MenuDataLinkMonitor, StringComparison.Ordinal);
 
     public static bool IsAboutEntry(string text)
-        => string.Equals(NormalizeCommandLabel(text ?? string.Empty), MainChromeDefinitionCopyPresenter.Label086, StringComparison.Ordinal);
+        => string.Equals(NormalizeCommandLabel(text ?? string.Empty), MainChromeDefinitionCopyPresenter.About, StringComparison.Ordinal);
 
     public static bool IsCheckForUpdateEntry(string text)
-        => string.Equals(NormalizeCommandLabel(text ?? string.Empty), MainChromeDefinitionCopyPresenter.Label085, StringComparison.Ordinal);
+        => string.Equals(NormalizeCommandLabel(text ?? string.Empty), MainChromeDefinitionCopyPresenter.MenuCheckForUpdate, StringComparison.Ordinal);
 
     public static bool IsModifyRegistrationEntry(string text)
-        => string.Equals(NormalizeCommandLabel(text ?? string.Empty), MainChromeDefinitionCopyPresenter.Label081, StringComparison.Ordinal);
+        => string.Equals(NormalizeCommandLabel(text ?? string.Empty), MainChromeDefinitionCopyPresenter.ModifyRegistration, StringComparison.Ordinal);
 
     /// <summary>
     /// Compares Nav exactly, without cleaning, so text must already be normalized. Any label that
@@ -540,8 +540,8 @@ public static class MainChromeDefinitionPresenter
         if (IsAccountCenterEntry(normalized))
             return MainChromeCommand.Create(MainChromeCommandKind.OpenAccountCenter);
 
-        // Label071 is both a favorites label and the money favorites label, so it opens the money
-        // list. The other favorites labels open the general list.
+        // FavoriteMoneyFunds also matches the favorites check and opens the money list. The other
+        // favorites labels open the general list.
         if (IsFavoriteListEntry(normalized))
         {
             return IsMoneyFavoriteListEntry(normalized)
@@ -605,17 +605,16 @@ public static class MainChromeDefinitionPresenter
         if (IsFundDetailEntry(normalized))
             return MainChromeCommand.Create(MainChromeCommandKind.OpenFundDetailFromMenu);
 
-        // Label011 and Label012 switch the nav universe to Etch or Money and open history nav
-        // there. Label010 opens Confirmed in the current universe. Label008 opens HistoryNav in
-        // the current universe.
+        // The collective and private history labels switch the nav universe; the money and plain
+        // history labels open in the current universe.
         if (IsHistoryNavEntry(normalized))
         {
-            if (string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label011, StringComparison.Ordinal))
+            if (string.Equals(normalized, MainChromeDefinitionCopyPresenter.MenuCollectiveHistoryNav, StringComparison.Ordinal))
                 return MainChromeCommand.OpenNavUniverse(ChromeNavUniverse.Etch, LegacyBoardSection.HistoryNav);
-            if (string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label012, StringComparison.Ordinal))
+            if (string.Equals(normalized, MainChromeDefinitionCopyPresenter.MenuPrivateHistoryNav, StringComparison.Ordinal))
                 return MainChromeCommand.OpenNavUniverse(ChromeNavUniverse.Money, LegacyBoardSection.HistoryNav);
             return MainChromeCommand.OpenLegacyBoardSection(
-                string.Equals(normalized, MainChromeDefinitionCopyPresenter.Label010, StringComparison.Ordinal)
+                string.Equals(normalized, MainChromeDefinitionCopyPresenter.MenuMoneyHistoryNav, StringComparison.Ordinal)
                     ? LegacyBoardSection.Confirmed
                     : LegacyBoardSection.HistoryNav);
         }
@@ -684,7 +683,7 @@ public static class MainChromeDefinitionPresenter
         if (IsAccountCenterEntry(normalized))
             return MainChromeCommand.Create(MainChromeCommandKind.OpenAccountCenter);
 
-        // Same Label071 narrowing as in the menu resolver.
+        // Same FavoriteMoneyFunds narrowing as in the menu resolver.
         if (IsFavoriteListEntry(normalized))
         {
             return IsMoneyFavoriteListEntry(normalized)

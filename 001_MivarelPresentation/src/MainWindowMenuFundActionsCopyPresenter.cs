@@ -7,9 +7,9 @@ public static class MainWindowMenuFundActionsCopyPresenter
 {
     public static string NeedSelectOrOpenFund => UiMessages.Get("MainWindowMenuFundActionsNeedSelectOrOpenFund", "请先选中或打开一只基金"); // dotnet-ui-copy-ignore: ASCII 引号与指令说明
     /// <summary>
-    /// This reuses Label065 from the main chrome instead of its own key, so relabeling that entry
-    /// changes this text too.
+    /// This reuses SingleFundAnalysis from the main chrome instead of its own key, so relabeling
+    /// that entry changes this text too.
     /// </summary>
     public static string FormatFundAnalysis(string fundCode, string fundName) =>
-        $"{MainChromeDefinitionCopyPresenter.Label065}：{fundCode} {fundName}"; // dotnet-ui-copy-ignore: 文案模板
+        $"{MainChromeDefinitionCopyPresenter.SingleFundAnalysis}：{fundCode} {fundName}"; // dotnet-ui-copy-ignore: 文案模板
 }

@@ -12,13 +12,13 @@ public static class MainWindowTailOneHitCopyPresenter
     /// </summary>
     public static string Compare => ChromeToolbarTagCopyPresenter.Compare;
 
-    public static string SmartPick => MainChromeDefinitionCopyPresenter.Label060;
+    public static string SmartPick => MainChromeDefinitionCopyPresenter.SmartPick;
 
-    public static string SeasonReport => MainChromeDefinitionCopyPresenter.Label059;
+    public static string SeasonReport => MainChromeDefinitionCopyPresenter.SeasonReportAnalysis;
 
-    public static string RiskPortfolio => MainChromeDefinitionCopyPresenter.Label061;
+    public static string RiskPortfolio => MainChromeDefinitionCopyPresenter.PortfolioRecommendation;
 
-    public static string PrivatePeHolders => MainChromeDefinitionCopyPresenter.Label063;
+    public static string PrivatePeHolders => MainChromeDefinitionCopyPresenter.PrivateHeavyHoldingStocks;
 
     public static string Guzhi => ChromeToolbarTagCopyPresenter.Guzhi;
 

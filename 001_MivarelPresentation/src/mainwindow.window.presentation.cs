@@ -646,9 +646,9 @@ public static class MainWindowBoardPaintHostCopyPresenter
     /// These two reuse labels from MainChromeDefinitionCopyPresenter instead of having their own
     /// keys, so an override of those labels changes both places at once.
     /// </summary>
-    public static string AddDefaultFavorite => MainChromeDefinitionCopyPresenter.Label073;
+    public static string AddDefaultFavorite => MainChromeDefinitionCopyPresenter.AddDefaultFavorite;
 
-    public static string RemoveDefaultFavorite => MainChromeDefinitionCopyPresenter.Label074;
+    public static string RemoveDefaultFavorite => MainChromeDefinitionCopyPresenter.RemoveDefaultFavorite;
 
     public static string FavoriteNeedBoardRow => UiMessages.Get(
         "MainWindowBoardPaintHostFavoriteNeedBoardRow",

@@ -60,13 +60,13 @@ public class NavChromeStartupTests
     [Fact]
     public void U2_MenuAndToolbar_OpenTheUniversesAndBoardsThatTheRestOfTheCodeReads()
     {
-        var collective = MainChromeDefinitionPresenter.ResolveMenuCommand(MainChromeDefinitionCopyPresenter.Label011);
+        var collective = MainChromeDefinitionPresenter.ResolveMenuCommand(MainChromeDefinitionCopyPresenter.MenuCollectiveHistoryNav);
         Assert.Equal(ChromeNavUniverse.Collective, collective.NavUniverse);
         Assert.Equal("Q", ChromeNavUniversePresenter.ResolveManagerListUniverse(collective.NavUniverse!.Value));
         var plainCollective = MainChromeDefinitionPresenter.ResolveMenuCommand(ChromeNavUniverseCopyPresenter.CollectiveNav);
         Assert.Equal(5, MainChromeDefinitionPresenter.BuildToolbarLayout(plainCollective.NavUniverse!.Value).Count(e => !e.IsSeparator));
 
-        var priv = MainChromeDefinitionPresenter.ResolveMenuCommand(MainChromeDefinitionCopyPresenter.Label012);
+        var priv = MainChromeDefinitionPresenter.ResolveMenuCommand(MainChromeDefinitionCopyPresenter.MenuPrivateHistoryNav);
         Assert.Equal("S", ChromeNavUniversePresenter.ResolveManagerListUniverse(priv.NavUniverse!.Value));
         Assert.Equal(FavoriteBoardCacheSlot.PrivateLatest, FavoriteBoardCacheTargetPresenter.Resolve(priv.NavUniverse.Value).LatestHot);
         var fund = MainChromeDefinitionPresenter.ResolveMenuCommand(ChromeNavUniverseCopyPresenter.FundNav);
@@ -74,7 +74,7 @@ public class NavChromeStartupTests
 
         var valuation = MainChromeDefinitionPresenter.ResolveToolbarCommand(MainChromeDefinitionCopyPresenter.ToolbarValuation);
         Assert.Equal("L2.Board.RealtimeValue", ChromeBoardRoutePresenter.ForBoardSection(valuation.LegacyBoardSection!.Value));
-        var moneyHistory = MainChromeDefinitionPresenter.ResolveMenuCommand(MainChromeDefinitionCopyPresenter.Label010);
+        var moneyHistory = MainChromeDefinitionPresenter.ResolveMenuCommand(MainChromeDefinitionCopyPresenter.MenuMoneyHistoryNav);
         Assert.Equal("L2.Board.MoneyHistory", ChromeBoardRoutePresenter.ForBoardSection(moneyHistory.LegacyBoardSection!.Value));
     }
 
