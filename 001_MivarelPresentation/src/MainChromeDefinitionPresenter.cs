@@ -127,10 +127,10 @@ public static class MainChromeDefinitionPresenter
 
     public static IReadOnlyList<MainChromeToolbarEntry> BuildToolbarLayout(ChromeNavUniverse universe)
     {
-        // The Etch and Money layouts are fixed lists with hand-set shortcut numbers. They do not
-        // read ToolbarDefinitions or HiddenToolbarItems, so edits to those leave these two layouts
-        // unchanged.
-        if (universe == ChromeNavUniverse.Etch)
+        // The Collective and Private layouts are fixed lists with hand-set shortcut numbers. They do
+        // not read ToolbarDefinitions or HiddenToolbarItems, so edits to those leave these two
+        // layouts unchanged.
+        if (universe == ChromeNavUniverse.Collective)
             return
             [
                 MainChromeToolbarEntry.Item(MainChromeDefinitionCopyPresenter.ToolbarNav, 1),
@@ -141,10 +141,10 @@ public static class MainChromeDefinitionPresenter
                 MainChromeToolbarEntry.Item(MainChromeDefinitionCopyPresenter.ToolbarAnnouncement, 20),
             ];
 
-        if (universe == ChromeNavUniverse.Money)
+        if (universe == ChromeNavUniverse.Private)
         {
-            // Same as the Etch layout, plus a second group holding Heavy with shortcut 17. In the
-            // default layout, 17 is the Sip item's number.
+            // Same as the Collective layout, plus a second group holding Heavy with shortcut 17. In
+            // the default layout, 17 is the Sip item's number.
             return
             [
                 MainChromeToolbarEntry.Item(MainChromeDefinitionCopyPresenter.ToolbarNav, 1),
@@ -517,7 +517,7 @@ public static class MainChromeDefinitionPresenter
 
         if (IsGuZhiEntry(text))
         {
-            return LegacyBoardSection.Predictions;
+            return LegacyBoardSection.RealtimeValue;
         }
 
         return null;
@@ -588,7 +588,7 @@ public static class MainChromeDefinitionPresenter
             return MainChromeCommand.Create(MainChromeCommandKind.OpenIndexMarket);
 
         if (IsGuZhiEntry(normalized))
-            return MainChromeCommand.OpenLegacyBoardSection(LegacyBoardSection.Predictions);
+            return MainChromeCommand.OpenLegacyBoardSection(LegacyBoardSection.RealtimeValue);
 
         if (IsAppearanceSettingsEntry(normalized))
             return MainChromeCommand.Create(MainChromeCommandKind.OpenAppearanceSettings);
@@ -610,12 +610,12 @@ public static class MainChromeDefinitionPresenter
         if (IsHistoryNavEntry(normalized))
         {
             if (string.Equals(normalized, MainChromeDefinitionCopyPresenter.MenuCollectiveHistoryNav, StringComparison.Ordinal))
-                return MainChromeCommand.OpenNavUniverse(ChromeNavUniverse.Etch, LegacyBoardSection.HistoryNav);
+                return MainChromeCommand.OpenNavUniverse(ChromeNavUniverse.Collective, LegacyBoardSection.HistoryNav);
             if (string.Equals(normalized, MainChromeDefinitionCopyPresenter.MenuPrivateHistoryNav, StringComparison.Ordinal))
-                return MainChromeCommand.OpenNavUniverse(ChromeNavUniverse.Money, LegacyBoardSection.HistoryNav);
+                return MainChromeCommand.OpenNavUniverse(ChromeNavUniverse.Private, LegacyBoardSection.HistoryNav);
             return MainChromeCommand.OpenLegacyBoardSection(
                 string.Equals(normalized, MainChromeDefinitionCopyPresenter.MenuMoneyHistoryNav, StringComparison.Ordinal)
-                    ? LegacyBoardSection.Confirmed
+                    ? LegacyBoardSection.MoneyHistory
                     : LegacyBoardSection.HistoryNav);
         }
 

@@ -46,7 +46,7 @@ public class NavChromeStartupTests
         var nav = MainChromeDefinitionPresenter.ResolveToolbarCommand("净值");
         Assert.Equal(MainChromeCommandKind.OpenLegacyBoardSection, nav.Kind);
         Assert.Equal(LegacyBoardSection.Nav, nav.LegacyBoardSection);
-        Assert.Equal(5, MainChromeDefinitionPresenter.BuildToolbarLayout(ChromeNavUniverse.Etch).Count(e => !e.IsSeparator));
+        Assert.Equal(5, MainChromeDefinitionPresenter.BuildToolbarLayout(ChromeNavUniverse.Collective).Count(e => !e.IsSeparator));
 
         Assert.Equal(MainChromeMenuCommandActionTarget.ShowLinkMonitor, MainChromeMenuCommandActionPresenter.Build(MainChromeCommandKind.ShowLinkMonitor).Target);
         Assert.False(MainChromeMenuCommandActionPresenter.Build(MainChromeCommandKind.OpenAbout).IsHandled);
