@@ -13,6 +13,4 @@ public enum ChromeNavUniverse
     MarketPreferred = Public,
     NavigationDefault = Public,
     Mivarel = Public,
-    Etch = Collective,
-    Money = Private,
 }
