@@ -127,15 +127,14 @@ public static class FundDetailGuZhiTrendPresenter
             return [];
         }
 
-        var clock = now;
-        var (start, end) = ResolveContinuousSessionWindow(gzTimeline, clock);
+        var (start, end) = ResolveContinuousSessionWindow(gzTimeline, now);
         // spot24h ends at the later of the newest point and the clock, so points stamped ahead of
         // local time still stay in view.
         if (string.Equals(gzTimeline, "spot24h", StringComparison.OrdinalIgnoreCase))
         {
             var pointMax = ordered[^1].Time;
             // Taking the max means end is never earlier than the clock.
-            end = pointMax > clock ? pointMax : clock;
+            end = pointMax > now ? pointMax : now;
             start = end.AddHours(-24);
         }
         if (string.Equals(gzTimeline, "hk_session", StringComparison.OrdinalIgnoreCase))
@@ -146,15 +145,15 @@ public static class FundDetailGuZhiTrendPresenter
                 // since the axis maps minutes of a single day.
                 return KeepLatestCalendarDay(ordered.Where(p => IsInHkCashSessionMinutes(p.Time.Hour * 60 + p.Time.Minute)).ToList());
             }
-            var overnightEnd = ResolveHkOvernightEndMinutes(theme, clock);
+            var overnightEnd = ResolveHkOvernightEndMinutes(theme, now);
             return KeepLatestCalendarDay(ordered
                 .Where(p => IsInHkSessionMinutes(p.Time.Hour * 60 + p.Time.Minute, overnightEnd))
                 .ToList());
         }
         if (string.Equals(gzTimeline, "eu_session", StringComparison.OrdinalIgnoreCase))
         {
-            var dayStart = ResolveEuDayStartMinutes(theme, clock);
-            var overnightEnd = ResolveEuOvernightEndMinutes(clock);
+            var dayStart = ResolveEuDayStartMinutes(theme, now);
+            var overnightEnd = ResolveEuOvernightEndMinutes(now);
             return KeepLatestCalendarDay(ordered
                 .Where(p => IsInEuSessionMinutes(p.Time.Hour * 60 + p.Time.Minute, dayStart, overnightEnd))
                 .ToList(), dayStart);
@@ -397,8 +396,7 @@ public static class FundDetailGuZhiTrendPresenter
     /// <summary>判断时间点是否落在当前连续交易窗口内。</summary>
     public static bool IsInContinuousSessionWindow(DateTime time, string gzTimeline, DateTime now)
     {
-        var clock = now;
-        var (start, end) = ResolveContinuousSessionWindow(gzTimeline, clock);
+        var (start, end) = ResolveContinuousSessionWindow(gzTimeline, now);
         return time >= start && time <= end;
     }
 
@@ -413,14 +411,13 @@ public static class FundDetailGuZhiTrendPresenter
             return [];
         }
 
-        var clock = now;
-        var (windowStart, windowEnd) = ResolveContinuousSessionWindow(gzTimeline, clock);
+        var (windowStart, windowEnd) = ResolveContinuousSessionWindow(gzTimeline, now);
 
         // spot24h 保留所有实际有数据的时间点，将窗口拉伸直至最新数据点
         if (string.Equals(gzTimeline, "spot24h", StringComparison.OrdinalIgnoreCase))
         {
             var pointMax = times[^1];
-            windowEnd = pointMax > clock ? pointMax : clock;
+            windowEnd = pointMax > now ? pointMax : now;
             windowStart = windowEnd.AddHours(-24);
             var pointMin = times[0];
             if (pointMin < windowStart)
@@ -431,7 +428,7 @@ public static class FundDetailGuZhiTrendPresenter
         else if (UsesCfdDisplayHourWindow(gzTimeline))
         {
             // CFD 周期：起点取到完整小时，与刻度显示窗口一致。
-            (windowStart, windowEnd) = ResolveContinuousDisplayWindow(gzTimeline, clock);
+            (windowStart, windowEnd) = ResolveContinuousDisplayWindow(gzTimeline, now);
         }
 
         return MapTimesToWallClockRatios(times, windowStart, windowEnd);
@@ -479,7 +476,6 @@ public static class FundDetailGuZhiTrendPresenter
     /// <param name="theme">基金主题（港股 / 欧股按 theme 区分交易时段）。</param>
     public static IReadOnlyList<(double Ratio, string Text)> BuildContinuousSessionAxisTicks(string gzTimeline, DateTime now, string? theme = null)
     {
-        var clock = now;
         var timeline = gzTimeline?.Trim() ?? string.Empty;
         if (string.Equals(timeline, "hk_session", StringComparison.OrdinalIgnoreCase))
         {
@@ -487,13 +483,13 @@ public static class FundDetailGuZhiTrendPresenter
             {
                 return BuildHkCashSessionAxisTicks();
             }
-            return BuildHkSessionAxisTicks(ResolveHkOvernightEndMinutes(theme, clock));
+            return BuildHkSessionAxisTicks(ResolveHkOvernightEndMinutes(theme, now));
         }
         if (string.Equals(timeline, "eu_session", StringComparison.OrdinalIgnoreCase))
         {
-            return BuildEuSessionAxisTicks(ResolveEuDayStartMinutes(theme, clock), ResolveEuOvernightEndMinutes(clock));
+            return BuildEuSessionAxisTicks(ResolveEuDayStartMinutes(theme, now), ResolveEuOvernightEndMinutes(now));
         }
-        var (windowStart, windowEnd) = ResolveContinuousSessionWindow(timeline, clock);
+        var (windowStart, windowEnd) = ResolveContinuousSessionWindow(timeline, now);
         if (string.Equals(timeline, "spot24h", StringComparison.OrdinalIgnoreCase))
         {
             return BuildSpot24hAxisTicks(windowStart, windowEnd);
@@ -870,8 +866,7 @@ public static class FundDetailGuZhiTrendPresenter
             return [.. ordered];
         }
 
-        var clock = now;
-        var todayLocal = clock.Date;
+        var todayLocal = now.Date;
         // Sessions are checked newest day first. Today wins only while the A-share session is
         // live, and otherwise the newest dense day wins.
         var sessions = ordered.GroupBy(p => p.Time.Date)
@@ -880,7 +875,7 @@ public static class FundDetailGuZhiTrendPresenter
             .ToList();
         foreach (var session in sessions)
         {
-            if (session[0].Time.Date == todayLocal && session.Count >= 2 && IsLiveAshareIntradaySession(clock))
+            if (session[0].Time.Date == todayLocal && session.Count >= 2 && IsLiveAshareIntradaySession(now))
             {
                 return session;
             }
@@ -942,12 +937,11 @@ public static class FundDetailGuZhiTrendPresenter
             return false;
         }
 
-        var clock = now;
         var stale = staleAfter ?? TimeSpan.FromMinutes(20);
-        var (windowStart, windowEnd) = ResolveContinuousSessionWindow(chart.GzTimeline, clock);
+        var (windowStart, windowEnd) = ResolveContinuousSessionWindow(chart.GzTimeline, now);
         // Outside the current session window the cache is never stale, so closed hours do not
         // trigger a reload.
-        if (clock < windowStart || clock > windowEnd)
+        if (now < windowStart || now > windowEnd)
         {
             return false;
         }
@@ -959,7 +953,7 @@ public static class FundDetailGuZhiTrendPresenter
         }
 
         // Staleness is measured from the last point to the clock, and defaults to 20 minutes.
-        return clock - pointMax > stale;
+        return now - pointMax > stale;
     }
 
     /// <summary>非连续型（A 股分时）缓存是否稀疏过期：相邻点最大间隔 ≥ 120 分钟，
@@ -1007,20 +1001,19 @@ public static class FundDetailGuZhiTrendPresenter
     /// <summary>港股夜盘结束分钟数：hk_hscei 为 01:00，其余 03:00；周五 17:15 起至周六夜盘结束提前 5 分钟。</summary>
     public static int ResolveHkOvernightEndMinutes(string? theme, DateTime now)
     {
-        var clock = now;
         var isCnhHscei = string.Equals(theme?.Trim(), "hk_hscei", StringComparison.OrdinalIgnoreCase);
         var weekdayEnd = isCnhHscei ? 60 : 180;
         var sundayEnd = isCnhHscei ? 55 : 175;
         var fridayNightStartMinutes = 17 * 60 + 15;
         // From Friday 17:15 until Saturday's night end, the night session closes 5 minutes
         // earlier: 02:55 by default, 00:55 for hk_hscei.
-        if (clock.DayOfWeek == DayOfWeek.Friday &&
-            clock.Hour * 60 + clock.Minute >= fridayNightStartMinutes)
+        if (now.DayOfWeek == DayOfWeek.Friday &&
+            now.Hour * 60 + now.Minute >= fridayNightStartMinutes)
         {
             return sundayEnd;
         }
 
-        if (clock.DayOfWeek == DayOfWeek.Saturday && clock.Hour * 60 + clock.Minute <= sundayEnd)
+        if (now.DayOfWeek == DayOfWeek.Saturday && now.Hour * 60 + now.Minute <= sundayEnd)
         {
             return sundayEnd;
         }
@@ -1290,9 +1283,8 @@ public static class FundDetailGuZhiTrendPresenter
 
         if (string.Equals(theme?.Trim(), "uk_ftse", StringComparison.OrdinalIgnoreCase))
         {
-            var clock = now;
             // FTSE starts at 08:05 on Mondays and at 08:00 on other days.
-            return clock.DayOfWeek == DayOfWeek.Monday ? 8 * 60 + 5 : 8 * 60;
+            return now.DayOfWeek == DayOfWeek.Monday ? 8 * 60 + 5 : 8 * 60;
         }
 
         return 8 * 60;
@@ -1301,16 +1293,15 @@ public static class FundDetailGuZhiTrendPresenter
     /// <summary>欧股次日夜盘结束分钟数：平日 03:59；周五 08:00 起至周六为 03:55。</summary>
     public static int ResolveEuOvernightEndMinutes(DateTime now)
     {
-        var clock = now;
         var fridayNightStartMinutes = 8 * 60;
         // From Friday 08:00 through Saturday 03:55, the night end is 03:55 instead of 03:59.
-        if (clock.DayOfWeek == DayOfWeek.Friday &&
-            clock.Hour * 60 + clock.Minute >= fridayNightStartMinutes)
+        if (now.DayOfWeek == DayOfWeek.Friday &&
+            now.Hour * 60 + now.Minute >= fridayNightStartMinutes)
         {
             return 3 * 60 + 55;
         }
 
-        if (clock.DayOfWeek == DayOfWeek.Saturday && clock.Hour * 60 + clock.Minute <= 3 * 60 + 55)
+        if (now.DayOfWeek == DayOfWeek.Saturday && now.Hour * 60 + now.Minute <= 3 * 60 + 55)
         {
             return 3 * 60 + 55;
         }
@@ -1549,7 +1540,6 @@ public static class FundDetailGuZhiTrendPresenter
     /// <summary>构建今日相对涨跌图数据（仅估值走势）。</summary>
     public static FundDetailGuZhiTrendChartData? TryBuild(FundGuZhiTrendSeries? series, DateTime now)
     {
-        var clock = now;
         if (series?.Points is null || series.Points.Count < 2)
         {
             return null;
@@ -1571,7 +1561,7 @@ public static class FundDetailGuZhiTrendPresenter
         var isContinuous = IsContinuousTimeline(resolvedTimeline);
         if (isContinuous)
         {
-            ordered = FilterToContinuousWindow(ordered, resolvedTimeline, clock, theme);
+            ordered = FilterToContinuousWindow(ordered, resolvedTimeline, now, theme);
             if (ordered.Count < 2)
             {
                 return null;
@@ -1579,7 +1569,7 @@ public static class FundDetailGuZhiTrendPresenter
         }
         else
         {
-            ordered = FilterToLatestCalendarDay(ordered, clock);
+            ordered = FilterToLatestCalendarDay(ordered, now);
             if (ordered.Count < 2)
             {
                 return null;
@@ -1626,16 +1616,16 @@ public static class FundDetailGuZhiTrendPresenter
             {
                 xRatios = IsHkCashSessionTheme(theme)
                     ? BuildHkCashSessionXRatios(times)
-                    : BuildHkSessionXRatios(times, ResolveHkOvernightEndMinutes(theme, clock));
+                    : BuildHkSessionXRatios(times, ResolveHkOvernightEndMinutes(theme, now));
             }
             else if (string.Equals(resolvedTimeline, "eu_session", StringComparison.OrdinalIgnoreCase))
             {
-                xRatios = BuildEuSessionXRatios(times, ResolveEuDayStartMinutes(theme, clock));
+                xRatios = BuildEuSessionXRatios(times, ResolveEuDayStartMinutes(theme, now));
             }
             else
             {
                 // 其他连续型按墙钟比例。
-                xRatios = BuildWallClockXRatios(times, resolvedTimeline, clock);
+                xRatios = BuildWallClockXRatios(times, resolvedTimeline, now);
             }
         }
         else
@@ -1829,14 +1819,13 @@ public static class FundDetailGuZhiTrendPresenter
     /// <summary>估值时间是否足够新鲜；超过阈值（默认 30 分钟）不再属于“最新分时”。</summary>
     public static bool IsGuZhiTrendLive(DateTime lastPointTime, DateTime now, TimeSpan? freshness = null)
     {
-        var clock = now;
         var limit = freshness ?? LiveFreshness;
         if (limit < TimeSpan.Zero)
         {
             return false;
         }
 
-        var age = clock - lastPointTime;
+        var age = now - lastPointTime;
         // A point timestamped more than 1 minute in the future is not treated as live; up to 1
         // minute is tolerated.
         if (age < TimeSpan.FromMinutes(-1))
