@@ -18,9 +18,8 @@ public static class ActiveFundPool
         if (string.IsNullOrWhiteSpace(style) || index < 0) return null;
         // Style matching ignores ASCII case, so "Mixed" and "mixed" select the same group; an
         // unknown style simply finds nothing.
-        var s = All.Where(x => string.Equals(x.Style, style, StringComparison.OrdinalIgnoreCase))
+        return All.Where(x => string.Equals(x.Style, style, StringComparison.OrdinalIgnoreCase))
             .OrderBy(x => x.Rank).Skip(index).FirstOrDefault();
-        return s;
     }
 
     /// <summary>

@@ -33,10 +33,9 @@ public static class FundComparePresenter
             return NullText;
         }
 
-        var d = value.Value;
         // Every value is taken as already a percentage, so 12.5 becomes "12.50%" and a 0.8%
         // return is shown as "0.80%".
-        var pct = d;
+        var pct = value.Value;
         return pct.ToString("0.00", CultureInfo.InvariantCulture) + "%";
     }
 

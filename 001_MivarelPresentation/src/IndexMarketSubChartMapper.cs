@@ -426,12 +426,11 @@ public static class IndexMarketSubChartMapper
         var maxVolume = IndexMarketVolumeScale.ResolveMax(values);
         if (maxVolume <= 0d)
             return IndexMarketSubChartPlot.Empty;
-        var mainVolumeMax = maxVolume;
 
         var rawValues = useAmount
             ? allBars.Select(static item => item.Amount).ToArray()
             : allBars.Select(static item => item.Volume).ToArray();
-        var plottedValues = IndexMarketVolumeScale.CapValuesForMa(rawValues, mainVolumeMax);
+        var plottedValues = IndexMarketVolumeScale.CapValuesForMa(rawValues, maxVolume);
         var slots = subParams.VolumeMaSlots;
         var maSeriesData = new List<(IndexMarketVolumeMaSlot Slot, int SlotIndex, double[] Series)>();
         // The daily maximum starts from the visible bars. It is then raised by the visible part of

@@ -20,21 +20,20 @@ public static class NavBinSyncTransientFailurePresenter
 
         // Plain substring matching, so any message containing "502", "connection" and so on
         // counts. English terms ignore case; Chinese terms match ordinally.
-        var msg = errorMessage;
-        return msg.Contains("HttpRequestException", StringComparison.OrdinalIgnoreCase)
-               || msg.Contains("TaskCanceledException", StringComparison.OrdinalIgnoreCase)
-               || msg.Contains("Timeout", StringComparison.OrdinalIgnoreCase)
-               || msg.Contains("timed out", StringComparison.OrdinalIgnoreCase)
-               || msg.Contains("超时", StringComparison.Ordinal)
-               || msg.Contains("connection", StringComparison.OrdinalIgnoreCase)
-               || msg.Contains("连接", StringComparison.Ordinal)
-               || msg.Contains("Name or service not known", StringComparison.OrdinalIgnoreCase)
-               || msg.Contains("No such host", StringComparison.OrdinalIgnoreCase)
-               || msg.Contains("502", StringComparison.Ordinal)
-               || msg.Contains("503", StringComparison.Ordinal)
-               || msg.Contains("504", StringComparison.Ordinal)
-               || msg.Contains("下载 zip 失败", StringComparison.Ordinal)
-               || msg.Contains("zip 解压/校验失败", StringComparison.Ordinal);
+        return errorMessage.Contains("HttpRequestException", StringComparison.OrdinalIgnoreCase)
+               || errorMessage.Contains("TaskCanceledException", StringComparison.OrdinalIgnoreCase)
+               || errorMessage.Contains("Timeout", StringComparison.OrdinalIgnoreCase)
+               || errorMessage.Contains("timed out", StringComparison.OrdinalIgnoreCase)
+               || errorMessage.Contains("超时", StringComparison.Ordinal)
+               || errorMessage.Contains("connection", StringComparison.OrdinalIgnoreCase)
+               || errorMessage.Contains("连接", StringComparison.Ordinal)
+               || errorMessage.Contains("Name or service not known", StringComparison.OrdinalIgnoreCase)
+               || errorMessage.Contains("No such host", StringComparison.OrdinalIgnoreCase)
+               || errorMessage.Contains("502", StringComparison.Ordinal)
+               || errorMessage.Contains("503", StringComparison.Ordinal)
+               || errorMessage.Contains("504", StringComparison.Ordinal)
+               || errorMessage.Contains("下载 zip 失败", StringComparison.Ordinal)
+               || errorMessage.Contains("zip 解压/校验失败", StringComparison.Ordinal);
     }
 }
 

@@ -1323,8 +1323,6 @@ public static class LegacyAccountStatCalculator
                 }
                 var recordId = $"D{deal.DealId}";
                 var bizType = MapDealBizType(deal.DealType);
-                var fundCode = code;
-                var fundName = displayName;
                 var amount = deal.Amount;
                 var share = deal.Share;
                 var date = FormatDealDate(deal.TradeDate);
@@ -1334,8 +1332,8 @@ public static class LegacyAccountStatCalculator
                 return new AccountTransactionItem(
                     TransactionId: recordId,
                     BizType: bizType,
-                    FundCode: fundCode,
-                    FundName: fundName,
+                    FundCode: code,
+                    FundName: displayName,
                     Amount: amount,
                     Quantity: share,
                     OccurredAt: date,

@@ -382,17 +382,16 @@ public static class DealCalcPresenter
     /// <summary>按显示宽度右补空格或右对齐，用于等宽表格对齐。</summary>
     public static string PadDisplayWidth(string text, int width, bool rightAlign = false)
     {
-        var t = text;
-        var w = DisplayWidth(t);
+        var w = DisplayWidth(text);
         // Text already at or over the width is returned as it is, never truncated, so long values
         // push the later columns to the right.
         if (w >= width)
         {
-            return t;
+            return text;
         }
 
         var pad = new string(' ', width - w);
-        return rightAlign ? pad + t : t + pad;
+        return rightAlign ? pad + text : text + pad;
     }
 
     public static int ToYyyymmdd(DateTimeOffset date) => date.Year * 10000 + date.Month * 100 + date.Day;
