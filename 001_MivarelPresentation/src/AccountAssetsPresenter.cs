@@ -244,7 +244,7 @@ public sealed class AccountAssetsPresenter
                 kept.Add(item);
         }
 
-        return kept.Count != positions.Count ? (IReadOnlyList<AccountPositionItem>)kept : positions;
+        return kept.Count != positions.Count ? kept : positions;
     }
 
     /// <summary>

@@ -248,6 +248,6 @@ public static class BoardHistoryAsOfCompareEnricher
     private static int? ParseOptionalYmd(string? text)
     {
         var v = ParseYmd(text);
-        return v >= 19000101 ? v : (int?)null;
+        return v >= 19000101 ? v : null;
     }
 }

@@ -52,7 +52,7 @@ public static class FundDetailCompanyAnalysisPresenter
         var quality = profile?.QualityProfile;
         // Prefers the quality profile's active product count when positive, otherwise the related
         // fund row count before capping; e.g. 12.6 rounds to 13.
-        var productCount = (int)Math.Round(quality?.ActiveProducts is > 0 ? quality.ActiveProducts.Value : (double)(profile?.RelatedFunds?.Count ?? 0));
+        var productCount = (int)Math.Round(quality?.ActiveProducts is > 0 ? quality.ActiveProducts.Value : profile?.RelatedFunds?.Count ?? 0);
         var managerCount = profile?.RelatedManagers?.Count ?? 0;
         var eventCount = profile?.MajorEvents?.Count ?? 0;
         // Zero or negative counts show the bare label instead of "0 products" style text.

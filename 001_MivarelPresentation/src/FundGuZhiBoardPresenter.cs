@@ -61,7 +61,7 @@ public sealed class FundGuZhiBoardPresenter
             latestNavByCode.TryGetValue(item.FundCode, out var latest);
             var actual = GuZhiActualNavFromBoardPresenter.Resolve(snapshot.GuZhiDate, latest);
             var actualNav = actual.ActualNav;
-            var actualChange = actual.RiseAvailable ? (decimal?)actual.RisePct : null;
+            var actualChange = actual.RiseAvailable ? actual.RisePct : null;
             // Deviation is computed only when the actual NAV belongs to the snapshot's date and is
             // positive, so a stale or zero NAV never yields a ratio.
             var deviation = actual.Matched && actualNav.HasValue && actualNav.Value > 0m && item.EstimatedNav.HasValue

@@ -139,7 +139,7 @@ public static class FundSmartPickTagCatalog
             FundSmartPickTagGroup.Strategy => StrategyTags,
             FundSmartPickTagGroup.MainType => MainTypeTags,
             FundSmartPickTagGroup.Extra => ExtraTags,
-            _ => (IReadOnlyList<FundSmartPickTagDefinition>)Array.Empty<FundSmartPickTagDefinition>(),
+            _ => Array.Empty<FundSmartPickTagDefinition>(),
         };
         foreach (var tag in tags)
         {

@@ -20,7 +20,7 @@ public static class IndexMarketWsReconnectBackoffPresenter
             n = 30L;
         }
 
-        double seconds = MinDelay.TotalSeconds * Math.Pow(2, (double)(n - 1L));
+        double seconds = MinDelay.TotalSeconds * Math.Pow(2, n - 1L);
         if (seconds > MaxDelay.TotalSeconds)
         {
             seconds = MaxDelay.TotalSeconds;

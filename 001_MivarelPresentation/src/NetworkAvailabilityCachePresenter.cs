@@ -8,7 +8,7 @@ public static class NetworkAvailabilityCachePresenter
     /// <summary>
     /// 缓存 TTL（5 分钟，毫秒）。
     /// </summary>
-    public const int DefaultCacheTtlMs = (int)(5 * 60 * 1000);
+    public const int DefaultCacheTtlMs = 5 * 60 * 1000;
 
     /// <summary>
     /// 有缓存且距缓存时刻<b>严格小于</b> TTL 时为新鲜。

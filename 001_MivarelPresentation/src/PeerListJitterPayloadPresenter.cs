@@ -102,7 +102,7 @@ public static class PeerListJitterPayloadPresenter
         PutIfAbsent(root, "scrollHostH", R(s.ScrollHostH));
         // NaN is written as the string "NaN" because the default System.Text.Json settings throw
         // on a NaN double.
-        PutIfAbsent(root, "listH", s.ListHNaN ? "NaN" : (object)R(s.ListH));
+        PutIfAbsent(root, "listH", s.ListHNaN ? "NaN" : R(s.ListH));
         PutIfAbsent(root, "listW", R(s.ListW));
         PutIfAbsent(root, "listVis", s.ListVis);
         PutIfAbsent(root, "fullRows", s.FullRows);

@@ -261,7 +261,7 @@ public static class NavHistAsOfLookup
             return false;
 
         var lo = 0;
-        var hi = (int)header.Base.RecordCount - 1;
+        var hi = header.Base.RecordCount - 1;
         var foundIndex = -1;
         while (lo <= hi)
         {
@@ -303,7 +303,7 @@ public static class NavHistAsOfLookup
             return false;
 
         var lo = 0;
-        var hi = (int)header.Base.RecordCount - 1;
+        var hi = header.Base.RecordCount - 1;
         var foundIndex = -1;
         while (lo <= hi)
         {

@@ -1763,7 +1763,7 @@ public sealed class NavStoreReadService
             }
         }
 
-        return dateOld > 19000101 ? (int?)dateOld : null;
+        return dateOld > 19000101 ? dateOld : null;
     }
 
     /// <summary>

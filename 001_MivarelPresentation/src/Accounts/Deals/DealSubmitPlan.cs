@@ -177,7 +177,7 @@ public static class DealSubmitPlan
             Data1: 0,
             Data2: 0,
             Data3: 0,
-            Data4: (long)draft.PeriodDay,
+            Data4: draft.PeriodDay,
             Data5: 0,
             Data6: 1,
             Remark: "",
