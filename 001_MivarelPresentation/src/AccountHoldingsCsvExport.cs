@@ -50,9 +50,9 @@ public static class AccountHoldingsCsvExport
         // Cumulative return divides by total invested when it is non-zero, otherwise by cost, and
         // is left blank when both are near zero. For example, a profit of 50 on 1000 invested
         // gives 5.00.
-        var sy = Math.Abs(p.TotalInvest) > 0.00001m
+        var sy = Math.Abs(p.TotalInvest) > AccountHoldingsGridMetricsPresenter.CostEpsilon
             ? Fmt(p.ProfitLoss * 100.0m / p.TotalInvest, "0.00")
-            : Math.Abs(p.Cost) > 0.00001m
+            : Math.Abs(p.Cost) > AccountHoldingsGridMetricsPresenter.CostEpsilon
                 ? Fmt(p.ProfitLoss * 100.0m / p.Cost, "0.00")
                 : string.Empty;
 

@@ -25,11 +25,11 @@ public static class BoardPaintViewportArgbPresenter
     /// Alpha below 255 marks this as an overlay, and IsOverlayArgb relies on that. Keep
     /// HoverOverlayAlpha equal to it.
     /// </summary>
-    public static (byte a, byte r, byte g, byte b) BgHover => (96, 24, 24, 40);
+    public static (byte a, byte r, byte g, byte b) BgHover => (HoverOverlayAlpha, 24, 24, 40);
     /// <summary>
     /// The alpha of 140 must match SelectedOverlayAlpha.
     /// </summary>
-    public static (byte a, byte r, byte g, byte b) BgSelected => (140, 14, 90, 140);
+    public static (byte a, byte r, byte g, byte b) BgSelected => (SelectedOverlayAlpha, 14, 90, 140);
 
     public static (byte a, byte r, byte g, byte b) TextWhite => (255, 255, 255, 255);
     public static (byte a, byte r, byte g, byte b) TextMuted => (255, 180, 180, 180);
@@ -64,8 +64,8 @@ public static class BoardPaintViewportArgbPresenter
     /// The light-theme overlays keep the same alphas of 96 and 140 as the dark theme, so the
     /// overlay check behaves the same.
     /// </summary>
-    public static (byte a, byte r, byte g, byte b) LightBgHover => (96, 226, 231, 238);
-    public static (byte a, byte r, byte g, byte b) LightBgSelected => (140, 214, 236, 250);
+    public static (byte a, byte r, byte g, byte b) LightBgHover => (HoverOverlayAlpha, 226, 231, 238);
+    public static (byte a, byte r, byte g, byte b) LightBgSelected => (SelectedOverlayAlpha, 214, 236, 250);
 
     public static (byte a, byte r, byte g, byte b) LightTextPrimary => (255, 26, 31, 38);
     public static (byte a, byte r, byte g, byte b) LightTextMuted => (255, 91, 101, 114);

@@ -45,7 +45,7 @@ public static class FundDetailIndexSplicePresenter
                     CultureInfo.InvariantCulture,
                     DateTimeStyles.None,
                     out var day)
-                || FundDetailTrendScalarPresenter.IsInvalidPrice(b.Close, 0.0000001d))
+                || FundDetailTrendScalarPresenter.IsInvalidPrice(b.Close, FundDetailTrendScalarPresenter.NearZeroEpsilon))
             {
                 continue;
             }

@@ -179,7 +179,11 @@ public static class IndexMarketCandleMapper
         }
 
         if (alignIndexDailyPriceStep)
-            (min, max) = IndexMarketAxisPresenter.ResolveScreenPriceRange(min, max, 0.1, 0.1);
+            (min, max) = IndexMarketAxisPresenter.ResolveScreenPriceRange(
+                min,
+                max,
+                IndexMarketAxisPresenter.ScreenPriceTopMargin,
+                IndexMarketAxisPresenter.ScreenPriceBottomMargin);
         else
         {
             // Non-daily charts pad 6% of the span on each side. Example: a range of 100 to 200

@@ -14,7 +14,7 @@ public static class IndexMarketDailyHitTestPresenter
         int viewStart,
         int totalCount,
         int viewCount,
-        int rightEmptySlots = 8)
+        int rightEmptySlots = IndexMarketDailyViewport.DailyRightEmptySlots)
     {
         if (visibleCount <= 0 || plotWidth < 1)
         {

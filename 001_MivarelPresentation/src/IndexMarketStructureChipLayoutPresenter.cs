@@ -18,7 +18,7 @@ public static class IndexMarketStructureChipLayoutPresenter
     /// <param name="plotWidth">绘图区宽度</param>
     /// <param name="slotWidth">K 线槽位宽度</param>
     /// <param name="rightEmptySlots">右侧留白根数</param>
-    public static double ResolveMaxChipWidth(double plotWidth, double slotWidth, int rightEmptySlots = 8)
+    public static double ResolveMaxChipWidth(double plotWidth, double slotWidth, int rightEmptySlots = IndexMarketDailyViewport.DailyRightEmptySlots)
     {
         // Negative slot counts or widths reserve nothing, so the reserve never extends past the
         // plot's right edge.
@@ -37,7 +37,7 @@ public static class IndexMarketStructureChipLayoutPresenter
         double measuredChipHeight,
         double lastCandleCenterX,
         double lastCandleBodyWidth,
-        int rightEmptySlots = 8)
+        int rightEmptySlots = IndexMarketDailyViewport.DailyRightEmptySlots)
     {
         double reserved = Math.Max(0, rightEmptySlots * slotWidth);
         double rightReserveLeft = Math.Max(96, plotWidth - reserved - EdgePad);

@@ -76,7 +76,7 @@ public static class IndexMarketSubChartMapper
         var barWidth = IndexMarketVolumeBarStyle.ResolveBarWidth(
             IndexMarketSessionTimeline.IsContinuousTimeline(timeline)
                 ? width / Math.Max(1, count)
-                : width / 242d);
+                : width / IndexMarketChartMapper.SessionSlotCount);
         var ctx = new IndexMarketSubMinuteContext(bars, sessionCtx, count, height, barWidth, sub, caches);
         return IndexMarketSubIndicatorRegistry.Get(kind).MapMinute?.Invoke(ctx)
                ?? IndexMarketSubChartPlot.Empty;
@@ -280,7 +280,7 @@ public static class IndexMarketSubChartMapper
         var bars2 = new List<IndexMarketSubBarGeom>(count);
         // The histogram width assumes at least 242 slots, so it stays narrow early in the session.
         // It never goes below 1 px.
-        var barWidth = Math.Max(1d, ctx.Width / Math.Max(242, count) * 0.35);
+        var barWidth = Math.Max(1d, ctx.Width / Math.Max(IndexMarketChartMapper.SessionSlotCount, count) * 0.35);
         var zeroY = ValueToY(0d, minValue, maxValue, height);
         for (var i = 0; i < count; i++)
         {

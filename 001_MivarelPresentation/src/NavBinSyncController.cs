@@ -766,7 +766,7 @@ public sealed class NavBinSyncController
         }
 
         // 3 is the threshold passed to IsStale.
-        if (!NavBinLocalStalenessPresenter.IsStale(max.Value, today, 3))
+        if (!NavBinLocalStalenessPresenter.IsStale(max.Value, today, NavBinLocalStalenessPresenter.DefaultStaleCalendarDays))
         {
             return;
         }

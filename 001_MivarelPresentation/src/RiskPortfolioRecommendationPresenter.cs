@@ -181,7 +181,7 @@ public static class RiskPortfolioRecommendationPresenter
         var sleeves = ResolveModelSleeves(risk);
         // The trend is evaluated even when de-risking is off, because it is always returned on
         // TrendDeRisk. It only changes the sleeves when applyTrend holds.
-        var trend = TrendDeRiskPolicy.Evaluate(ema, 25m);
+        var trend = TrendDeRiskPolicy.Evaluate(ema, TrendDeRiskPolicy.DefaultEquityDeltaPct);
         // Conservative is never de-risked, since its model already holds no equity.
         var applyTrend = enableTrendDeRisk &&
                          risk != ClientRiskTolerance.Conservative &&

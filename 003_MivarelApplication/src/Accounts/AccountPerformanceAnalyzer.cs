@@ -10,7 +10,7 @@ public static class AccountPerformanceAnalyzer
 
     public static AccountPerformanceSnapshot? Build(
         IReadOnlyList<LegacyAccountEquityPoint> curve,
-        decimal riskFreeRatePct = 1.5m,
+        decimal riskFreeRatePct = DefaultRiskFreeRatePct,
         IAccountBenchmarkProvider? benchmarkProvider = null)
     {
         // Returns null when there are fewer than two rows, because no return can be chained.

@@ -453,7 +453,7 @@ public static class LegacyAccountStatCalculator
 
         var accountPerformance = AccountPerformanceAnalyzer.Build(
             equityPoints,
-            1.5m,
+            AccountPerformanceAnalyzer.DefaultRiskFreeRatePct,
             benchmarkProvider);
         // The analyzer's drawdown is used when present. Otherwise it falls back to the local
         // drawdown over the equity series.
@@ -1052,13 +1052,13 @@ public static class LegacyAccountStatCalculator
         var profit = end.TotalProfit - begin.TotalProfit;
         // Each percentage needs a base of at least 0.01, otherwise null. Profit 50 on a begin
         // asset of 1000 gives 5%. Unlike the other rates, these are not rounded.
-        var assetPct = begin.TotalAsset >= 0.01m ? profit * 100m / begin.TotalAsset : (decimal?)null;
-        var fundPct = begin.FundMarketValue >= 0.01m ? profit * 100m / begin.FundMarketValue : (decimal?)null;
+        var assetPct = begin.TotalAsset >= AmountEpsilon ? profit * 100m / begin.TotalAsset : (decimal?)null;
+        var fundPct = begin.FundMarketValue >= AmountEpsilon ? profit * 100m / begin.FundMarketValue : (decimal?)null;
         var deposit = end.AccDeposit - begin.AccDeposit;
         // The cost base adds deposits made during the period, so new money does not inflate the
         // return rate.
         var cost = begin.TotalAsset + deposit;
-        var costPct = cost >= 0.01m ? profit * 100m / cost : (decimal?)null;
+        var costPct = cost >= AmountEpsilon ? profit * 100m / cost : (decimal?)null;
         return new LegacyAccountPeriodCmp(profit, assetPct, fundPct, costPct);
     }
 

@@ -863,7 +863,7 @@ public sealed class NavStoreReadService
         var events = GetEventStore(context.EventsDirectory);
         var dividends = await events.ListDividendsAsync(normalized, cancellationToken);
         var splits = await events.ListSplitsAsync(normalized, cancellationToken);
-        return NavBinAdjustedNavReplayer.Replay(rows, dividends, splits, 100000L);
+        return NavBinAdjustedNavReplayer.Replay(rows, dividends, splits, NavBinAdjustedNavReplayer.DefaultMismatchToleranceScaled);
     }
 
     public async Task<NavBoardSnapshot> LoadMoneyFundHistoryBoardAsync(
