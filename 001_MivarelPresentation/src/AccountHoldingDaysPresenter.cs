@@ -1,4 +1,5 @@
 using Mivarel.Application.Accounts;
+using Mivarel.Presentation.Accounts.Deals;
 
 namespace Mivarel.Presentation;
 
@@ -37,7 +38,8 @@ public static class AccountHoldingDaysPresenter
 
             // Only deal types 1, 2 and 5 count as acquisitions. Dates are yyyyMMdd integers, so a
             // smaller number means an earlier date.
-            if (adj.DealType is 1 or 2 or 5 && adj.TradeDate > 0 && adj.TradeDate < earliestBuy)
+            if (adj.DealType is DealTypeCodes.Subscribe or DealTypeCodes.Purchase or DealTypeCodes.ConvertIn
+                && adj.TradeDate > 0 && adj.TradeDate < earliestBuy)
             {
                 earliestBuy = adj.TradeDate;
             }

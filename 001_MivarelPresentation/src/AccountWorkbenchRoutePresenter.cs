@@ -1,4 +1,5 @@
 using Mivarel.Application.Ui;
+using Mivarel.Presentation.Accounts.Deals;
 
 namespace Mivarel.Presentation;
 
@@ -83,31 +84,31 @@ public static class AccountWorkbenchRoutePresenter
         dealType = 0;
         if (targetTab == AccountWorkbenchDefinitionCopyPresenter.ActionSubscribe)
         {
-            dealType = 1;
+            dealType = DealTypeCodes.Subscribe;
             return true;
         }
 
         if (targetTab == AccountWorkbenchDefinitionCopyPresenter.ActionPurchase)
         {
-            dealType = 2;
+            dealType = DealTypeCodes.Purchase;
             return true;
         }
 
         if (targetTab == AccountWorkbenchDefinitionCopyPresenter.ActionRedeem)
         {
-            dealType = 3;
+            dealType = DealTypeCodes.Redeem;
             return true;
         }
 
         if (targetTab == AccountWorkbenchDefinitionCopyPresenter.ActionConvert)
         {
-            dealType = 4;
+            dealType = DealTypeCodes.ConvertOut;
             return true;
         }
 
         if (targetTab == AccountWorkbenchDefinitionCopyPresenter.ActionSip)
         {
-            dealType = 9;
+            dealType = DealTypeCodes.TimerBuy;
             return true;
         }
 
@@ -115,19 +116,19 @@ public static class AccountWorkbenchRoutePresenter
         if (targetTab == AccountWorkbenchDefinitionCopyPresenter.ActionDividend
             || targetTab == AccountWorkbenchRouteCopyPresenter.AliasCashDividend)
         {
-            dealType = 6;
+            dealType = DealTypeCodes.DividendCash;
             return true;
         }
 
         if (targetTab == AccountWorkbenchRouteCopyPresenter.AliasReinvestDividend)
         {
-            dealType = 7;
+            dealType = DealTypeCodes.DividendReinvest;
             return true;
         }
 
         if (targetTab == AccountWorkbenchDefinitionCopyPresenter.ActionSplit)
         {
-            dealType = 8;
+            dealType = DealTypeCodes.Split;
             return true;
         }
 
@@ -135,7 +136,7 @@ public static class AccountWorkbenchRoutePresenter
         if (targetTab == AccountWorkbenchDefinitionCopyPresenter.ActionMoneyShare
             || targetTab == AccountWorkbenchRouteCopyPresenter.AliasUpdateMoneyShare)
         {
-            dealType = 10;
+            dealType = DealTypeCodes.UpdateHbShare;
             return true;
         }
 
@@ -143,13 +144,13 @@ public static class AccountWorkbenchRoutePresenter
         // FundsWrite branch of ResolveServerCommandKind.
         if (targetTab == AccountWorkbenchDefinitionCopyPresenter.ActionDeposit)
         {
-            dealType = 51;
+            dealType = DealTypeCodes.Deposit;
             return true;
         }
 
         if (targetTab == AccountWorkbenchDefinitionCopyPresenter.ActionWithdraw)
         {
-            dealType = 52;
+            dealType = DealTypeCodes.Withdraw;
             return true;
         }
 

@@ -29,7 +29,7 @@ public static class DealSubmitPlan
             draft.FeeRateMode);
 
         // Store deal types: 1 subscription, 2 purchase.
-        var dealType = draft.IsSubscribe ? 1 : 2;
+        var dealType = draft.IsSubscribe ? DealTypeCodes.Subscribe : DealTypeCodes.Purchase;
         return new Mivarel.Application.Accounts.LegacyDealAppendRequest(
             DealType: dealType,
             FundCode: draft.FundCode.Trim(),
@@ -74,7 +74,7 @@ public static class DealSubmitPlan
         }
 
         return new Mivarel.Application.Accounts.LegacyDealAppendRequest(
-            DealType: 3,
+            DealType: DealTypeCodes.Redeem,
             FundCode: draft.FundCode.Trim(),
             TradeDate: tradeDateYyyymmdd,
             Amount: ToDecimal(marketValue),
@@ -101,7 +101,7 @@ public static class DealSubmitPlan
         ArgumentNullException.ThrowIfNull(draft);
 
         // Type 7 stores only reinvested share and NAV; type 6 stores only the cash amount.
-        var dealType = draft.IsReinvest ? 7 : 6;
+        var dealType = draft.IsReinvest ? DealTypeCodes.DividendReinvest : DealTypeCodes.DividendCash;
         var amount = draft.IsReinvest ? 0m : ToDecimal(draft.Amount);
         var share = draft.IsReinvest ? ToDecimal(draft.ReinvestShare) : 0m;
         var nav = draft.IsReinvest ? ToDecimal(draft.NetNav) : 0m;
@@ -135,7 +135,7 @@ public static class DealSubmitPlan
 
         // Type 10 is a money-fund share update and type 8 is a split; only a split stores a split
         // ratio.
-        var dealType = draft.IsHbShareUpdate ? 10 : 8;
+        var dealType = draft.IsHbShareUpdate ? DealTypeCodes.UpdateHbShare : DealTypeCodes.Split;
 
         return new Mivarel.Application.Accounts.LegacyDealAppendRequest(
             DealType: dealType,
@@ -165,7 +165,7 @@ public static class DealSubmitPlan
         ArgumentNullException.ThrowIfNull(draft);
 
         return new Mivarel.Application.Accounts.LegacyDealAppendRequest(
-            DealType: 9,
+            DealType: DealTypeCodes.TimerBuy,
             FundCode: draft.FundCode.Trim(),
             TradeDate: tradeDateYyyymmdd,
             Amount: ToDecimal(draft.Amount),
@@ -192,7 +192,7 @@ public static class DealSubmitPlan
         ArgumentNullException.ThrowIfNull(draft);
 
         // Cash rows have no fund code: 51 is a deposit and 52 a withdrawal.
-        var dealType = draft.IsWithdraw ? 52 : 51;
+        var dealType = draft.IsWithdraw ? DealTypeCodes.Withdraw : DealTypeCodes.Deposit;
 
         return new Mivarel.Application.Accounts.LegacyDealAppendRequest(
             DealType: dealType,
