@@ -133,7 +133,7 @@ public static class DealWhatIfCalculator
     }
 
     private static bool IsInvestDeal(LegacyAccountDealRecord d)
-        => d.DealType is 1 or 2;
+        => d.DealType is LegacyAccountStatCalculator.DealSubscribe or LegacyAccountStatCalculator.DealPurchase;
 
     private static int GetDealDateForCode(
         IReadOnlyList<LegacyAccountDealRecord> deals,
@@ -169,13 +169,13 @@ public static class DealWhatIfCalculator
     /// </summary>
     public static string FormatDealTypeName(int dealType) => dealType switch
     {
-        1 => "认购",
-        2 => "申购",
-        3 => "赎回",
-        6 => "现金分红",
-        7 => "分红再投",
-        51 => "存款",
-        52 => "取款",
+        LegacyAccountStatCalculator.DealSubscribe => "认购",
+        LegacyAccountStatCalculator.DealPurchase => "申购",
+        LegacyAccountStatCalculator.DealRedeem => "赎回",
+        LegacyAccountStatCalculator.DealDividendCash => "现金分红",
+        LegacyAccountStatCalculator.DealDividendReinvest => "分红再投",
+        LegacyAccountStatCalculator.DealDeposit => "存款",
+        LegacyAccountStatCalculator.DealWithdraw => "取款",
         _ => $"类型{dealType}"
     };
 }

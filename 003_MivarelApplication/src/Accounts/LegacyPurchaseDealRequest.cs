@@ -13,7 +13,7 @@ public sealed record LegacyPurchaseDealRequest(
     /// Default deal type 2 applies unless overridden; related id, data fields, remark and split
     /// proportion take their zero or empty defaults.
     /// </summary>
-    public LegacyDealAppendRequest ToAppendRequest(int dealType = 2) =>
+    public LegacyDealAppendRequest ToAppendRequest(int dealType = LegacyAccountStatCalculator.DealPurchase) =>
         new(
             dealType,
             FundCode,
