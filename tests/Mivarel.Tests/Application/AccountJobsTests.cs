@@ -27,7 +27,7 @@ public class AccountJobsTests
     }
 
     [Fact]
-    public void A4_StatsFromDealJournal_WithMoneyFundCarry()
+    public void StatsFromDealJournal_WithMoneyFundCarry()
     {
         var account = new LegacyAccountFileAccount("测试", 1, 0, new[]
         {
@@ -78,7 +78,7 @@ public class AccountJobsTests
     }
 
     [Fact]
-    public async Task A9_OverviewReadModel_RetriesSnapshotOn503_AndDegradesPositions()
+    public async Task OverviewReadModel_RetriesSnapshotOn503_AndDegradesPositions()
     {
         var api = new FakeAccountApi { FirstSnapshotFailure = new HttpRequestException("busy", null, System.Net.HttpStatusCode.ServiceUnavailable) };
 
@@ -91,7 +91,7 @@ public class AccountJobsTests
     }
 
     [Fact]
-    public async Task A9_ReadModel_DoesNotRetryClientErrors_AndRejectsBlankToken()
+    public async Task ReadModel_DoesNotRetryClientErrors_AndRejectsBlankToken()
     {
         var api = new FakeAccountApi { FirstSnapshotFailure = new HttpRequestException("nf", null, System.Net.HttpStatusCode.NotFound) };
         var service = new AccountService(api);
@@ -102,7 +102,7 @@ public class AccountJobsTests
     }
 
     [Fact]
-    public void A13_ThreeWayMerge_TakesOneSidedEdit_AndRaisesConflictWhenBothChanged()
+    public void ThreeWayMerge_TakesOneSidedEdit_AndRaisesConflictWhenBothChanged()
     {
         var d = Deal(2, 5, "000001", 20240103, 1000m, 1000m, 1.0m);
         var tombstones = new HashSet<string>();
@@ -121,7 +121,7 @@ public class AccountJobsTests
     }
 
     [Fact]
-    public void A13_ThreeWayMerge_KeepsRelatedLinks_AcrossSidesAndConflicts()
+    public void ThreeWayMerge_KeepsRelatedLinks_AcrossSidesAndConflicts()
     {
         var a = Deal(2, 1, "000001", 20240103, 1000m, 1000m, 1.0m);
         var b = Deal(3, 2, "000001", 20240105, 500m, 500m, 1.0m) with { RelatedDealId = 1 };
@@ -140,7 +140,7 @@ public class AccountJobsTests
     }
 
     [Fact]
-    public void A13_NewRemoteDealDeletedLocally_IsDropped()
+    public void NewRemoteDealDeletedLocally_IsDropped()
     {
         var remoteOnly = Deal(2, 9, "000002", 20240104, 500m, 500m, 1.0m);
         var tombstones = new HashSet<string> { LegacyAccountDealContentKey.Build(remoteOnly) };
@@ -153,7 +153,7 @@ public class AccountJobsTests
     }
 
     [Fact]
-    public void D4_WhatIfPurchase_ReportsHoldingProfit()
+    public void WhatIfPurchase_ReportsHoldingProfit()
     {
         var result = DealWhatIfCalculator.Simulate(new[] { Deal(2, 1, "000001", 20240103, 1000m, 1000m, 1.0m) },
             "000001", "测试基金", 1.1m, 20240110);
@@ -167,7 +167,7 @@ public class AccountJobsTests
     }
 
     [Fact]
-    public void D4_WhatIfWithoutDeals_ReturnsMessage()
+    public void WhatIfWithoutDeals_ReturnsMessage()
     {
         var result = DealWhatIfCalculator.Simulate(Array.Empty<LegacyAccountDealRecord>(), "000001", "x", 1m, 20240105);
 

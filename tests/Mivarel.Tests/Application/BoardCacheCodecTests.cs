@@ -6,7 +6,7 @@ namespace Mivarel.Tests;
 public class BoardCacheCodecTests
 {
     [Fact]
-    public void N5_CompareCodec_RoundTrip_IsTiedToActiveVersion()
+    public void CompareCodec_RoundTrip_IsTiedToActiveVersion()
     {
         var payload = new BoardCompareApplyPayload { WeekRiseText = "1.23%", WeekRiseUp = true, PrevDateText = "2024-01-04", PrevNavText = "1.0100", PrevAccNavText = "2.0200" };
         var bytes = BoardCompareCacheCodec.Encode("v1", new Dictionary<string, BoardCompareApplyPayload> { ["000001"] = payload, [" "] = payload });
@@ -22,7 +22,7 @@ public class BoardCacheCodecTests
     }
 
     [Fact]
-    public void N5_HotWarmPairCodec_RoundTrip_AndRejectsDamagedData()
+    public void HotWarmPairCodec_RoundTrip_AndRejectsDamagedData()
     {
         var row = new NavBoardRow { Code = "000001", Name = "测试", LatestNav = "1.2345", WeekRiseText = "0.50%" };
         var pair = new BoardHotWarmPair(

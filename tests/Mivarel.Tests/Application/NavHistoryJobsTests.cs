@@ -38,7 +38,7 @@ public class NavHistoryJobsTests : IDisposable
     }
 
     [Fact]
-    public void S2_NavAndMoneyPeriodReturnsAsOfDate_FromBinFiles()
+    public void NavAndMoneyPeriodReturnsAsOfDate_FromBinFiles()
     {
         var router = new Fnv1aNavShardRouter(64);
         var navPath = NavHistAsOfLookup.ResolveNavHistPath(_root, router, " 000001 ");
@@ -81,7 +81,7 @@ public class NavHistoryJobsTests : IDisposable
     }
 
     [Fact]
-    public void S2_BadFilesOrDates_GiveNull()
+    public void BadFilesOrDates_GiveNull()
     {
         var path = Path.Combine(_root, "00", "000001.nav.bin");
         WriteHist(path, "MVNAVH01", 32, new[] { (20240105, new[] { 1_000_000L, 1_000_000L, 1_000_000L }) });
@@ -97,7 +97,7 @@ public class NavHistoryJobsTests : IDisposable
     }
 
     [Fact]
-    public void S3_ReplayAdjustedNav_AppliesSplitThenDividend_AndFlagsMismatch()
+    public void ReplayAdjustedNav_AppliesSplitThenDividend_AndFlagsMismatch()
     {
         var history = new[]
         {

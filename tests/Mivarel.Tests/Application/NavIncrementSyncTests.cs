@@ -59,7 +59,7 @@ public class NavIncrementSyncTests
     }
 
     [Fact]
-    public async Task S6_OneRound_IngestsPages_RecalculatesAdjustedNav_AndAdvancesCursor()
+    public async Task OneRound_IngestsPages_RecalculatesAdjustedNav_AndAdvancesCursor()
     {
         var ports = OneChangedFund();
 
@@ -79,7 +79,7 @@ public class NavIncrementSyncTests
     }
 
     [Fact]
-    public async Task S6_FailedRecalculation_MarksTaskFailed_AndKeepsCursor()
+    public async Task FailedRecalculation_MarksTaskFailed_AndKeepsCursor()
     {
         var ports = OneChangedFund();
         ports.FailRawList = true;
@@ -93,7 +93,7 @@ public class NavIncrementSyncTests
     }
 
     [Fact]
-    public async Task S6_EmptyBatch_DoesNothing()
+    public async Task EmptyBatch_DoesNothing()
     {
         var ports = new Ports();
 

@@ -13,7 +13,7 @@ public class NavChromeBoardTests
         new(code, code, type, style, 20240105, unitNav, null, null, 20240104, 1_000_000, null, null, null, null, 0, 0);
 
     [Fact]
-    public void N1_LatestBoard_RanksByDayChangeAndDropsReits()
+    public void LatestBoard_RanksByDayChangeAndDropsReits()
     {
         var board = new NavBoardPresenter().BuildLatest(
             new[] { Latest("000002", "股票型", 1_020_000), Latest("000001", "股票型", 1_050_000), Latest("508000", "基础设施", 1_010_000, "REITs") },
@@ -37,7 +37,7 @@ public class NavChromeBoardTests
         new(code, code, type, type, 20240105, prev, day, day / 100m, true, week, null, null, null, null, null, null, null, null, null, null, null);
 
     [Fact]
-    public void N2_CompareRanks_ByTypeAndMarket_SkipBlankCodesAndOddPrevDates()
+    public void CompareRanks_ByTypeAndMarket_SkipBlankCodesAndOddPrevDates()
     {
         var payloads = NavBoardCompareRankBuilder.BuildPayloads(
             new[]
@@ -61,7 +61,7 @@ public class NavChromeBoardTests
     }
 
     [Fact]
-    public void N3_FilterRiseOnlyAndFavourites_MoneyBoardIgnoresStoredFilter()
+    public void FilterRiseOnlyAndFavourites_MoneyBoardIgnoresStoredFilter()
     {
         var rows = new[]
         {
@@ -88,7 +88,7 @@ public class NavChromeBoardTests
         new(code, "", "", weekTypeRank, "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "");
 
     [Fact]
-    public void N3_RankSort_KeepsUnrankedRowsLast()
+    public void RankSort_KeepsUnrankedRowsLast()
     {
         var state = LegacyBoardRankSortPresenter.Toggle(null, LegacyBoardRankColumn.WeekTypeRank);
         Assert.Equal(LegacyBoardRankSortDirection.Descending, state.Direction);
@@ -100,7 +100,7 @@ public class NavChromeBoardTests
     }
 
     [Fact]
-    public void N4_AsOfBoard_MapsRowsAndComputesRanksFromApiAnchors()
+    public void AsOfBoard_MapsRowsAndComputesRanksFromApiAnchors()
     {
         var items = new[]
         {
@@ -124,7 +124,7 @@ public class NavChromeBoardTests
     }
 
     [Fact]
-    public void N6_EstimateBoard_ChangeRulesAndSetupCompanyColumns()
+    public void EstimateBoard_ChangeRulesAndSetupCompanyColumns()
     {
         Assert.Equal(1.23m, FundGuZhiDisplayRules.TryCalcChangePercent(1.0123m, 1.0000m));
         Assert.Null(FundGuZhiDisplayRules.TryCalcChangePercent(1.0123m, 0m));

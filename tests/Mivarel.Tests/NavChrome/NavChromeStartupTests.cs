@@ -9,7 +9,7 @@ namespace Mivarel.Tests;
 public class NavChromeStartupTests
 {
     [Fact]
-    public void U1_StartupProgress_CountsFinishedStepsAndAggregatesPhases()
+    public void StartupProgress_CountsFinishedStepsAndAggregatesPhases()
     {
         var steps = StartupProgressPresenter.CreateInitialSteps();
         Assert.Equal(16, steps.Count);
@@ -33,7 +33,7 @@ public class NavChromeStartupTests
     }
 
     [Fact]
-    public void U2_ShortcutsToolbarAndRoutes()
+    public void ShortcutsToolbarAndRoutes()
     {
         Assert.True(MainChromeToolbarShortcutPresenter.TryResolvePrimaryDigit(true, 1, out var route));
         Assert.Equal(MainChromeToolbarShortcutPresenter.RouteNav, route);
@@ -58,7 +58,7 @@ public class NavChromeStartupTests
     }
 
     [Fact]
-    public void U2_MenuAndToolbar_OpenTheUniversesAndBoardsThatTheRestOfTheCodeReads()
+    public void MenuAndToolbar_OpenTheUniversesAndBoardsThatTheRestOfTheCodeReads()
     {
         var collective = MainChromeDefinitionPresenter.ResolveMenuCommand(MainChromeDefinitionCopyPresenter.MenuCollectiveHistoryNav);
         Assert.Equal(ChromeNavUniverse.Collective, collective.NavUniverse);
@@ -79,7 +79,7 @@ public class NavChromeStartupTests
     }
 
     [Fact]
-    public void U3_AppearanceFile_IsNormalizedAndCached()
+    public void AppearanceFile_IsNormalizedAndCached()
     {
         var dir = Directory.CreateTempSubdirectory("nav-appearance-").FullName;
         try
@@ -106,7 +106,7 @@ public class NavChromeStartupTests
     }
 
     [Fact]
-    public void U5_HomeSnapshot_TitleSummaryAndTradeDay()
+    public void HomeSnapshot_TitleSummaryAndTradeDay()
     {
         var sections = new Dictionary<string, string>
         {
@@ -125,7 +125,7 @@ public class NavChromeStartupTests
     }
 
     [Fact]
-    public void U8_DataRootLogRotationAndCrashDumpNames()
+    public void DataRootLogRotationAndCrashDumpNames()
     {
         // The LocalAppData side wins when it holds active.json; otherwise the exe-side data folder.
         var exeSide = Path.Combine("/app", "data");

@@ -5,7 +5,7 @@ namespace Mivarel.Tests;
 public class SetupJobTests
 {
     [Fact]
-    public void W4_Smoke_InstallsProgramAndData_Exit2WhenNoSiteAnswers()
+    public void Smoke_InstallsProgramAndData_Exit2WhenNoSiteAnswers()
     {
         using var sb = new SetupSandbox();
         var (exit, output) = sb.Run("--smoke", "--install-dir", sb.App);
@@ -24,7 +24,7 @@ public class SetupJobTests
     }
 
     [Fact]
-    public void W2_SilentInstall_RegistersUninstall_PreparesData_Launches()
+    public void SilentInstall_RegistersUninstall_PreparesData_Launches()
     {
         using var sb = new SetupSandbox();
         var (exit, output) = sb.RunOnDisplay(null, "--install-dir", sb.App, "--launch");
@@ -38,7 +38,7 @@ public class SetupJobTests
     }
 
     [Fact]
-    public void W1_Wizard_PathPage_Install_DonePage_FinishLaunches()
+    public void Wizard_PathPage_Install_DonePage_FinishLaunches()
     {
         using var sb = new SetupSandbox();
         // Type the folder into the path box, "安装" (primary button), wait for the data, then "完成" on the
@@ -60,7 +60,7 @@ public class SetupJobTests
     }
 
     [Fact]
-    public void W3_PostInstall_RevokesTheBackupOnlyForTheInstalledVersion()
+    public void PostInstall_RevokesTheBackupOnlyForTheInstalledVersion()
     {
         using var sb = new SetupSandbox();
         // A second install over the first leaves the previous files in app.prev.
@@ -79,7 +79,7 @@ public class SetupJobTests
     }
 
     [Fact]
-    public void W5_Uninstall_Yes_RemovesProgramEntryDataAndAccount_KeepsLogs()
+    public void Uninstall_Yes_RemovesProgramEntryDataAndAccount_KeepsLogs()
     {
         using var sb = new SetupSandbox();
         Assert.Equal(0, sb.Run("--smoke", "--install-dir", sb.App).Exit);
@@ -103,7 +103,7 @@ public class SetupJobTests
     }
 
     [Fact]
-    public void W6_UiPreview_WritesEachPageAsPng()
+    public void UiPreview_WritesEachPageAsPng()
     {
         using var sb = new SetupSandbox();
         var pages = new[] { "path", "progress", "done", "done_pending" };
