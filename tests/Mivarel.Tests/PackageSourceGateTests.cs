@@ -2,7 +2,7 @@ using Mivarel.Application.Security;
 
 namespace Mivarel.Tests;
 
-// U7: the download-source gate of setup packages.
+// The download-source gate of setup packages.
 public class PackageSourceGateTests
 {
     [Fact]

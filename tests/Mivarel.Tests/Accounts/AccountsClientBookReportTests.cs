@@ -3,7 +3,7 @@ using Mivarel.Presentation;
 
 namespace Mivarel.Tests;
 
-// A12 advisory client book, A14 account report page.
+// Advisory client book, account report page.
 public class AccountsClientBookReportTests
 {
     private static LegacyAccountFileAccount Account(int id, string name, bool deleted = false) =>

@@ -5,7 +5,7 @@ using Mivarel.Presentation.Accounts.Deals;
 
 namespace Mivarel.Tests;
 
-// D1 purchase/redeem calculator, D2 fee-table lookup, D3 deal → write request, D5 auto-invest plan.
+// Purchase/redeem calculator, fee-table lookup, deal → write request, auto-invest plan.
 public class AccountsDealTests
 {
     [Fact]

@@ -3,7 +3,7 @@ using Mivarel.Presentation;
 
 namespace Mivarel.Tests;
 
-// A5 health diagnosis and score, A6 allocation and rebalance, A7 risk-model portfolio.
+// Health diagnosis and score, allocation and rebalance, risk-model portfolio.
 public class AccountsDiagnosisTests
 {
     private static LegacyAccountOverviewStats Stats(decimal total) =>

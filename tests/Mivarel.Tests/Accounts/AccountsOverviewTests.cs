@@ -3,7 +3,7 @@ using Mivarel.Presentation;
 
 namespace Mivarel.Tests;
 
-// A1 account overview, A2 assets pages, A3 holdings → CSV.
+// Account overview, assets pages, holdings → CSV.
 public class AccountsOverviewTests
 {
     private static readonly AccountSessionState Session =

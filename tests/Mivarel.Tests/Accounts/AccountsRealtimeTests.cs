@@ -4,7 +4,7 @@ using Mivarel.Application.Accounts;
 
 namespace Mivarel.Tests;
 
-// A8 live account updates: push stream with a polling fallback.
+// Live account updates: push stream with a polling fallback.
 public class AccountsRealtimeTests
 {
     private static AccountRealtimeEvent Event(string id) => new(id, "deal", "v1", "2024-01-05", "{}");

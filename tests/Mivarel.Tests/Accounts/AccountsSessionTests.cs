@@ -5,7 +5,7 @@ using Mivarel.Presentation;
 
 namespace Mivarel.Tests;
 
-// A10 favourite funds, A11 login, session and account centre, U9 paid-feature entitlement.
+// Favourite funds, login, session and account centre, paid-feature entitlement.
 public class AccountsSessionTests
 {
     /// <summary>Fake of the shell's API client: answers only the calls given by name.</summary>

@@ -3,7 +3,7 @@ using Mivarel.Presentation;
 
 namespace Mivarel.Tests;
 
-/// <summary>F7 manager and company analysis, F8 report insights and other-info tabs, F9 peer funds.</summary>
+/// <summary>Manager and company analysis, report insights and other-info tabs, peer funds.</summary>
 public class FundsDetailAnalysisTests
 {
     private static FundDetailState FallbackState() => new FundDetailPresenter().BuildFallback(

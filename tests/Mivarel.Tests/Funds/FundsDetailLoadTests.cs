@@ -3,7 +3,7 @@ using Mivarel.Presentation;
 
 namespace Mivarel.Tests;
 
-/// <summary>F1: opening a fund's detail page, safe against overlapping clicks.</summary>
+/// <summary>Opening a fund's detail page, safe against overlapping clicks.</summary>
 public class FundsDetailLoadTests
 {
     private sealed class FakeDetailClient : IFundDetailApiClient

@@ -3,7 +3,7 @@ using Mivarel.Presentation;
 
 namespace Mivarel.Tests;
 
-/// <summary>C1–C10: compare, smart pick, rating / manager / company lists, reports, announcements, holders, research, search box.</summary>
+/// <summary>Compare, smart pick, rating / manager / company lists, reports, announcements, holders, research, search box.</summary>
 public class FundsListsTests
 {
     private static FundRatingRow Row(string code, string name, int? star, bool passive = false, int? strategy = 502) =>

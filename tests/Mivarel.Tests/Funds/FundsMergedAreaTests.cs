@@ -3,7 +3,7 @@ using Mivarel.Presentation;
 
 namespace Mivarel.Tests;
 
-/// <summary>F4 splice alignment, F5 estimate window and C10 keypad index (files that need the index-market helpers).</summary>
+/// <summary>Splice alignment, estimate window and keypad index (files that need the index-market helpers).</summary>
 public class FundsMergedAreaTests
 {
     [Fact]

@@ -3,7 +3,7 @@ using Mivarel.Presentation;
 
 namespace Mivarel.Tests;
 
-/// <summary>F6: rating panel (through the rating-panel Build) and holdings panels.</summary>
+/// <summary>Rating panel (through the rating-panel Build) and holdings panels.</summary>
 public class FundsRatingPanelTests
 {
     private static FundRatingDetailSnapshot Detail(string? flags = "partial_score") => new(

@@ -4,7 +4,7 @@ using Mivarel.Presentation;
 
 namespace Mivarel.Tests;
 
-/// <summary>F2 NAV history and trend chart, F3 CSV export, F4 splice overlay, F5 intraday estimate.</summary>
+/// <summary>NAV history and trend chart, CSV export, splice overlay, intraday estimate.</summary>
 public class FundsTrendTests
 {
     [Fact]

@@ -2,7 +2,7 @@ using Mivarel.Presentation;
 
 namespace Mivarel.Tests;
 
-// I6: live quote cadence, market-session clock and status-bar quotes.
+// Live quote cadence, market-session clock and status-bar quotes.
 public class MarketCadenceTests
 {
     private static readonly IndexMarketEntry Shanghai = new("1A0001", "上证指数");

@@ -2,7 +2,7 @@ using Mivarel.Presentation;
 
 namespace Mivarel.Tests;
 
-// I2: OHLC candles per period.
+// OHLC candles per period.
 public class MarketCandleTests
 {
     private static IndexMarketOhlcBar Day(string date, double open, double high, double low, double close, double prev, double vol) =>

@@ -2,7 +2,7 @@ using Mivarel.Presentation;
 
 namespace Mivarel.Tests;
 
-// I4: chart geometry, crosshair and range statistics.
+// Chart geometry, crosshair and range statistics.
 public class MarketChartTests
 {
     private static readonly IndexMarketOhlcBar[] Bars =

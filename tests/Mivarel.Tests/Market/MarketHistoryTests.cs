@@ -5,7 +5,7 @@ using Mivarel.Presentation;
 
 namespace Mivarel.Tests;
 
-// I5: daily-cache merge, incremental from-date and the last closed trading day.
+// Daily-cache merge, incremental from-date and the last closed trading day.
 public class MarketHistoryTests
 {
     private static MarketDailyBar Bar(string date, double close) => new("1A0001", date, close, close, close, close, close, 1, 1);

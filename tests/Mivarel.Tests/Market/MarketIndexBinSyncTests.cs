@@ -4,7 +4,7 @@ using Mivarel.Presentation;
 
 namespace Mivarel.Tests;
 
-// I9: index package sync and repair through IndexBinSyncPanelController over fakes of what the shell hands in.
+// Index package sync and repair through IndexBinSyncPanelController over fakes of what the shell hands in.
 public class MarketIndexBinSyncTests
 {
     [Fact]

@@ -2,7 +2,7 @@ using Mivarel.Presentation;
 
 namespace Mivarel.Tests;
 
-// I3: indicators and the 2-MA cross.
+// Indicators and the 2-MA cross.
 public class MarketIndicatorTests
 {
     [Fact]

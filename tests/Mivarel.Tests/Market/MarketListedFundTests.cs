@@ -3,7 +3,7 @@ using Mivarel.Presentation;
 
 namespace Mivarel.Tests;
 
-// I8: listed-fund browser with premium.
+// Listed-fund browser with premium.
 public class MarketListedFundTests
 {
     [Fact]

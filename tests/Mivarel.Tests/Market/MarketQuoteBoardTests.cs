@@ -2,7 +2,7 @@ using Mivarel.Presentation;
 
 namespace Mivarel.Tests;
 
-// I1: index quote board, one row per catalogue index in catalogue order.
+// Index quote board, one row per catalogue index in catalogue order.
 public class MarketQuoteBoardTests
 {
     [Fact]

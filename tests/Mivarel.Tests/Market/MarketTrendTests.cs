@@ -4,7 +4,7 @@ using Mivarel.Presentation;
 
 namespace Mivarel.Tests;
 
-// I7: market trend board (paid feature MarketTrend).
+// Market trend board (paid feature MarketTrend).
 public class MarketTrendTests
 {
     [Fact]

@@ -6,7 +6,7 @@ using Mivarel.Presentation;
 
 namespace Mivarel.Tests;
 
-// N1 build the nav board, N2 period-return ranks, N3 filter and sort, N4 board as of a date, N6 estimate board.
+// Build the nav board, period-return ranks, filter and sort, board as of a date, estimate board.
 public class NavChromeBoardTests
 {
     private static FundLatestSnapshotRow Latest(string code, string type, long unitNav, string style = "") =>

@@ -3,7 +3,7 @@ using Mivarel.Presentation;
 
 namespace Mivarel.Tests;
 
-// O1: cadence scheduler, Escape chain and load gates.
+// Cadence scheduler, Escape chain and load gates.
 public class NavChromeCadenceTests
 {
     [Fact]

@@ -4,7 +4,7 @@ using Mivarel.Presentation;
 
 namespace Mivarel.Tests;
 
-// S5: history manifest monitor (diagnostic reload) and heal, over fakes of the shell hosts.
+// History manifest monitor (diagnostic reload) and heal, over fakes of the shell hosts.
 public class NavChromeHistManifestTests
 {
     private static HistManifestSnapshot Snapshot(params (string Code, string MaxDate)[] funds) =>

@@ -4,7 +4,7 @@ using Mivarel.Domain.NavStore;
 
 namespace Mivarel.Tests;
 
-// S1: NavStoreReadService reading the local installed store through the active version.
+// NavStoreReadService reading the local installed store through the active version.
 public class NavChromeNavStoreTests
 {
     private sealed class FakeResolver(NavStoreVersionContext context) : INavActiveVersionResolver

@@ -3,7 +3,7 @@ using Mivarel.Presentation;
 
 namespace Mivarel.Tests;
 
-// S4: nav package sync controller over a fake shell host and fakes of the services it is handed.
+// Nav package sync controller over a fake shell host and fakes of the services it is handed.
 public class NavChromeNavSyncTests
 {
     private sealed class FakeHost : INavBinSyncControllerHost

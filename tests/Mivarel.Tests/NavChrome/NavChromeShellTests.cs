@@ -4,7 +4,7 @@ using Mivarel.Presentation;
 
 namespace Mivarel.Tests;
 
-// U4 tray and run-at-startup, U6 link monitor and status-bar health, U7 upgrade and endpoint allowlist.
+// Tray and run-at-startup, link monitor and status-bar health, upgrade and endpoint allowlist.
 public class NavChromeShellTests
 {
     [Fact]

@@ -5,7 +5,7 @@ using Mivarel.Presentation;
 
 namespace Mivarel.Tests;
 
-// U1 startup progress, U2 menu/toolbar/shortcuts/routes, U3 appearance JSON file, U5 home snapshot, U8 data paths and dump names.
+// Startup progress, menu/toolbar/shortcuts/routes, appearance JSON file, home snapshot, data paths and dump names.
 public class NavChromeStartupTests
 {
     [Fact]

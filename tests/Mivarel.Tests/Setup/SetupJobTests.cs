@@ -1,6 +1,6 @@
 namespace Mivarel.Tests;
 
-// W1–W6: the installer's jobs, each run from its start under mono against the package-site stand-in.
+// The installer's jobs, each run from its start under mono against the package-site stand-in.
 [Collection(SetupCollection.Name)]
 public class SetupJobTests
 {
