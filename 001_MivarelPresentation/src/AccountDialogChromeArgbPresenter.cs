@@ -5,7 +5,7 @@ namespace Mivarel.Presentation;
 /// <summary>账户类对话框壳层与诊断条 ARGB 解析（顶栏 / 按钮 / 次要分割线 / 副标题；与 <see cref="AccountBrushTokensFallbackArgbPresenter"/> 令牌一致），明/暗主题收口，避免控件散落十六进制。</summary>
 public static class AccountDialogChromeArgbPresenter
 {
-    /// <summary>组 D 诊断条 <c>DIA-005b-D</c>：顶栏首句使用正文前景。</summary>
+    /// <summary>组 D 诊断条：顶栏首句使用正文前景。</summary>
     public static (byte A, byte R, byte G, byte B) Title => AccountBrushTokensFallbackArgbPresenter.Foreground;
 
     /// <summary>左栏/栈头强调条。</summary>

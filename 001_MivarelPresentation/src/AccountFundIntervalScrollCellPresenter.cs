@@ -1,8 +1,8 @@
 namespace Mivarel.Presentation;
 
 /// <summary>
-/// DIA-006b：区间列表横向滚动面板的单元格 Id ⇒ 显示文案纯路由（与 0237 表头 Id 一一对应），供 GUI 横向 DataGrid 列绑定与测试。
-/// 表头中文是固定的，不在此处本地化（与 0231 详情条同套原则：语境型固定词不可本位替换）。
+/// 区间列表横向滚动面板的单元格 Id ⇒ 显示文案纯路由（与表头 Id 一一对应），供 GUI 横向 DataGrid 列绑定与测试。
+/// 表头中文是固定的，不在此处本地化（与详情条同套原则：语境型固定词不可本位替换）。
 /// </summary>
 public static class AccountFundIntervalScrollCellPresenter
 {

@@ -20,7 +20,7 @@ public sealed class AccountHoldingsAsOfState
     /// <summary>键为已解析查询日 + 账户聚合校验 + 主档版本（须与 <see cref="AssetsCacheDataKeyPresenter"/> 一致）。</summary>
     public string CachedAssetsDataKey { get; set; } = string.Empty;
 
-    /// <summary>PU-07 异步预解析的 <c>yyyyMMdd</c>；无持久化查询日时供查询日选择器预填。</summary>
+    /// <summary>异步预解析的 <c>yyyyMMdd</c>；无持久化查询日时供查询日选择器预填。</summary>
     public int? PickerPrefillYyyymmdd { get; set; }
 
     /// <summary>异步预解析已完成（含无可用值）；避免重复扫持仓聚合。</summary>

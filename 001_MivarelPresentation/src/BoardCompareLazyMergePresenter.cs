@@ -1,7 +1,7 @@
 namespace Mivarel.Presentation;
 
 /// <summary>
-/// 榜单 compare 合并惰性 refine：非视口首屏（QS-2D）。
+/// 榜单 compare 合并惰性 refine：非视口首屏。
 /// </summary>
 public static class BoardCompareLazyMergePresenter
 {

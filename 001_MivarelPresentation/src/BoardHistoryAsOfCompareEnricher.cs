@@ -6,7 +6,7 @@ using Mivarel.Application.NavStore;
 namespace Mivarel.Presentation;
 
 /// <summary>
-/// 净值历史 P0：按日整表查询后，在 UI 入口用 <c>dat_nav_hist</c> / <c>dat_money_hist</c> 补本地比较列并再排序（不走 Net projection）。
+/// 净值历史：按日整表查询后，在 UI 入口用 <c>dat_nav_hist</c> / <c>dat_money_hist</c> 补本地比较列并再排序（不走 Net projection）。
 /// </summary>
 public static class BoardHistoryAsOfCompareEnricher
 {
@@ -26,7 +26,7 @@ public static class BoardHistoryAsOfCompareEnricher
         bool isMoney)
         => BuildPayloads(batch, historyRoot, ShardRouter, isMoney);
 
-    /// <param name="shardRouter">须与入库 <c>dat_nav_hist</c> / <c>dat_money_hist</c> 的 manifest 一致（P0 64）。</param>
+    /// <param name="shardRouter">须与入库 <c>dat_nav_hist</c> / <c>dat_money_hist</c> 的 manifest 一致。</param>
     public static Dictionary<string, BoardCompareApplyPayload> BuildPayloads(
         FundBoardNavAsOfBatch batch,
         string historyRoot,

@@ -3,11 +3,11 @@ using Mivarel.Application.Ui;
 
 namespace Mivarel.Presentation;
 
-/// <summary>净值历史 P0/P1 历史整表「按日查询」的日期解析、新鲜度判定与提示文案（共享展示契约 §7）。</summary>
+/// <summary>净值历史 历史整表「按日查询」的日期解析、新鲜度判定与提示文案（共享展示契约）。</summary>
 public static class BoardHistoryAsOfPresenter
 {
     /// <summary>
-    /// 冷启动无本地 as-of 记录时的「历史」默认锚点（任务书 A.1）：从热壳 <c>lat</c> 解析时间上界。
+    /// 冷启动无本地 as-of 记录时的「历史」默认锚点：从热壳 <c>lat</c> 解析时间上界。
     /// 解析不到任何有效 yyyyMMdd 时返回 null，由调用方决策（典型动作是回退到今天）。
     /// </summary>
     public static DateOnly? ResolveDefaultAsOfDate(IEnumerable<string?> latestDateTexts)
@@ -95,7 +95,7 @@ public static class BoardHistoryAsOfPresenter
         return string.Format(CultureInfo.InvariantCulture, UiMessages.Get("BoardHistAsOfPresenterFormatHeader", "{0} {1:yyyy-MM-dd}（{2}）"), sectionLabel, asOfDate, rowCount);
     }
 
-    /// <summary>任务书 D-1 收窄：状态栏仅当 <paramref name="rowCount"/> &gt; 0 时输出含人数后缀的摘要；空结果改走表内空态文案路径。</summary>
+    /// <summary>收窄：状态栏仅当 <paramref name="rowCount"/> &gt; 0 时输出含人数后缀的摘要；空结果改走表内空态文案路径。</summary>
     public static string FormatAsOfDateCaption(DateOnly asOfDate, int rowCount)
     {
         if (rowCount <= 0)
@@ -106,13 +106,13 @@ public static class BoardHistoryAsOfPresenter
         return string.Format(CultureInfo.InvariantCulture, UiMessages.Get("BoardHistAsOfPresenterFormatDateCaption", "{0:yyyy-MM-dd}（{1}）"), asOfDate, rowCount);
     }
 
-    /// <summary>任务书 D-1 收窄：仅返回日期串本体（不含括号与人数）。</summary>
+    /// <summary>收窄：仅返回日期串本体（不含括号与人数）。</summary>
     public static string FormatAsOfDateFaceOnly(DateOnly asOfDate) => asOfDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
 
     /// <summary>
-    /// 任务书 D-1 收窄：生成历史整表空结果面板的大字占位文案。
+    /// 收窄：生成历史整表空结果面板的大字占位文案。
     /// 判定 <paramref name="asOfDate"/> 是否「今日」（本机时区）：
-    /// 是 → 「今日净值尚未公布」（覆盖夜间/周末东财 qsjzrq 滞后尚未产出当日 qdiipreteval 的情形，对齐横向比较 StatusCopyTodayNavPending / 任务书 EN-12）；
+    /// 是 → 「今日净值尚未公布」（覆盖夜间/周末东财 qsjzrq 滞后尚未产出当日 qdiipreteval 的情形，对齐横向比较 StatusCopyTodayNavPending）；
     /// 否 → 复用 <see cref="BoardHistoryAsOfCopyPresenter.FormatDayNoDisclosure"/>「该日暂无披露」（历史日真无披露）。
     /// 自动回退路径由 <see cref="FormatAsOfHint"/> 在状态栏输出「已回退到 YYYY-MM-DD」，与本方法正交。
     /// </summary>

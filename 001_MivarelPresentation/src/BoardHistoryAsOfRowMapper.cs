@@ -5,7 +5,7 @@ using Mivarel.Application.AppNode;
 namespace Mivarel.Presentation;
 
 /// <summary>
-/// P0 按日整表：<see cref="FundBoardNavAsOfBatch"/> → <see cref="NavBoardRow"/>（复用基金/货币列结构，含同批次比较列）。
+/// 按日整表：<see cref="FundBoardNavAsOfBatch"/> → <see cref="NavBoardRow"/>（复用基金/货币列结构，含同批次比较列）。
 /// </summary>
 public static class BoardHistoryAsOfRowMapper
 {

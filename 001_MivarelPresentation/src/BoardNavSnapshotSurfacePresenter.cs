@@ -2,7 +2,7 @@ using Mivarel.Application;
 
 namespace Mivarel.Presentation;
 
-/// <summary>UI (Q7): отличает системную ошибку чтения от пустого dataset.</summary>
+/// <summary>UI: отличает системную ошибку чтения от пустого dataset.</summary>
 public static class BoardNavSnapshotSurfacePresenter
 {
     /// <summary>

@@ -1,6 +1,6 @@
 namespace Mivarel.Presentation;
 
-/// <summary>D82-06: одинаковое выравнивание header/body в таблице борда.</summary>
+/// <summary>Одинаковое выравнивание header/body в таблице борда.</summary>
 public static class BoardPaintCellAlignPresenter
 {
     public enum Align

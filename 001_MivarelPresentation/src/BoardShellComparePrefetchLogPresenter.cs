@@ -12,7 +12,7 @@ public static class BoardShellComparePrefetchLogPresenter
     public static string BuildTabPrefetchLog(LegacyBoardSection section, int rows) =>
         string.Create(CultureInfo.InvariantCulture, $"board-tab-prefetch section={section} rows={rows}");
 
-    /// <summary>compare notify 成功发布后必须记账；0 通知采集停摆见 P3 说明。</summary>
+    /// <summary>compare notify 成功发布后必须记账；0 通知采集停摆。</summary>
     public static string BuildCompareNotifyEmptyLog(LegacyBoardSection section) =>
         $"board-compare-notify-after-bind section={section} notified=0 reason=empty-display";
 

@@ -26,7 +26,7 @@ public static class ChromeNavUniversePresenter
     };
 
     /// <summary>
-    /// 집합투자 NAV — 실시간값 미노출 (host PublicNav 계약, CR-20260509-THREE-NAV).
+    /// 집합투자 NAV — 실시간값 미노출 (host PublicNav 계약).
     /// </summary>
     private static readonly LegacyBoardSection[] CollectiveSections =
     {
@@ -46,7 +46,7 @@ public static class ChromeNavUniversePresenter
         LegacyBoardSection.FavoriteFunds,
     };
 
-    /// <summary>중앙센터 상단 NAV 탭 id (CA-003 BUTTON 반복 방지 — host ChromeToolbarSpec 와 일치).</summary>
+    /// <summary>중앙센터 상단 NAV 탭 id (BUTTON 반복 방지 — host ChromeToolbarSpec 와 일치).</summary>
     public static string NavPrimaryToolbarTag => ChromeNavUniverseCopyPresenter.NavShort;
 
     /// <summary>

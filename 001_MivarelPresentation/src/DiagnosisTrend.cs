@@ -16,7 +16,7 @@ public enum DiagnosisTrendDirection
     Flat
 }
 
-/// <summary>组合诊断相邻快照趋势规则（D6）。</summary>
+/// <summary>组合诊断相邻快照趋势规则。</summary>
 public static class DiagnosisTrendPresenter
 {
     /// <summary>比较当前与上一份快照；以健康分为主，同分时比较告警条数。</summary>

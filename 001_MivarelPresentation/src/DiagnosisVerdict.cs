@@ -23,7 +23,7 @@ public static class DiagnosisSectionTabs
 }
 
 /// <summary>
-/// 组合诊断「结论优先」展示规则（D2）：体检结论前置、分组、健康分与 headline 三态。
+/// 组合诊断「结论优先」展示规则：体检结论前置、分组、健康分与 headline 三态。
 /// 不访问数据库、UI 控件或 Windows API。
 /// </summary>
 public static class DiagnosisVerdictPresenter
@@ -133,7 +133,7 @@ public static class DiagnosisVerdictPresenter
         _ => AccountDiagnosisVerdictCopyPresenter.GroupWarn
     };
 
-    /// <summary>风险级别 + 是否含瞬取需求（D2）。</summary>
+    /// <summary>风险级别 + 是否含瞬取需求。</summary>
     public static string BuildRiskSummaryText(ClientRiskTolerance risk, bool needInstantLiquidity)
     {
         string level = RiskToleranceOptionPresenter.ToLabel(risk);

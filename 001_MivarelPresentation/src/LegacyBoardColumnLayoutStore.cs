@@ -84,8 +84,8 @@ public sealed class LegacyBoardColumnLayoutStore
     public const double DefaultFixedColumnsWidth = 368;
 
     /// <summary>
-    /// Default width for money <c>Nav</c> / <c>PrevNav</c> columns (T0-4, legacy ShowMoney pad).
-    /// 理财 <c>Nav</c> / <c>PrevNav</c> 列的默认宽度（T0-4，遗留 ShowMoney 补偿）。
+    /// Default width for money <c>Nav</c> / <c>PrevNav</c> columns (legacy ShowMoney pad).
+    /// 理财 <c>Nav</c> / <c>PrevNav</c> 列的默认宽度（遗留 ShowMoney 补偿）。
     /// </summary>
     public const double MoneyNavColumnWidth = 96;
 

@@ -29,7 +29,7 @@ public sealed class StartupLayerSessionState
 
     public double HandoffTargetDipHeight { get; set; }
 
-    /// <summary>Environment.TickCount64 when instant resize was captured; stale callbacks compare to avoid wrong-session resize (F4a).</summary>
+    /// <summary>Environment.TickCount64 when instant resize was captured; stale callbacks compare to avoid wrong-session resize.</summary>
     public long InstantResizeTick { get; set; }
 
     public bool StartupHandoffBackgroundReplaced { get; set; }
