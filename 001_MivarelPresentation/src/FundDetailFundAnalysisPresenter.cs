@@ -4,7 +4,7 @@ using Mivarel.Application.Funds;
 namespace Mivarel.Presentation;
 
 /// <summary>
-/// ADR-236 / ADR-238：Fund 五块 · 区1 评级总览 visual 封装（hero 三核心 + 5-bar + 区2 摘要）。
+/// Fund 五块 · 区1 评级总览 visual 封装（hero 三核心 + 5-bar + 区2 摘要）。
 /// 上半三列（总评 / 区分度 / 窗口对比）独立承载；本类负责底半 + 横幅。
 /// </summary>
 public sealed record FundDetailFundAnalysisVisual(
@@ -14,16 +14,16 @@ public sealed record FundDetailFundAnalysisVisual(
     string StrategyText,
     string BenchmarkText);
 
-/// <summary>ADR-238 / ADR-230：横条展示行（分位 caption 一并承载，禁止 fallback 拆 Label）。</summary>
+/// <summary>横条展示行（分位 caption 一并承载，禁止 fallback 拆 Label）。</summary>
 public sealed record FundDetailRadarBarVisual(
     string Label,
     double Percent,
     string Caption);
 
-/// <summary>ADR-236：Fund 评级总览 visual 封装（rating + detail 双径）；原 Funds 旧混合 Presenter 已拆。</summary>
+/// <summary>Fund 评级总览 visual 封装（rating + detail 双径）；原 Funds 旧混合 Presenter 已拆。</summary>
 public static class FundDetailFundAnalysisPresenter
 {
-    /// <summary>ADR-236 / Fund 评级总览 Presenter 工厂（当前详情快照下钻 + 持仓快照窗口），原混合 Presenter 已拆。</summary>
+    /// <summary>Fund 评级总览 Presenter 工厂（当前详情快照下钻 + 持仓快照窗口），原混合 Presenter 已拆。</summary>
     public static FundDetailFundAnalysisVisual Build(
         FundDetailState? state,
         FundRatingRow? rating,

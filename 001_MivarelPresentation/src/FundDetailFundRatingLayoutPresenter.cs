@@ -1,6 +1,6 @@
 namespace Mivarel.Presentation;
 
-/// <summary>ADR-156 / ADR-206：Fund 详情 · 评价壳像素常量巢（契约值域唯一来源，@Value 与拆分工具须同步引用）。</summary>
+/// <summary>Fund 详情 · 评价壳像素常量巢（契约值域唯一来源，@Value 与拆分工具须同步引用）。</summary>
 public static class FundDetailFundRatingLayoutPresenter
 {
     /// <summary>

@@ -3,7 +3,7 @@ using Mivarel.Application.Ui;
 
 namespace Mivarel.Presentation;
 
-/// <summary>ADR-156 / ADR-206 / ADR-212 / ADR-213 / ADR-237：Fund 详情 · 评价账面文案（ui.pro）。@Value 与 Presenter 共用本类。</summary>
+/// <summary>Fund 详情 · 评价账面文案（ui.pro）。@Value 与 Presenter 共用本类。</summary>
 public static class FundDetailFundRatingPanelCopyPresenter
 {
     /// <summary>
@@ -54,7 +54,7 @@ public static class FundDetailFundRatingPanelCopyPresenter
     /// </summary>
     public static string EmptyTable => UiMessages.Get("FdRatingPanelEmptyTable", "（空表）");
 
-    /// <summary>ADR-206：持仓快照自然年标题格式化；不属六键语言分发。</summary>
+    /// <summary>持仓快照自然年标题格式化；不属六键语言分发。</summary>
     public static string FormatHoldingsSnapshotYear(int? calYear) =>
         string.Format(CultureInfo.InvariantCulture,
             UiMessages.Get("FdRatingPanelFormatHoldingsSnapshotYear", "持仓快照 · {0}"),

@@ -5,7 +5,7 @@ namespace Mivarel.Presentation;
 
 /// <summary>
 /// 评级持仓卡：单次构建产出 <see cref="FundDetailRatingHoldingsVisual"/>（含空态与无数据态），
-/// 不落回原始 <see cref="FundRatingHoldingsSnapshot"/>（BLD-04）。
+/// 不落回原始 <see cref="FundRatingHoldingsSnapshot"/>。
 /// </summary>
 public static class FundDetailRatingHoldingsPresenter
 {

@@ -2,7 +2,7 @@ using Mivarel.Application.Funds;
 
 namespace Mivarel.Presentation;
 
-/// <summary>评级详情持仓卡可直接消费的画像；含标题烘焙与空/无数据语义（BLD-04）。</summary>
+/// <summary>评级详情持仓卡可直接消费的画像；含标题烘焙与空/无数据语义。</summary>
 public sealed record FundDetailRatingHoldingsVisual(
     string PanelTitle,
     string SubtitleText,

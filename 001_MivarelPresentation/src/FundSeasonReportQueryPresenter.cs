@@ -4,7 +4,7 @@ using System.Globalization;
 
 namespace Mivarel.Presentation;
 
-/// <summary>键盘列排序：api 排序口径、升降切换、状态字形（P1-AC-4/7）。</summary>
+/// <summary>键盘列排序：api 排序口径、升降切换、状态字形。</summary>
 public static class FundSeasonReportSortPresenter
 {
     public const string GlyphInactive = "\uE8CB";
@@ -99,7 +99,7 @@ public static class FundSelectDialogLogicPresenter
            && (!allowDuplicateCode || itemKind == selectedKind);
 }
 
-/// <summary>数字键盘诊断行（P2-UI-3-1.2-AC6..8）。</summary>
+/// <summary>数字键盘诊断行。</summary>
 public static class FundSelectKeypadDiagLogPresenter
 {
     /// <summary>Refresh 前后侧栏结果张数与总命中数 — 无 MIVAREL 内容为病根码，不靠「待录入」标题区分。</summary>

@@ -4,7 +4,7 @@ using Mivarel.Application.Funds;
 
 namespace Mivarel.Presentation;
 
-/// <summary>易天富研报 HTML 正文解析（M3-C；正则解析，无 WebBrowser）。</summary>
+/// <summary>易天富研报 HTML 正文解析（正则解析，无 WebBrowser）。</summary>
 public static partial class ResearchArticleHtmlParser
 {
     /// <summary>

@@ -3,7 +3,7 @@ using Mivarel.Application.Funds;
 
 namespace Mivarel.Presentation;
 
-/// <summary>基金研报类目持久化快照（TTL 策略在阶段三 B）。</summary>
+/// <summary>基金研报类目持久化快照。</summary>
 public sealed class ResearchReportCategoryCacheEntry
 {
     public ResearchReportCategoryCacheEntry(
@@ -31,7 +31,7 @@ public sealed class ResearchReportCategoryCacheEntry
     public DateTime LoadedAtUtc { get; }
 }
 
-/// <summary>按类目缓存列表快照（阶段二 A；跨主窗打开保留）。</summary>
+/// <summary>按类目缓存列表快照（跨主窗打开保留）。</summary>
 public sealed class ResearchReportCategoryCache
 {
     public const int MaxCategories = 2;

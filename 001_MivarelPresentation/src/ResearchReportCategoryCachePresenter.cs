@@ -1,6 +1,6 @@
 namespace Mivarel.Presentation;
 
-/// <summary>类目缓存命中时的加载策略（阶段三 B；TTL 默认 10 分钟）。</summary>
+/// <summary>类目缓存命中时的加载策略（TTL 默认 10 分钟）。</summary>
 public static class ResearchReportCategoryCachePresenter
 {
     public static readonly TimeSpan DefaultTtl = TimeSpan.FromMinutes(10);

@@ -5,7 +5,7 @@ namespace Mivarel.Presentation;
 
 /// <summary>
 /// 组合推荐面板用的回测 wire record（由脚本 gen_risk_portfolio_backtest.py 生成）。
-/// 更新方式：跑脚本，替换本文件里的 record 列表 + GeneratedAt。详见 plan 贯通到界面.md §五。
+/// 更新方式：跑脚本，替换本文件里的 record 列表 + GeneratedAt。
 /// 回测 CAGR 为毛值（未计费率）。
 /// </summary>
 public static class RiskPortfolioBacktestSnapshot
