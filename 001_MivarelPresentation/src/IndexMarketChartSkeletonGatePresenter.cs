@@ -5,7 +5,7 @@ public static class IndexMarketChartSkeletonGatePresenter
 {
     /// <summary>
     /// 是否存在与当前请求指数一致且已有日K/分时点位的已绘主图（供 LOADING 门控）。
-    /// 宿主勿单靠 <c>minuteSeries</c> 非空：筛选页 B2.2 下 scout 日K 落 minuteSeries 可导致误判已画。
+    /// 宿主勿单靠 <c>minuteSeries</c> 非空：筛选页下 scout 日K 落 minuteSeries 可导致误判已画。
     /// </summary>
     public static bool HasPaintedChartMatching(
         string? seriesCode,
@@ -38,7 +38,7 @@ public static class IndexMarketChartSkeletonGatePresenter
     /// <param name="useMinutePath">本请求是否走分时路径</param>
     /// <param name="hasMinuteSeries">本地是否已有可用分钟序列</param>
     /// <remarks>
-    /// B2.2 禁止仅凭「已有主图」在分时路径 Hold 旧画面（minuteSeries 常为 scout 或旧码日K）。
+    /// 禁止仅凭「已有主图」在分时路径 Hold 旧画面（minuteSeries 常为 scout 或旧码日K）。
     /// </remarks>
     public static bool ShouldKeepChartDuringLoad(
         bool hasPaintedChartMatching,

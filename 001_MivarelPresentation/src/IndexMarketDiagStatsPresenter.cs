@@ -2,7 +2,7 @@ namespace Mivarel.Presentation;
 
 /// <summary>
 /// 指数市场诊断用采样统计。对应 WinUI: <c>IndexMarketPage.xaml.cs</c> 中
-/// <c>Percentile</c>（<c>PERCISSUE-1</c>）。
+/// <c>Percentile</c>。
 ///
 /// 语义上有意「只保留正值、按四舍五入取序位、无插值」。
 /// </summary>

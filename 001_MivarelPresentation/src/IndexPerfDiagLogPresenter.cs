@@ -1,7 +1,7 @@
 namespace Mivarel.Presentation;
 
 /// <summary>
-/// R-2 · 开箱 / 帧渲染 TODO(diag) 日志行 — 共享给 App / Windows 运行时。
+/// 开箱 / 帧渲染 TODO(diag) 日志行 — 共享给 App / Windows 运行时。
 /// </summary>
 public static class IndexPerfDiagLogPresenter
 {
@@ -23,7 +23,7 @@ public static class IndexPerfDiagLogPresenter
             System.Globalization.CultureInfo.InvariantCulture,
             $"TODO(diag) open-single merge+save code={code} ms={ms} bars={bars} ui={ui}");
 
-    /// <summary>Per-frame chart render stats without visual-state envelope.</summary>
+    /// <summary>Per-frame chart render stats without visual-state envelope.</summary>
     public static string BuildFrameRenderStatsLog(
         int frame,
         double renderAllP50,
@@ -42,7 +42,7 @@ public static class IndexPerfDiagLogPresenter
             System.Globalization.CultureInfo.InvariantCulture,
             $"frame={frame} renderAll p50={renderAllP50:F1}ms p95={renderAllP95:F1}ms candles p50={candlesP50:F1}ms sub p50={subP50:F1}ms axes p50={axesP50:F1}ms legends p50={legendsP50:F1}ms poolNewElements={poolNewElements} newBrushes={newBrushes} candleChildren={candleChildren} subBarChildren={subBarChildren} wickCap={wickCap} barCap={barCap}");
 
-    /// <summary>Per-frame chart render stats with visual-state envelope.</summary>
+    /// <summary>Per-frame chart render stats with visual-state envelope.</summary>
     public static string BuildFrameRenderStatsLog(
         int frame,
         double renderAllP50,

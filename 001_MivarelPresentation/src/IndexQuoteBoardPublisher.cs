@@ -1,7 +1,7 @@
 namespace Mivarel.Presentation;
 
 /// <summary>
-/// R3: process-wide last-good <see cref="IndexMarketQuoteInput"/> snapshot.
+/// Process-wide last-good <see cref="IndexMarketQuoteInput"/> snapshot.
 /// </summary>
 public static class IndexQuoteBoardPublisher
 {

@@ -1,6 +1,6 @@
 namespace Mivarel.Presentation;
 
-/// <summary>指数相关基金静态 bootstrap 日志（ 2026-07-17）。</summary>
+/// <summary>指数相关基金静态 bootstrap 日志。</summary>
 public static class IndexRelatedFundsBootstrapDiagLogPresenter
 {
     /// <summary>

@@ -1,7 +1,7 @@
 namespace Mivarel.Presentation;
 
 /// <summary>
-/// WarmIndex budget-story gating (pure; no WinUI / FileSystem).
+/// WarmIndex budget-story gating (pure; no WinUI / FileSystem).
 /// </summary>
 public static class IndexSurfacePrewarmBudgetPresenter
 {

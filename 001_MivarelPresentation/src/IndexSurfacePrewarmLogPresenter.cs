@@ -80,7 +80,7 @@ public static class IndexSurfacePrewarmLogPresenter
             $"networkDeferred={(networkDeferred ? 1 : 0)}");
     }
 
-    /// <summary>gate 外后台 related 回灌完成一行（ P2）。</summary>
+    /// <summary>gate 外后台 related 回灌完成一行。</summary>
     public static string BuildRelatedDeferredStartupLog(
         string isoNow,
         long relatedMs,

@@ -1,7 +1,7 @@
 namespace Mivarel.Presentation;
 
 /// <summary>
-/// 局部重载 UI / startup 诊断行（纯文案，无 IO）。
+/// 局部重载 UI / startup 诊断行（纯文案，无 IO）。
 /// </summary>
 public static class KeypadCatalogReloadLogPresenter
 {
