@@ -3,7 +3,7 @@ using System.Buffers.Binary;
 namespace Mivarel.Presentation;
 
 /// <summary>
-/// P3b：与 <c>nav_delta_append</c> 同一 TLV 外壳的解析参考（计数 + 校验和），供 Application 随机载荷测强一致。
+/// 与 <c>nav_delta_append</c> 同一 TLV 外壳的解析参考（计数 + 校验和），供 Application 随机载荷测强一致。
 /// </summary>
 public static class NavBinDeltaAppendParsePresenter
 {

@@ -4,7 +4,7 @@ using Mivarel.Application.NavStore;
 namespace Mivarel.Presentation;
 
 /// <summary>
-/// NavBIN-All-P2：安装成功后 inherited <c>.nav.bin</c> 巡检目标顺序（packages 优先，再 hist clean 全量）。
+/// 安装成功后 inherited <c>.nav.bin</c> 巡检目标顺序（packages 优先，再 hist clean 全量）。
 /// </summary>
 public static class NavBinInheritedHistSweepPresenter
 {

@@ -1,7 +1,7 @@
 namespace Mivarel.Presentation;
 
 /// <summary>
-/// P1 增量安装后重绘收口决策表（WPF 注入 Debug/刷新动作）。
+/// 增量安装后重绘收口决策表（WPF 注入 Debug/刷新动作）。
 /// </summary>
 public static class NavBinPackInstallRedrawPresenter
 {
