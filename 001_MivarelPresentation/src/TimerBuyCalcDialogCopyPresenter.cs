@@ -3,7 +3,7 @@ using Mivarel.Application.Ui;
 namespace Mivarel.Presentation;
 
 /// <summary>
-/// #2201：<see cref="InvestmentCalcDialog"/> 输入框占位 / Toast 文案（原码常量化）。
+/// <see cref="InvestmentCalcDialog"/> 输入框占位 / Toast 文案（原码常量化）。
 /// </summary>
 public static class TimerBuyCalcDialogCopyPresenter
 {

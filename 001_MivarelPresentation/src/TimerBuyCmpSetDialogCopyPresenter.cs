@@ -4,7 +4,7 @@ using Mivarel.Application.Ui;
 namespace Mivarel.Presentation;
 
 /// <summary>
-/// #2201：<see cref="TimerBuyCmpSetDialog"/> 下拉单位 / 校验文案（原码常量化）。
+/// <see cref="TimerBuyCmpSetDialog"/> 下拉单位 / 校验文案（原码常量化）。
 /// </summary>
 public static class TimerBuyCmpSetDialogCopyPresenter
 {

@@ -3,7 +3,7 @@ using System.Globalization;
 namespace Mivarel.Presentation;
 
 /// <summary>
-/// <see cref="TimerBuyCmpSettingsDiag"/> 行文案（#2201 §7.4.2）。
+/// <see cref="TimerBuyCmpSettingsDiag"/> 行文案。
 /// </summary>
 public static class TimerBuyCmpSettingsDiagLogPresenter
 {

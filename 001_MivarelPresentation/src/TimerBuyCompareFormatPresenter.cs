@@ -3,7 +3,7 @@ using System.Globalization;
 namespace Mivarel.Presentation;
 
 /// <summary>
-/// <see cref="TimerBuyCompareWindow"/> 行级文本格式化（#2201 §7.2.1.f）。
+/// <see cref="TimerBuyCompareWindow"/> 行级文本格式化。
 /// 全部 <c>"---"</c> 一致。
 /// </summary>
 public static class TimerBuyCompareFormatPresenter

@@ -4,7 +4,7 @@ using Mivarel.Application.Accounts;
 namespace Mivarel.Presentation;
 
 /// <summary>
-/// <see cref="TimerBuyCompareWindow"/> 会话状态（#2201 §7.2.1.d）。
+/// <see cref="TimerBuyCompareWindow"/> 会话状态。
 /// 对应原码：<c>assignedValue</c> / <c>firstActivated</c> / <c>session</c> / <c>selectedCodes</c>。
 /// 纯数据 POCO，便于 Xunit 端到端摘要测试。
 /// </summary>
@@ -24,7 +24,7 @@ public sealed class TimerBuyCompareSessionState
 
     /// <summary>
     /// 原 <c>settingsDialogOpen</c>：设置子对话框独占重入哨兵（对应 shim 137-153 与
-    /// <see cref="TimerBuyCompareWindow"/> OnDestroy 清理，#2024）。
+    /// <see cref="TimerBuyCompareWindow"/> OnDestroy 清理）。
     /// </summary>
     public bool SettingsOpen { get; set; }
 

@@ -3,7 +3,7 @@ using Mivarel.Application.Ui;
 namespace Mivarel.Presentation;
 
 /// <summary>
-/// <see cref="TimerBuyCompareWindow"/> 行涨跌色 ARGB 元组（#2201 §7.2.1 / 0724816）。
+/// <see cref="TimerBuyCompareWindow"/> 行涨跌色 ARGB 元组。
 /// SDK 画笔在 Presentation 层实例化；本类只负责元组。
 /// </summary>
 public static class TimerBuyCompareToneArgbPresenter

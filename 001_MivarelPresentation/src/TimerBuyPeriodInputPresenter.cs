@@ -3,7 +3,7 @@ using System;
 namespace Mivarel.Presentation;
 
 /// <summary>
-/// <see cref="InvestmentCalcDialog"/> 周期 Slider 取整规则（#2201 §7.3.1）。
+/// <see cref="InvestmentCalcDialog"/> 周期 Slider 取整规则。
 /// 纯函数最小切片。
 /// </summary>
 public static class TimerBuyPeriodInputPresenter

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace Mivarel.Presentation;
 
 /// <summary>
-/// 顶栏左侧 Logo PNG 候选路径（#2201 §8.12 切片 E）：先 1024 母版，缺失 fallback 512。
+/// 顶栏左侧 Logo PNG 候选路径：先 1024 母版，缺失 fallback 512。
 /// </summary>
 public static class TitleLogoAssetPathPresenter
 {

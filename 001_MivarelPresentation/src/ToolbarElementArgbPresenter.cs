@@ -4,7 +4,7 @@ namespace Mivarel.Presentation;
 
 /// <summary>
 /// L1 顶栏工具元素 idle/hover/pressed 与选中态 + 徽章 + 标签/图标 + 分隔线 ARGB
-/// 元组（#2201 §8.8、0724816）。
+/// 元组。
 ///
 /// <para>分层：本类只产出 <c>(A, R, G, B)</c> 元组，SDK 的 <c>Microsoft.Maui.Graphics.Color</c> /
 /// <c>SolidColorBrush</c> / <c>FontImageSource</c> 等画笔仍在 MainPage.cs 实例化。</para>

@@ -3,7 +3,7 @@ using System.Globalization;
 namespace Mivarel.Presentation;
 
 /// <summary>
-/// <see cref="ToolbarNavDiag"/> 日志**行文案**（§7.4.8）。把字符串模板从 XAML.cs 抽出来，入参为
+/// <see cref="ToolbarNavDiag"/> 日志**行文案**。把字符串模板从 XAML.cs 抽出来，入参为
 /// <c>string</c> 与 <c>long</c>，输出字符串。
 ///
 /// <para>**为什么抽 Presenter**：原 <c>ToolbarNavDiag</c> 内嵌
@@ -27,7 +27,7 @@ public static class ToolbarNavDiagLogPresenter
     /// <summary>
     /// 默认菜单 / 快捷键共用的选中行（对齐原 <c>ToolbarNavDiag.Log</c>）：<c>"tag=X route=Y tick=Z"</c>
     /// （<see cref="CultureInfo.InvariantCulture"/>，本地化界面文案走 UiMessages；内部字段保持
-    /// 英文/机器可读，起 label #2016 原则），由 <c>ToolbarNavDiag.Log</c> 调用
+    /// 英文/机器可读），由 <c>ToolbarNavDiag.Log</c> 调用
     /// <see cref="DebugLog.Append"/>。
     /// </summary>
     public static string BuildSelectLog(string tag, string route, long tick) =>

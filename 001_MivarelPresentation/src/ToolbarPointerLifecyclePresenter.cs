@@ -1,7 +1,7 @@
 namespace Mivarel.Presentation;
 
 /// <summary>
-/// L1 toolbar pointer 生命周期决策（新增：起 label #2097，M-lf-b）。入参：生命周期事件名 + 是否匹配当前按压
+/// L1 toolbar pointer 生命周期决策（新增）。入参：生命周期事件名 + 是否匹配当前按压
 /// 指针。只表达”是否清 pointerId / 是否清 toolbarRaisedLongPressGate”——状态留在
 /// <c>ToolbarNavDiag</c> 静态域与两个 FrameworkElement 回调的局部自动属性里，本 presenter 无状态、纯函数。
 /// </summary>

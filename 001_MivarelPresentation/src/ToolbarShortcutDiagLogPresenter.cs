@@ -3,7 +3,7 @@ using System.Globalization;
 namespace Mivarel.Presentation;
 
 /// <summary>
-/// <see cref="ToolbarShortcutDiag"/> 日志行文案（M-en-e 起 label #2097 新增）。把行模板从 XAML.cs 抽出来，
+/// <see cref="ToolbarShortcutDiag"/> 日志行文案（新增）。把行模板从 XAML.cs 抽出来，
 /// 入参为 <c>tag</c>/<c>route</c>/<c>key</c> 字符串，输出字符串；<c>InvariantCulture</c> 与原约定一致。
 /// 纯函数“字符串格式化”这一步可测，残余 UI 副作用（PostponeExecution / DebugLog.Append）仍在 XAML.cs。
 /// </summary>

@@ -1,10 +1,10 @@
 namespace Mivarel.Presentation;
 
 /// <summary>
-/// L1 键盘快捷键的 key 映射表（新增：起 label #2097，M-en-e）。把“F 键 / F3 / digit 1..4”到
+/// L1 键盘快捷键的 key 映射表（新增）。把“F 键 / F3 / digit 1..4”到
 /// <c>ToolbarNavDiag.Select</c> / <c>ToolbarNavDiag.ClickOrSelect</c> 的 route 别名这一映射下沉为纯函数、
 /// 放在平台无关 csproj 的 presenter 层。虚拟键码为 Windows 常量（F3=114、Ctrl数字=49-52 / NumPad1-4=97-100），
-/// 存成 presenter 常量以免 Presentation 层新增 Windows.Storage 引用（对齐 label #2016 的利用率纪律）。
+/// 存成 presenter 常量以免 Presentation 层新增 Windows.Storage 引用（对齐利用率纪律）。
 /// </summary>
 public static class ToolbarShortcutKeyPresenter
 {
