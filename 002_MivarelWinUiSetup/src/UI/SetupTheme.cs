@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace Mivarel.WinUiSetup.UI;
 
-/// <summary>安装向导视觉常量：禅意留白 / 冷静墨蓝青色；无外部依赖，见 REQ-WIN-038。</summary>
+/// <summary>安装向导视觉常量：禅意留白 / 冷静墨蓝青色；无外部依赖。</summary>
 internal static class SetupTheme
 {
     /// <summary>

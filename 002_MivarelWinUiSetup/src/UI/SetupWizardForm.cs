@@ -56,7 +56,7 @@ internal sealed class SetupWizardForm : Form, ISetupWizardInstallHost
         AutoScaleMode = AutoScaleMode.Dpi;
         AutoScaleDimensions = new Drawing.SizeF(96f, 96f);
 
-        // Header：本地 Assets logo + 大写字重品牌字（无外链；见 spec 第 3.2 节），
+        // Header：本地 Assets logo + 大写字重品牌字（无外链），
         // 与正文 leftMargin 同一左缘（兼容动画 logo 超出 host）。
         // logo 与标题缺任一，标题左移顶替 logo 空位（见 SetupWizardLayout）。
         bool hasLogo = HasBrandLogoSource();
