@@ -26,7 +26,7 @@ public interface ILegacyAccountDealWriteService
         CancellationToken cancellationToken);
 
     /// <summary>
-    /// 一次追加定投两端镜像（转出负额 + 转入正额，共谋 P1 主进程同包），保证本地与 NodeServer 的 MoneyBuyReq/MoneyTrans 同包落地。
+    /// 一次追加定投两端镜像（转出负额 + 转入正额，共谋主进程同包），保证本地与 NodeServer 的 MoneyBuyReq/MoneyTrans 同包落地。
     /// </summary>
     Task<LegacyAccountDealWriteResult> TryAppendPurchaseAsync(
         string username,

@@ -57,7 +57,7 @@ public static class LegacyAccountStatCalculator
     }
 
     /// <summary>
-    /// 账户统计日口径：最新净值日优先 → 成交最大日 → 今天（旧逻辑 L039）。
+    /// 账户统计日口径：最新净值日优先 → 成交最大日 → 今天（旧逻辑）。
     /// 无净值日时，结果不晚于市场参考日。
     /// </summary>
     public static int ResolveEffectiveStatDate(
@@ -292,7 +292,7 @@ public static class LegacyAccountStatCalculator
         return Math.Round(max, 2);
     }
 
-    /// <param name="latestUnitNavByCode">当前净值日各基金单位净值（UnitNav）；每基金为其 UnitNavDate 日价，跨市场不混参考日（L039 v3.2.14）。</param>
+    /// <param name="latestUnitNavByCode">当前净值日各基金单位净值（UnitNav）；每基金为其 UnitNavDate 日价，跨市场不混参考日。</param>
     /// <param name="resolveUnitNavAsOf">历史统计日 → 市场全量基金 UnitNav（0 份自动赎回需要全市场查价）。</param>
     public static LegacyAccountOverviewStats Calculate(
         LegacyAccountFileAccount account,
@@ -311,7 +311,7 @@ public static class LegacyAccountStatCalculator
         ArgumentNullException.ThrowIfNull(latestUnitNavByCode);
         ArgumentNullException.ThrowIfNull(resolveUnitNavAsOf);
 
-        // 账户统计日：最新净值日优先（旧逻辑 L039）；与主界面切账户一致
+        // 账户统计日：最新净值日优先（旧逻辑）；与主界面切账户一致
         var maxDealDate = ResolveEffectiveStatDate(
             GetMaxDealDate(account),
             latestNavDateYyyymmdd,
@@ -484,7 +484,7 @@ public static class LegacyAccountStatCalculator
             Performance: accountPerformance);
     }
 
-    /// <summary>仪表盘按区间重算的基金维度结算行（与历史统计 Bill 同口径，L039 F13）。</summary>
+    /// <summary>仪表盘按区间重算的基金维度结算行（与历史统计 Bill 同口径）。</summary>
     public static IReadOnlyList<LegacyAccountFundIntervalRow> BuildFundIntervalRows(
         IReadOnlyList<LegacyAccountHoldingSlice> beginHoldings,
         IReadOnlyList<LegacyAccountHoldingSlice> endHoldings,
@@ -599,7 +599,7 @@ public static class LegacyAccountStatCalculator
 
     private static decimal SliceIncome(LegacyAccountHoldingSlice slice)
     {
-        // 累计总收益 = 累计赎回 + 累计现金分红 + 累计转换转出(L039 v3.2.13),
+        // 累计总收益 = 累计赎回 + 累计现金分红 + 累计转换转出,
         // 旧逻辑 ACC_STAT_DATA.TotalIncome 与 Express.AccStatus.total_income 完全一致
         return slice.TotalRedeem + slice.TotalDividend + slice.ConvertOut;
     }
@@ -729,7 +729,7 @@ public static class LegacyAccountStatCalculator
             null);
 
     /// <summary>
-    /// 为持仓叠加「当日对比」：涨幅/收益/市场收益/资产收益（与仪表盘 L039 口径一致）。
+    /// 为持仓叠加「当日对比」：涨幅/收益/市场收益/资产收益（与仪表盘口径一致）。
     /// </summary>
     public static IReadOnlyList<LegacyAccountHoldingSlice> AttachDayComparison(
         IReadOnlyList<LegacyAccountHoldingSlice> current,

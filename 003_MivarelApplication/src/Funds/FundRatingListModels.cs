@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace Mivarel.Application.Funds;
 
 /// <summary>
-/// FND/NB-04 基金评级榜（只读 DTO：解析后的分页结果）。
+/// 基金评级榜（只读 DTO：解析后的分页结果）。
 /// </summary>
 public sealed record FundRatingRow(
     string FundCode,

@@ -4,7 +4,7 @@ namespace Mivarel.Application.Funds;
 /// 基金净值走势（费前 + 费后）时序端口。AppNode 走
 /// <c>GET /api/client/fund/trend?fundCode=&amp;days=</c>，正式域名对接 NodeServer
 /// <c>/fund/chart_view_replica</c>（含 Price + UtPrice 行）。详见
-/// docs/api/fund-trend.md 与 docs/api/fund-gu-zhi.md §1.3.3。
+/// docs/api/fund-trend.md 与 docs/api/fund-gu-zhi.md。
 /// </summary>
 public interface IFundGuZhiTrendClient
 {

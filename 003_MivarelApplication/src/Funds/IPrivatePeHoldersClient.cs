@@ -4,8 +4,8 @@ namespace Mivarel.Application.Funds;
 /// 「持有人数量不足 N 人私募基金」索引客户端（服务端 K 线 zip 包）。
 /// 端口说明：协议为**服务端队列**（<c>/cdn/query?key=InsufficientHoldersIndex</c>）——
 /// 下载器**只发请求、只收成品**，绝不触发 K 线计算（计算口径/硬约束见服务端
-/// <c>特定正则数据/K线不足两人主动菜单根产物-服务端落盘与服务端队列任务-完整落地规范*.md</c> §2.1/§2.2 与
-/// <c>企查查多维度正则校验规范*.md</c> §9.3）。
+/// <c>特定正则数据/K线不足两人主动菜单根产物-服务端落盘与服务端队列任务-完整落地规范*.md</c> 与
+/// <c>企查查多维度正则校验规范*.md</c>）。
 /// </summary>
 public interface IPrivatePeHoldersClient
 {

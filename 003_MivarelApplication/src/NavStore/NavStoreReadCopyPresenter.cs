@@ -57,7 +57,7 @@ public static class NavStoreReadCopyPresenter
 }
 
 /// <summary>
-/// A1: read-side contracts for NavStore.
+/// Read-side contracts for NavStore.
 /// </summary>
 public sealed record NavStoreAvailability(NavStoreAvailabilityKind Kind, string Message);
 
