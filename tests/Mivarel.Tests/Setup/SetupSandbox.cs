@@ -103,7 +103,7 @@ public sealed class SetupSandbox : IDisposable
 
     public Dictionary<string, string?> Env { get; }
 
-    public string Exe { get; set; } = Built("Mivarel.WinUiSetup", "002_MivarelWinUiSetup/bin/Debug/net48/Mivarel.WinUiSetup.exe");
+    public string Exe { get; set; } = Built("Mivarel.WinUiSetup", "Mivarel.WinUiSetup/bin/Debug/net48/Mivarel.WinUiSetup.exe");
 
     public (int Exit, string Output) Run(params string[] args) => Start("mono", [Exe, .. args]);
 
