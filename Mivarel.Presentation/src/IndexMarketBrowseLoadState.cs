@@ -55,7 +55,7 @@ public sealed class IndexMarketBrowseLoadState {
     /// </summary>
     public void Clear() {
         // Bumping instead of resetting keeps any generation captured before Clear from matching again.
-        Interlocked.Increment(ref _loadGeneration);
+        BumpLoadGeneration();
         IndexBrowseLastLoadTick = 0;
         ListedBrowseLastLoadTick = 0;
         IndustryBoardWarmDone = false;

@@ -35,7 +35,7 @@ public sealed class OverlayToolKeypadSessionState
     {
         KeypadSuspended = false;
         TagCount = 0;
-        Interlocked.Increment(ref _keypadOpenVersion);
-        Interlocked.Increment(ref _ensureGeneration);
+        BumpKeypadOpenVersion();
+        BumpEnsureGeneration();
     }
 }

@@ -80,6 +80,6 @@ public sealed class StartupLayerSessionState
         StartupLayerMounted = false;
         OffscreenParkX = int.MinValue;
         StartupParkedOffscreen = false;
-        Interlocked.Increment(ref _firstScreenRealizeGeneration);
+        BumpFirstScreenRealizeGeneration();
     }
 }
