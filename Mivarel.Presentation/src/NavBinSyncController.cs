@@ -235,10 +235,7 @@ public sealed class NavBinSyncController
         }
         finally
         {
-            if (_syncCts is not null && _syncCts.Token == session.Cancellation)
-            {
-                EndSession();
-            }
+            EndSession(session.Cancellation);
         }
 
         // The result is handled after the finally block, so the session is already cleared when
@@ -542,11 +539,12 @@ public sealed class NavBinSyncController
     }
 
     /// <summary>
-    /// Only disposes; it does not cancel.
+    /// Only disposes; it does not cancel. A session that a newer one has replaced leaves the newer
+    /// one in place.
     /// </summary>
-    private void EndSession()
+    private void EndSession(CancellationToken sessionToken)
     {
-        if (_syncCts is null)
+        if (_syncCts is null || _syncCts.Token != sessionToken)
         {
             return;
         }
@@ -713,10 +711,7 @@ public sealed class NavBinSyncController
         }
         finally
         {
-            if (_syncCts is not null && _syncCts.Token == session.Cancellation)
-            {
-                EndSession();
-            }
+            EndSession(session.Cancellation);
         }
     }
 
