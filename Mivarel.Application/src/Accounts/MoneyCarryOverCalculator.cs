@@ -51,9 +51,7 @@ public static class MoneyCarryOverCalculator
         // Carry dates are grouped by month, so yields must be in date order before grouping and
         // compounding.
         ordered.Sort((a, b) => a.Ymd.CompareTo(b.Ymd));
-        var carryDates = rule.IsDaily ? null : ResolveCarryDates(ordered, rule, targetYmd);
-        // The anchor's own month reached its first trading day (or its fixed day) on or before the anchor.
-        if (carryDates is not null && ordered[0].Ymd / 100 == anchorYmd / 100 && (rule.DayKind == MoneyCarryDayKind.MonthFirstTradingDay || rule.DayKind == MoneyCarryDayKind.MonthDayOnOrAfter && anchorYmd % 100 >= (rule.Day ?? 1))) carryDates.Remove(ordered[0].Ymd);
+        var carryDates = rule.IsDaily ? null : ResolveCarryDates(ordered, rule, anchorYmd, targetYmd);
         var rise = 1d;
         var pending = 1d;
         foreach (var item in ordered)
@@ -68,7 +66,7 @@ public static class MoneyCarryOverCalculator
         // rounded to 2 places, midpoint away from zero.
         return double.IsNaN(projected) || double.IsInfinity(projected) || projected <= 0d ? anchorShare : decimal.Round((decimal)projected, 2, MidpointRounding.AwayFromZero);
     }
-    private static HashSet<int> ResolveCarryDates(IReadOnlyList<MoneyCarryDailyYield> ordered, MoneyCarryRule rule, int targetYmd)
+    private static HashSet<int> ResolveCarryDates(IReadOnlyList<MoneyCarryDailyYield> ordered, MoneyCarryRule rule, int anchorYmd, int targetYmd)
     {
         var targetPeriod = targetYmd / 100; var endsNatural = IsNaturalMonthEnd(targetYmd); var result = new HashSet<int>();
         for (var start = 0; start < ordered.Count;)
@@ -84,6 +82,8 @@ public static class MoneyCarryOverCalculator
                 MoneyCarryDayKind.QuarterLastTradingDay => target is 3 or 6 or 9 or 12 && periodClosed ? ordered[last].Ymd : null,
                 _ => periodClosed ? ordered[last].Ymd : null,
             };
+            // The anchor's own month reached its first trading day (or its fixed day) on or before the anchor.
+            if (period == anchorYmd / 100 && (rule.DayKind == MoneyCarryDayKind.MonthFirstTradingDay || rule.DayKind == MoneyCarryDayKind.MonthDayOnOrAfter && anchorYmd % 100 >= (rule.Day ?? 1))) pick = null;
             if (pick is > 0) result.Add(pick.Value);
         }
         return result;
