@@ -584,10 +584,11 @@ public sealed class FundDetailTrendInteractionController
             changed = true;
         }
 
-        // Dragging the left edge past the right swaps which edge is being edited, so the drag
-        // continues naturally. The indexes themselves are ordered only at finalize.
+        // Dragging the left edge past the right swaps the indexes and which edge is being edited,
+        // so the drag continues naturally and the fixed edge stays.
         if (_statAreaStartIndex > _statAreaEndIndex)
         {
+            (_statAreaStartIndex, _statAreaEndIndex) = (_statAreaEndIndex, _statAreaStartIndex);
             _statAreaSetState = FundDetailTrendStatAreaSetState.SettingRight;
             changed = true;
         }
@@ -606,6 +607,7 @@ public sealed class FundDetailTrendInteractionController
 
         if (_statAreaEndIndex < _statAreaStartIndex)
         {
+            (_statAreaStartIndex, _statAreaEndIndex) = (_statAreaEndIndex, _statAreaStartIndex);
             _statAreaSetState = FundDetailTrendStatAreaSetState.SettingLeft;
             changed = true;
         }

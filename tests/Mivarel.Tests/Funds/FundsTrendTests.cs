@@ -57,6 +57,25 @@ public class FundsTrendTests
     }
 
     [Fact]
+    public void Dragging_a_stat_area_edge_past_the_other_keeps_the_fixed_edge()
+    {
+        var chart = new FundDetailTrendInteractionController();
+        chart.Reset(100);
+        chart.OnPointerPressed(50, isLeftButton: true, edgeTolerance: 1);
+        chart.OnPointerMoved(40, isLeftButton: true, edgeTolerance: 1);
+        chart.OnPointerMoved(30, isLeftButton: true, edgeTolerance: 1);
+        chart.OnPointerReleased(30);
+        Assert.Equal(new FundDetailTrendStatArea(30, 50), chart.StatArea);
+
+        chart.OnPointerPressed(30, isLeftButton: true, edgeTolerance: 1);
+        chart.OnPointerMoved(60, isLeftButton: true, edgeTolerance: 1);
+        chart.OnPointerMoved(70, isLeftButton: true, edgeTolerance: 1);
+        Assert.Equal(new FundDetailTrendStatArea(50, 70), chart.ActiveStatArea);
+        chart.OnPointerReleased(70);
+        Assert.Equal(new FundDetailTrendStatArea(50, 70), chart.StatArea);
+    }
+
+    [Fact]
     public void Index_splice_points_keep_bars_inside_the_window_and_skip_bad_ones()
     {
         var points = new List<(DateTime Date, double Nav)>();
