@@ -59,18 +59,18 @@ public sealed class IndexDailyOlderPageLoadState
     public void End()
     {
         InFlight = false;
-        Code = string.Empty;
     }
 
     /// <summary>
-    /// Bumps the generation so in-flight responses go stale, and resets the frontier; End then
-    /// clears the code and in-flight flag.
+    /// Bumps the generation so in-flight responses go stale, and resets the frontier and the code;
+    /// End then clears the in-flight flag.
     /// </summary>
     public void Clear()
     {
         BumpGeneration();
         EmptyFrontierTradeDate = string.Empty;
         EmptySkipCount = 0;
+        Code = string.Empty;
         End();
     }
 

@@ -24,6 +24,22 @@ public class MarketHistoryTests
     }
 
     [Fact]
+    public void OlderPageLoad_KeepsTheEmptyFrontierAcrossLoadsOfOneCode()
+    {
+        var state = new IndexDailyOlderPageLoadState();
+        state.Begin("1A0001");
+        state.NoteEmptyOlderTip("2020-01-02");
+        state.End();
+
+        state.Begin("1a0001");
+        Assert.Equal(("2020-01-02", 1), (state.EmptyFrontierTradeDate, state.EmptySkipCount));
+        state.End();
+
+        state.Begin("399001");
+        Assert.Equal((string.Empty, 0), (state.EmptyFrontierTradeDate, state.EmptySkipCount));
+    }
+
+    [Fact]
     public async Task LatestClosedDay_FromCache_SkipsUnsettledTradeDay()
     {
         var cache = new FakeDailyCache { ["1A0001"] = [Bar("2024-01-04", 10), Bar("2024-01-05", 11)] };
