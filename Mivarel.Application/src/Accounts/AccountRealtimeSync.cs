@@ -140,8 +140,9 @@ public sealed class AccountRealtimeSync : IAsyncDisposable
         Func<CancellationToken, Task> snapshotReloadAsync,
         CancellationToken cancellationToken)
     {
-        // An empty cursor asks for the first page; it moves to the last accepted id.
-        var cursor = string.Empty;
+        // The cursor starts at the last id already accepted (empty asks for the first page) and
+        // moves to each newly accepted id.
+        var cursor = _lastEventId ?? string.Empty;
 
         // Polling lasts a fixed window, five minutes by default, before the stream is retried.
         var nextSseAttemptAt = DateTimeOffset.UtcNow.Add(_pollFallbackRetrySseAfter);

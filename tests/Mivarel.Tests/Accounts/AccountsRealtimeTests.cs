@@ -1,5 +1,4 @@
 using System.Net;
-using System.Runtime.CompilerServices;
 using Mivarel.Application.Accounts;
 
 namespace Mivarel.Tests;
@@ -12,7 +11,7 @@ public class AccountsRealtimeTests
     private sealed class FakeRealtimeClient : IAccountRealtimeClient
     {
         public Func<IAsyncEnumerable<AccountRealtimeEvent>> Stream { get; init; } = () => Empty();
-        public Func<IReadOnlyList<AccountRealtimeEvent>> Poll { get; init; } = () => [];
+        public Func<string?, IReadOnlyList<AccountRealtimeEvent>> Poll { get; init; } = _ => [];
         public int PollCalls { get; private set; }
 
         public IAsyncEnumerable<AccountRealtimeEvent> SubscribeAsync(string accessToken, CancellationToken cancellationToken)
@@ -21,7 +20,7 @@ public class AccountsRealtimeTests
         public Task<IReadOnlyList<AccountRealtimeEvent>> PollAsync(string accessToken, string? cursor, int pageSize, CancellationToken cancellationToken)
         {
             PollCalls++;
-            return Task.FromResult(Poll());
+            return Task.FromResult(Poll(cursor));
         }
 
         private static async IAsyncEnumerable<AccountRealtimeEvent> Empty()
@@ -40,8 +39,14 @@ public class AccountsRealtimeTests
         }
     }
 
-    private static async IAsyncEnumerable<AccountRealtimeEvent> Fail503([EnumeratorCancellation] CancellationToken ct = default)
+    private static async IAsyncEnumerable<AccountRealtimeEvent> Fail503(params string[] idsFirst)
     {
+        foreach (var id in idsFirst)
+        {
+            await Task.Yield();
+            yield return Event(id);
+        }
+
         await Task.Yield();
         throw new HttpRequestException("unavailable", null, HttpStatusCode.ServiceUnavailable);
 #pragma warning disable CS0162
@@ -79,7 +84,7 @@ public class AccountsRealtimeTests
         client = new FakeRealtimeClient
         {
             Stream = () => Fail503(),
-            Poll = () =>
+            Poll = _ =>
             {
                 cts.Cancel();
                 return [Event("p1")];
@@ -95,6 +100,35 @@ public class AccountsRealtimeTests
         Assert.IsType<HttpRequestException>(fallback);
         Assert.Equal(1, client.PollCalls);
         Assert.Equal(["p1"], seen);
+    }
+
+    [Fact]
+    public async Task Polling_AfterStreamDrop_ResumesAfterTheLastStreamedEvent()
+    {
+        using var cts = new CancellationTokenSource();
+        var cursors = new List<string?>();
+        var client = new FakeRealtimeClient
+        {
+            Stream = () => Fail503("e1", "e2"),
+            Poll = cursor =>
+            {
+                cursors.Add(cursor);
+                if (cursors.Count == 3)
+                {
+                    cts.Cancel();
+                }
+
+                return cursor == "e2" ? [Event("e3")] : cursor == "e3" ? [] : [Event("e1"), Event("e2")];
+            },
+        };
+        await using var sync = new AccountRealtimeSync(client, snapshotDebounce: TimeSpan.Zero, pollInterval: TimeSpan.FromMilliseconds(1));
+        var seen = new List<string>();
+
+        await Assert.ThrowsAnyAsync<OperationCanceledException>(() =>
+            sync.RunAsync("tok", e => seen.Add(e.EventId), _ => Task.CompletedTask, null, cts.Token));
+
+        Assert.Equal(["e1", "e2", "e3"], seen);
+        Assert.Equal(["e2", "e3", "e3"], cursors);
     }
 
     [Fact]
